@@ -1,0 +1,11 @@
+namespace Pelvevan.DataNet
+{
+  /// <summary>
+  /// ID pair (2,2), between ButtonClick (2,1) and GamePublicDraw (2,3).
+  /// </summary>
+  [MessageIDAttribute((byte)2, (byte)2)]
+    public class StaticTime:DataBase {
+      public int TimeType;//: INT
+      public int Times;//: INT
+    }
+}

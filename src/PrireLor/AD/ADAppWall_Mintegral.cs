@@ -1,0 +1,41 @@
+using UnityEngine;
+
+namespace PrireLor.AD
+{
+public class ADAppWall_Mintegral : ADAppWall
+{
+    public ADMgr_Mintegral mgr;
+    public string adUnitId;
+
+    /// <summary>
+    /// Always true because the app wall has no load step here; Play shows it directly.
+    /// </summary>
+    public override bool CanPlay
+    {
+        get
+        {
+            return true;
+        }
+    }
+
+    public override void OnLoad()
+    {
+
+    }
+
+    public override void OnUnLoad()
+    {
+        MintegralConfig.ADStruct temp = mgr.m_config.InterstitialInfo.Find(a => { return a.adUnitId == adUnitId; });
+    }
+
+    public override void OnUpdate()
+    {
+
+    }
+
+    public override void Play()
+    {
+        Mintegral.showAppWallAd(adUnitId);
+    }
+}
+}

@@ -1,0 +1,135 @@
+using UnityEngine;
+
+namespace PrireLor.AD
+{
+public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
+{
+    public ADMgr_Mintegral mgr;
+    public string adUnitId;
+    /// <summary>
+    /// Load state: -1 before OnLoad, 0 request due, 1 requested and waiting up to LoadTimeOut
+    /// seconds, 2 ready.
+    /// </summary>
+    int loadstate = -1;
+    /// <summary>
+    /// Play state: 0 idle, 1 waiting for a load until playTimer, 2 shown.
+    /// </summary>
+    int playstate = 0;
+    float loadTimer;
+    float playTimer;
+    private const float LoadTimeOut = 50f;
+    public override bool CanPlay
+    {
+        get
+        {
+            return loadstate == 2;
+        }
+    }
+
+    public override void OnLoad()
+    {
+        DalayLoad(0);
+        MintegralManager.onInterstitialVideoLoadedEvent += onInterstitialVideoLoadedEvent;
+        MintegralManager.onInterstitialVideoFailedEvent += onInterstitialVideoFailedEvent;
+        MintegralManager.onInterstitialVideoShownEvent += onInterstitialVideoShownEvent;
+        MintegralManager.onInterstitialVideoShownFailedEvent += onInterstitialVideoShownFailedEvent;
+        MintegralManager.onInterstitialVideoDismissedEvent += onInterstitialVideoDismissedEvent; ;
+    }
+
+    void DalayLoad(float time)
+    {
+        loadstate = 0;
+        loadTimer = Time.realtimeSinceStartup + time;
+    }
+
+    private void onInterstitialVideoLoadedEvent(string obj)
+    {
+        loadstate = 2;
+        // A Play that came in while loading is carried out now.
+        if (playstate == 1)
+            Play();
+    }
+
+    private void onInterstitialVideoDismissedEvent(string obj)
+    {
+        playstate = 0;
+        // Any dismissal reports Success.
+        SendResult(ADBase.Result.Success);
+    }
+
+    private void onInterstitialVideoShownFailedEvent(string obj)
+    {
+        playstate = 0;
+        DalayLoad(0);
+        SendResult(ADBase.Result.Fail);
+    }
+
+    private void onInterstitialVideoShownEvent(string obj)
+    {
+        // The next ad is requested once this one is shown.
+        DalayLoad(0);
+    }
+
+    private void onInterstitialVideoFailedEvent(string obj)
+    {
+        DalayLoad(3f);
+    }
+
+    public override void OnUnLoad()
+    {
+        MintegralConfig.ADStruct temp = mgr.m_config.InterstitialVideoInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (temp != null)
+        {
+            temp.used = false;
+        }
+        MintegralManager.onInterstitialVideoLoadedEvent -= onInterstitialVideoLoadedEvent;
+        MintegralManager.onInterstitialVideoFailedEvent -= onInterstitialVideoFailedEvent;
+        MintegralManager.onInterstitialVideoShownEvent -= onInterstitialVideoShownEvent;
+        MintegralManager.onInterstitialVideoShownFailedEvent -= onInterstitialVideoShownFailedEvent;
+        MintegralManager.onInterstitialVideoDismissedEvent -= onInterstitialVideoDismissedEvent; ;
+    }
+
+    public override void OnUpdate()
+    {
+        if (loadstate == 0)
+        {
+            // The request goes out on the first update in state 0; loadTimer is only checked for
+            // the 50-second timeout below.
+            Mintegral.requestInterstitialVideoAd(adUnitId);
+            loadstate = 1;
+            loadTimer = Time.realtimeSinceStartup + LoadTimeOut;
+        }
+        else if (loadstate == 1)
+        {
+            if (Time.realtimeSinceStartup >= loadTimer)
+                DalayLoad(0);
+        }
+
+        if (playstate == 1)
+        {
+            // A pending Play fails if nothing loads within PlayTimeOut seconds.
+            if (Time.realtimeSinceStartup > playTimer)
+            {
+                SendResult(ADBase.Result.Fail);
+                playstate = 0;
+            }
+        }
+    }
+
+    public override void Play()
+    {
+        if (playstate != 0)
+            return;
+        if (CanPlay)
+        {
+            Mintegral.showInterstitialVideoAd(adUnitId);
+            playstate = 2;
+        }
+        else
+        {
+            playTimer = Time.realtimeSinceStartup + PlayTimeOut;
+            playstate = 1;
+        }
+    }
+}
+}

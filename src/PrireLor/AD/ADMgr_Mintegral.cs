@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace PrireLor.AD
+{
+    public class ADMgr_Mintegral : ADMgr
+    {
+        public const string ConfigPath = "MintegralConfig";
+        public MintegralConfig m_config;
+
+        protected override void OnInit()
+        {
+            base.OnInit();
+            string configPath = ConfigPath;
+#if UNITY_ANDROID
+            configPath = ConfigPath + "_Android";
+#elif UNITY_IPHONE
+            configPath = ConfigPath + "_IOS";
+#endif
+            m_config = Resources.Load<MintegralConfig>(configPath);
+            if (m_config == null)
+                return;
+
+            Mintegral.initMTGSDK(m_config.AppID, m_config.AppKey);
+            InitAllAds();
+        }
+
+        void InitAllAds()
+        {
+            List<MintegralConfig.RewardedVideo> rewardedVideo = m_config.RewardedVideoInfo;
+
+            if (rewardedVideo != null && rewardedVideo.Count > 0)
+            {
+                string[] a_rewardedVideo = new string[rewardedVideo.Count];
+                for (int i = 0; i < rewardedVideo.Count; i++)
+                {
+                    a_rewardedVideo[i] = rewardedVideo[i].adUnitId;
+                }
+                Mintegral.loadRewardedVideoPluginsForAdUnits(a_rewardedVideo);
+            }
+
+            List<MintegralConfig.ADStruct> interstitialVideo = m_config.InterstitialVideoInfo;
+            if (interstitialVideo != null && interstitialVideo.Count > 0)
+            {
+                MTGInterstitialVideoInfo[] a_interstitialVideo = new MTGInterstitialVideoInfo[interstitialVideo.Count];
+                for (int i = 0; i < interstitialVideo.Count; i++)
+                {
+                    MTGInterstitialVideoInfo info = new MTGInterstitialVideoInfo();
+                    info.adUnitId = interstitialVideo[i].adUnitId;
+                    a_interstitialVideo[i] = info;
+                }
+                Mintegral.loadInterstitialVideoPluginsForAdUnits(a_interstitialVideo);
+            }
+
+            List<MintegralConfig.ADStruct> interstitial = m_config.InterstitialInfo;
+            if (interstitial != null && interstitial.Count > 0)
+            {
+                MTGInterstitialInfo[] a_interstitial = new MTGInterstitialInfo[interstitial.Count];
+                for (int i = 0; i < interstitial.Count; i++)
+                {
+                    MTGInterstitialInfo info = new MTGInterstitialInfo();
+                    info.adUnitId = interstitial[i].adUnitId;
+                    info.adCategory = MTGAdCategory.MTGAD_CATEGORY_ALL;
+                    a_interstitial[i] = info;
+                }
+                Mintegral.loadInterstitialPluginsForAdUnits(a_interstitial);
+            }
+
+            List<MintegralConfig.ADStruct> appWall = m_config.AppWallInfo;
+            if (appWall != null && appWall.Count > 0)
+            {
+                string[] a_interstitial = new string[appWall.Count];
+                for (int i = 0; i < appWall.Count; i++)
+                {
+                    a_interstitial[i] = appWall[i].adUnitId;
+                }
+                Mintegral.loadAppWallPluginsForAdUnits(a_interstitial);
+            }
+
+            List<MintegralConfig.Native> native = m_config.NativeInfo;
+            if (native != null && native.Count > 0)
+            {
+                MTGNativeInfo[] a_native = new MTGNativeInfo[native.Count];
+                for (int i = 0; i < native.Count; i++)
+                {
+                    string adUnitId = native[i].adUnitId;
+                    string fb_placement_id = native[i].fbId;
+                    MTGNativeInfo nativeInfo = new MTGNativeInfo();
+                    nativeInfo.adUnitId = adUnitId;
+                    nativeInfo.fb_placement_id = fb_placement_id;
+                    nativeInfo.autoCacheImage = false;
+                    nativeInfo.adCategory = MTGAdCategory.MTGAD_CATEGORY_ALL;
+                    MTGTemplate[] template = new MTGTemplate[1];
+                    template[0] = new MTGTemplate() { templateType = MTGAdTemplateType.MTGAD_TEMPLATE_BIG_IMAGE, adsNum = 3 };
+                    nativeInfo.supportedTemplate = template;
+                    a_native[i] = nativeInfo;
+                }
+
+                Mintegral.loadNativePluginsForAdUnits(a_native);
+            }
+        }
+
+        protected override ADRewardedVideo OnCreatRewardedVideo()
+        {
+            if (m_config.RewardedVideoInfo == null || m_config.RewardedVideoInfo.Count == 0)
+                return null;
+            MintegralConfig.RewardedVideo temp = m_config.RewardedVideoInfo.Find(a => { return !a.used; });
+            if (temp == null)
+                return null;
+            ADRewardedVideo_Mintegral rewardedVideo = new ADRewardedVideo_Mintegral();
+            rewardedVideo.mgr = this;
+            rewardedVideo.adUnitId = temp.adUnitId;
+            rewardedVideo.rewardId = temp.awardId;
+            rewardedVideo.userId = CommonTool.GetMachineID();
+            return rewardedVideo;
+        }
+
+        protected override ADInterstitialVideo OnCreatInterstitialVideo()
+        {
+            if (m_config.InterstitialVideoInfo == null || m_config.InterstitialVideoInfo.Count == 0)
+                return null;
+            MintegralConfig.ADStruct temp = m_config.InterstitialVideoInfo.Find(a => { return !a.used; });
+            if (temp == null)
+                return null;
+            ADInterstitialVideo_Mintegral interstitialVideo = new ADInterstitialVideo_Mintegral();
+            interstitialVideo.mgr = this;
+            interstitialVideo.adUnitId = temp.adUnitId;
+
+            return interstitialVideo;
+        }
+
+        protected override ADInterstitial OnCreatInterstitial()
+        {
+            if (m_config.InterstitialInfo == null || m_config.InterstitialInfo.Count == 0)
+                return null;
+            MintegralConfig.ADStruct temp = m_config.InterstitialInfo.Find(a => { return !a.used; });
+            if (temp == null)
+                return null;
+            ADInterstitial_Mintegral interstitial = new ADInterstitial_Mintegral();
+            interstitial.mgr = this;
+            interstitial.adUnitId = temp.adUnitId;
+
+            return interstitial;
+        }
+
+        protected override ADAppWall OnCreatAppWall()
+        {
+            if (m_config.AppWallInfo == null || m_config.AppWallInfo.Count == 0)
+                return null;
+            MintegralConfig.ADStruct temp = m_config.AppWallInfo.Find(a => { return !a.used; });
+            if (temp == null)
+                return null;
+            ADAppWall_Mintegral appWall = new ADAppWall_Mintegral();
+            appWall.mgr = this;
+            appWall.adUnitId = temp.adUnitId;
+
+            return appWall;
+        }
+
+        protected override ADNative OnCreatNative()
+        {
+            if (m_config.NativeInfo == null || m_config.NativeInfo.Count == 0)
+                return null;
+            MintegralConfig.Native temp = m_config.NativeInfo.Find(a => { return !a.used; });
+            if (temp == null)
+                return null;
+            ADNative_Mintegral native = new ADNative_Mintegral();
+            native.mgr = this;
+            native.adUnitId = temp.adUnitId;
+            native.fbId = temp.fbId;
+
+            return native;
+        }
+    }
+}

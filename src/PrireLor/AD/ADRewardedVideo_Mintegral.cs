@@ -1,0 +1,152 @@
+using UnityEngine;
+
+namespace PrireLor.AD
+{
+public class ADRewardedVideo_Mintegral : ADRewardedVideo
+{
+    public ADMgr_Mintegral mgr;
+    public string adUnitId;
+    public string rewardId = string.Empty;
+    public string userId = string.Empty;
+
+    /// <summary>
+    /// Load state: -1 before OnLoad, 0 waiting until loadTimer to request, 1 requested and waiting
+    /// up to LoadTimeOut seconds, 2 ready to show.
+    /// </summary>
+    private int loadstate = -1;
+    /// <summary>
+    /// Play state: 0 idle, 1 Play was asked while not ready and waits until playTimer, 2 shown.
+    /// </summary>
+    private int playstate = 0;
+    private float loadTimer;
+    private float playTimer;
+    private const float LoadTimeOut = 50f;
+
+    public override bool CanPlay
+    {
+        get
+        {
+            return loadstate == 2;
+        }
+    }
+
+    public override void OnLoad()
+    {
+        // A video the SDK already holds is marked ready without a new request.
+        if (!Mintegral.isVideoReadyToPlay(adUnitId))
+            DalayLoad(0);
+        else
+            loadstate = 2;
+        MintegralManager.onRewardedVideoLoadedEvent += onRewardedVideoLoadedEvent;
+        MintegralManager.onRewardedVideoFailedEvent += OnRewardedVideoFailedEvent;
+        MintegralManager.onRewardedVideoShownEvent += onRewardedVideoShownEvent;
+        MintegralManager.onRewardedVideoShownFailedEvent += onRewardedVideoShownFailedEvent;
+        MintegralManager.onRewardedVideoClosedEvent += onRewardedVideoClosedEvent;
+    }
+
+    private void onRewardedVideoClosedEvent(MintegralManager.MTGRewardData obj)
+    {
+        playstate = 0;
+        // Only a converted close reports Success; closing before the reward reports Fail.
+        if (obj.converted)
+            SendResult(ADBase.Result.Success);
+        else
+            SendResult(ADBase.Result.Fail);
+    }
+
+    private void onRewardedVideoShownFailedEvent(string obj)
+    {
+        playstate = 0;
+        DalayLoad(0);
+        SendResult(ADBase.Result.Fail);
+    }
+
+    private void onRewardedVideoShownEvent()
+    {
+        // Loading the next video starts as soon as one is shown, so a later Play can find it
+        // ready.
+        DalayLoad(0);
+    }
+
+    private void OnRewardedVideoFailedEvent(string obj)
+    {
+        // After a load failure the request is retried 5 seconds later.
+        DalayLoad(5f);
+    }
+
+    private void onRewardedVideoLoadedEvent(string obj)
+    {
+        loadstate = 2;
+        // A Play that arrived while loading is carried out now.
+        if (playstate == 1)
+            Play();
+    }
+
+    void DalayLoad(float time)
+    {
+        loadstate = 0;
+        loadTimer = Time.realtimeSinceStartup + time;
+    }
+
+    public override void OnUnLoad()
+    {
+        MintegralConfig.RewardedVideo temp = mgr.m_config.RewardedVideoInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (temp != null)
+        {
+            temp.used = false;
+        }
+
+        MintegralManager.onRewardedVideoLoadedEvent -= onRewardedVideoLoadedEvent;
+        MintegralManager.onRewardedVideoFailedEvent -= OnRewardedVideoFailedEvent;
+        MintegralManager.onRewardedVideoShownEvent -= onRewardedVideoShownEvent;
+        MintegralManager.onRewardedVideoShownFailedEvent -= onRewardedVideoShownFailedEvent;
+        MintegralManager.onRewardedVideoFailedEvent -= OnRewardedVideoFailedEvent;
+        MintegralManager.onRewardedVideoClosedEvent -= onRewardedVideoClosedEvent;
+    }
+
+    public override void OnUpdate()
+    {
+        if (loadstate == 0)
+        {
+            if (Time.realtimeSinceStartup >= loadTimer)
+            {
+                Mintegral.requestRewardedVideo(adUnitId);
+                loadstate = 1;
+                loadTimer = Time.realtimeSinceStartup + LoadTimeOut;
+            }
+        }
+        else if (loadstate == 1)
+        {
+            // If there is no result within 50 seconds, the video is requested again at once.
+            if (Time.realtimeSinceStartup >= loadTimer)
+                DalayLoad(0);
+        }
+
+        if (playstate == 1)
+        {
+            // A pending Play fails if no video becomes ready within PlayTimeOut seconds.
+            if (Time.realtimeSinceStartup > playTimer)
+            {
+                SendResult(ADBase.Result.Fail);
+                playstate = 0;
+            }
+        }
+    }
+
+    public override void Play()
+    {
+        if (playstate != 0)
+            return;
+        if (CanPlay)
+        {
+            Mintegral.showRewardedVideo(adUnitId, rewardId, userId);
+            playstate = 2;
+        }
+        else
+        {
+            playTimer = Time.realtimeSinceStartup + PlayTimeOut;
+            playstate = 1;
+        }
+    }
+}
+}

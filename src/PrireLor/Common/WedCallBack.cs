@@ -1,0 +1,90 @@
+using System;
+using LitJson;
+
+namespace PrireLor.Common {
+    /// <summary>
+    /// Forwards converted data and errors to the two callbacks. Either callback may be null, in
+    /// which case that result is dropped.
+    /// </summary>
+    public class WedCallBackNS<T>:IWebCallBack {
+        protected Action<string, T> onDataBack;
+        protected Action<string, string> onError;
+        public WedCallBackNS(Action<string, T> databack , Action<string , string> errorback) {
+            this.onDataBack = databack;
+            this.onError = errorback;
+        }
+
+        public virtual void Error(string url, string e) {
+            CallError(url, ConvertError(e));
+        }
+
+        public virtual void Send(string url, byte[] d) {
+            CallData(url, ConvertData(d));
+        }
+
+        public void CallError(string url, string e) {
+            if (onError != null) onError(url, e);
+        }
+
+        public void CallData(string url, T d) {
+            if (onDataBack != null) onDataBack(url, d);
+        }
+
+        /// <summary>
+        /// The base class passes default(T) to the data callback. Subclasses override this to
+        /// decode the bytes.
+        /// </summary>
+        public virtual T ConvertData(byte[] d) {
+            return default(T);
+        }
+
+        public virtual string ConvertError(string e) {
+            return e;
+        }
+        protected static string ByteArr2Str(byte[] d)
+        {
+            // Decodes with the platform default encoding, so the text depends on the runtime.
+            return System.Text.Encoding.Default.GetString(d);
+        }
+
+        protected static JsonData ByteArr2Json(byte[] d) {
+            string str = ByteArr2Str(d);
+            // Malformed JSON throws here, out of Send, and onError is not called.
+            JsonData todata = JsonMapper.ToObject(str);
+            return todata;
+        }
+    }
+
+    //数据被回调成不同的数据类型
+    public class WedCallBackBYS : WedCallBackNS<byte[]>
+    {
+        public WedCallBackBYS(Action<string, byte[]> databack, Action<string, string> errorback) : base(databack, errorback)
+        {}
+        public override byte[] ConvertData(byte[] d)
+        {
+            return d;
+        }
+    }
+
+    public class WedCallBackSS : WedCallBackNS<string>
+    {
+        public WedCallBackSS(Action<string, string> databack, Action<string, string> errorback) : base(databack, errorback)
+        {}
+        public override string ConvertData(byte[] d)
+        {
+            var outstr = ByteArr2Str(d);
+            return outstr;
+        }
+    }
+
+    public class WedCallBackJS : WedCallBackNS<JsonData>
+    {
+        public WedCallBackJS(Action<string, JsonData> databack, Action<string, string> errorback) : base(databack, errorback)
+        {}
+        public override JsonData ConvertData(byte[] d)
+        {
+            var json = ByteArr2Json(d);
+            return json;
+        }
+    }
+}
