@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening.Plugins.Core.PathCore;
 using Pelvevan.Core;
 using Pelvevan.Main;
 using UnityEngine;

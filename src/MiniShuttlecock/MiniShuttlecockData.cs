@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DG.Tweening.Plugins.Core.PathCore;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 
 namespace MiniShuttlecock

@@ -1,4 +1,3 @@
-using Pelvevan.Asset;
 using UnityEngine;
 
 namespace Pelvevan.BallColliderBall

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ProtobufLogin;
-using PBMessage.Game;
 using PrireLor.Net;
 using Pelvevan.Main;
 using Pelvevan.Hall.EventDispatchSync;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Pelvevan.Core;
 using Pelvevan.DataNet;
-using Pelvevan.Resource;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;

@@ -10,8 +10,9 @@ namespace Pelvevan.Main
 			  public const string DataServerUrl = "http://stats.gameservice.example/GameStatic.asmx/GameStaticData";
 			  public const int GameKind = 1;
 			  public const int Platfrom = 3;
-			  private const string IP = "203.0.113.10";
-			  private const string Port = "9000";
+			  // GAME_SERVER_IP and GAME_SERVER_PORT replace the address.
+			  private static readonly string IP = System.Environment.GetEnvironmentVariable("GAME_SERVER_IP") ?? "203.0.113.10";
+			  private static readonly string Port = System.Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "9000";
 
 			  public const string RootGame = "BallColliderBall";
 

@@ -78,7 +78,7 @@ namespace PrireLor.Common
     {
         public static void Safe2Value(JsonData data, string key, ref int val)
         {
-            if (data.Contains(key))
+            if (data.ContainsKey(key))
             {
                 val = (int) data[key];
             }
@@ -86,7 +86,7 @@ namespace PrireLor.Common
 
         public static void Safe2Value(JsonData data, string key, ref List<int> val)
         {
-            if (data.Contains(key))
+            if (data.ContainsKey(key))
             {
                 JsonData jd = data[key];
                 val = new List<int>();
@@ -99,7 +99,7 @@ namespace PrireLor.Common
 
         public static void Safe2Value(JsonData data, string key, ref bool val)
         {
-            if (data.Contains(key))
+            if (data.ContainsKey(key))
             {
                 val = (bool) data[key];
             }
@@ -107,7 +107,7 @@ namespace PrireLor.Common
 
         public static void Safe2Value(JsonData data, string key, ref string val)
         {
-            if (data.Contains(key))
+            if (data.ContainsKey(key))
             {
                 val = (string) data[key];
             }
@@ -115,7 +115,7 @@ namespace PrireLor.Common
 
         public static void Safe2Value(JsonData data, string key, ref double val)
         {
-            if (data.Contains(key))
+            if (data.ContainsKey(key))
             {
                 val = (double) data[key];
             }
@@ -123,7 +123,7 @@ namespace PrireLor.Common
 
         public static void Safe2Value<T>(JsonData data, string key, ref T val) where T : IToConfig, new()
         {
-            if (data.Contains(key))
+            if (data.ContainsKey(key))
             {
                 val = new T();
                 // The whole data object is passed on, not data[key].
@@ -136,7 +136,7 @@ namespace PrireLor.Common
             // With a null key, data itself is read as the array.
             if (key != null)
             {
-                if (data.Contains(key))
+                if (data.ContainsKey(key))
                 {
                     data = data[key];
                 }
@@ -161,7 +161,7 @@ namespace PrireLor.Common
         {
             if (key != null)
             {
-                if (data.Contains(key))
+                if (data.ContainsKey(key))
                 {
                     data = data[key];
                 }

@@ -3,10 +3,10 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.IO.Compression;
-using CSProtocol;
 using Google.Protobuf;
+using Pelvevan.DataNet;
+using PrireLor.Common;
 using PrireLor.Net;
-using XNetwork;
 
 namespace PrireLor.Net
 {
@@ -25,6 +25,28 @@ namespace PrireLor.Net
         {
             m_service = new TService();
             m_messageDispatch = new MessageDispatchCenter();
+        }
+
+        string m_dataUrl;
+        WebChannel m_webChannel;
+
+        /// <summary>
+        /// A manager that also posts stats messages to url; the STATS_URL setting replaces it.
+        /// </summary>
+        public NetMgr(string url) : this()
+        {
+            m_dataUrl = Environment.GetEnvironmentVariable("STATS_URL") ?? url;
+            m_webChannel = new WebChannel();
+        }
+
+        /// <summary>
+        /// Posts the message's bytes to the stats url without waiting for a reply.
+        /// </summary>
+        public void Send(DataBase message)
+        {
+            byte[] data;
+            message.ToData(out data);
+            m_webChannel.Send(m_dataUrl, data, null);
         }
 
         /// <summary>
@@ -136,6 +158,8 @@ namespace PrireLor.Net
             if (m_service != null) {
                 m_service.Update();
             }
+            if (m_webChannel != null)
+                m_webChannel.OnUpdate();
             foreach (var item in m_sessions) {
                 if (item.Value != null)
                     item.Value.OnUpdate();

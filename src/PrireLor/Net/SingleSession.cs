@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net;
 using UnityEngine;
 using PrireLor.Protocol;
-using PrireLor.Http;
 
 namespace PrireLor.Net
 {

@@ -1,0 +1,59 @@
+using Pelvevan.Core;
+using UnityEngine;
+
+namespace Pelvevan.Main
+{
+    /// <summary>
+    /// Runs one module at a time: each lives in its root prefab Assets/Games/key/key.prefab.
+    /// </summary>
+    public class GameCenter
+    {
+        public const string ModulePath = "Assets/Games/{0}/{0}.prefab";
+
+        public XAsset.Assets Assets { get; private set; }
+
+        private GameObject current;
+
+        public GameCenter()
+        {
+            Assets = new XAsset.Assets();
+        }
+
+        /// <summary>
+        /// Ends the running module (its OnClearData, then its object is destroyed) and starts the
+        /// named one. Its GameMainC is in the DataCenter under its Key before its OnInte runs.
+        /// </summary>
+        public void SwitchGame(string key)
+        {
+            if (current != null)
+            {
+                GameMainC running = current.GetComponent<GameMainC>();
+                if (running != null)
+                {
+                    running.ClearData();
+                    FenraTra.Instance.DataCenter.Remove(running.Key);
+                }
+                Object.Destroy(current);
+                current = null;
+            }
+            GameObject prefab = Assets.Load<GameObject>(string.Format(ModulePath, key)).asset as GameObject;
+            if (prefab == null)
+            {
+                XDebug.LogError("Module not found: " + key);
+                return;
+            }
+            current = Object.Instantiate(prefab);
+            current.name = key;
+            GameMainC main = current.GetComponent<GameMainC>();
+            if (main != null)
+            {
+                FenraTra.Instance.DataCenter.Set(main.Key, main);
+                main.Inte();
+            }
+        }
+
+        public void OnUpdate()
+        {
+        }
+    }
+}

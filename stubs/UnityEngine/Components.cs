@@ -1,0 +1,342 @@
+// Stand-in for Unity's built-in components and assets that the project touches: camera, physics
+// bodies and colliders (they keep their values; no collision is ever detected), animator (keeps its
+// parameters, plays nothing), audio (silent), renderers, lights and textures (nothing is drawn).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public static Camera main => FindObjectOfType<Camera>();
+        public float fieldOfView { get; set; } = 60f;
+        public float orthographicSize { get; set; } = 5f;
+        public bool orthographic { get; set; }
+        public Color backgroundColor { get; set; }
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public int cullingMask { get; set; } = -1;
+        public float depth { get; set; }
+        /// <summary>A pinhole projection onto a Screen.width x Screen.height image.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = transform.InverseTransformPoint(p);
+            float f = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            if (orthographic) return new Vector3(v.x / orthographicSize * Screen.height / 2f + Screen.width / 2f, v.y / orthographicSize * Screen.height / 2f + Screen.height / 2f, v.z);
+            float z = Math.Abs(v.z) < 1e-5f ? 1e-5f : v.z;
+            return new Vector3(v.x * f / z + Screen.width / 2f, v.y * f / z + Screen.height / 2f, v.z);
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 s)
+        {
+            if (orthographic) return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) * 2f * orthographicSize / Screen.height, (s.y - Screen.height / 2f) * 2f * orthographicSize / Screen.height, s.z));
+            float f = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) * s.z / f, (s.y - Screen.height / 2f) * s.z / f, s.z));
+        }
+        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
+        public Ray ScreenPointToRay(Vector3 s)
+        {
+            var far = ScreenToWorldPoint(new Vector3(s.x, s.y, 1f));
+            return new Ray(transform.position, far - transform.position);
+        }
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 o, Vector3 d) { origin = o; direction = d.normalized; }
+        public Vector3 GetPoint(float d) => origin + direction * d;
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point, normal;
+        public float distance;
+        public Collider collider;
+        public Transform transform => collider != null ? collider.transform : null;
+        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
+    }
+
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask m) => m.value;
+        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+        public static int NameToLayer(string n) => Math.Abs(n.GetHashCode()) % 32;
+        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) m |= 1 << NameToLayer(n); return m; }
+    }
+
+    /// <summary>The physics engine is not rebuilt: a raycast never hits.</summary>
+    public static class Physics
+    {
+        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = -1) { hit = default; return false; }
+        public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = -1) { hit = default; return false; }
+        public static bool Raycast(Vector3 o, Vector3 d, float maxDistance = float.PositiveInfinity, int mask = -1) => false;
+        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int mask = -1) => false;
+        public static Collider[] OverlapSphere(Vector3 p, float r, int mask = -1) => new Collider[0];
+    }
+
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum RigidbodyConstraints { None = 0, FreezePositionY = 4, FreezeRotation = 112, FreezeAll = 126 }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public RigidbodyConstraints constraints { get; set; }
+        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+        /// <summary>Forces change the velocity at once as an impulse would; nothing integrates it.</summary>
+        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+        {
+            velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? f : f / mass;
+        }
+        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
+        public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { }
+        public void MovePosition(Vector3 p) => transform.position = p;
+        public void MoveRotation(Quaternion q) => transform.rotation = q;
+        public void Sleep() { velocity = Vector3.zero; }
+        public void WakeUp() { }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+    }
+    public class BoxCollider : Collider { public Vector3 size { get; set; } = Vector3.one; public Vector3 center { get; set; } }
+    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; public Vector3 center { get; set; } }
+    public class CapsuleCollider : Collider { public float radius { get; set; } = 0.5f; public float height { get; set; } = 2f; }
+    public class MeshCollider : Collider { }
+
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 c, Vector3 s) { center = c; size = s; }
+        public Vector3 extents => size / 2f;
+        public Vector3 min => center - extents;
+        public Vector3 max => center + extents;
+        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point, normal;
+    }
+
+    /// <summary>What the engine hands OnCollisionEnter; the host or a test builds it.</summary>
+    public class Collision
+    {
+        public Collider collider;
+        public ContactPoint[] contacts = new ContactPoint[0];
+        public Vector3 relativeVelocity;
+        public GameObject gameObject => collider != null ? collider.gameObject : null;
+        public Transform transform => collider != null ? collider.transform : null;
+        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
+        public ContactPoint GetContact(int i) => contacts[i];
+        public int contactCount => contacts.Length;
+    }
+
+    public class HingeJoint : Component
+    {
+        public Rigidbody connectedBody { get; set; }
+        public Vector3 anchor { get; set; }
+        public Vector3 connectedAnchor { get; set; }
+        public Vector3 axis { get; set; }
+        public bool autoConfigureConnectedAnchor { get; set; } = true;
+        public bool useSpring { get; set; }
+        public JointSpring spring { get; set; }
+    }
+    public struct JointSpring { public float spring, damper, targetPosition; }
+
+    /// <summary>Keeps its parameters; no animation is played.</summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed { get; set; } = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public string lastPlayed { get; private set; }
+        public void SetTrigger(string n) { parameters[n] = true; lastPlayed = n; }
+        public void ResetTrigger(string n) => parameters[n] = false;
+        public void SetBool(string n, bool v) => parameters[n] = v;
+        public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
+        public void SetFloat(string n, float v) => parameters[n] = v;
+        public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0f;
+        public void SetInteger(string n, int v) => parameters[n] = v;
+        public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
+        public void Play(string state, int layer = -1, float normalizedTime = 0f) => lastPlayed = state;
+        public void CrossFade(string state, float t, int layer = -1) => lastPlayed = state;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo(lastPlayed);
+    }
+    public class RuntimeAnimatorController : Object { }
+    public struct AnimatorStateInfo
+    {
+        readonly string state;
+        internal AnimatorStateInfo(string s) { state = s; }
+        public bool IsName(string n) => state == n;
+        public float normalizedTime => 0f;
+        public float length => 0f;
+    }
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public class AnimationCurve
+    {
+        public Keyframe[] keys = new Keyframe[0];
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
+        public float Evaluate(float t)
+        {
+            if (keys.Length == 0) return 0f;
+            if (t <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (t <= keys[i].time) return Mathf.Lerp(keys[i - 1].value, keys[i].value, Mathf.InverseLerp(keys[i - 1].time, keys[i].time, t));
+            return keys[keys.Length - 1].value;
+        }
+    }
+    [Serializable]
+    public struct Keyframe { public float time, value; public Keyframe(float t, float v) { time = t; value = v; } }
+
+    /// <summary>Silent: keeps what it is told to play.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; }
+        public float pitch { get; set; } = 1f;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = clip != null;
+        public void Stop() => isPlaying = false;
+        public void Pause() => isPlaying = false;
+        public void PlayOneShot(AudioClip c, float v = 1f) { }
+    }
+    public class AudioClip : Object { public float length => 0f; }
+
+    public class Texture : Object { public int width { get; set; } = 2; public int height { get; set; } = 2; }
+    public enum TextureFormat { RGBA32, RGB24, ARGB32 }
+    public class Texture2D : Texture
+    {
+        public Texture2D(int w, int h) { width = w; height = h; }
+        public Texture2D(int w, int h, TextureFormat f, bool mip) : this(w, h) { }
+        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+        public void Apply() { }
+        public void SetPixel(int x, int y, Color c) { }
+        public Color GetPixel(int x, int y) => Color.white;
+        public Color GetPixelBilinear(float u, float v) => Color.white;
+        public void Resize(int w, int h) { width = w; height = h; }
+        public byte[] EncodeToPNG() => new byte[0];
+        public byte[] EncodeToJPG() => new byte[0];
+    }
+    public class RenderTexture : Texture { }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; set; } = new Texture2D(2, 2);
+        public Rect rect { get; set; } = new Rect(0, 0, 2, 2);
+        public Rect textureRect => rect;
+        public Vector2 pivot { get; set; }
+        public Vector4 border { get; set; }
+        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0));
+        public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, rect = r, pivot = pivot };
+    }
+
+    public class Shader : Object { public static Shader Find(string n) => new Shader { name = n }; }
+    public class Material : Object
+    {
+        public Material() { }
+        public Material(Shader s) { shader = s; }
+        public Material(Material m) { shader = m.shader; color = m.color; mainTexture = m.mainTexture; }
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+        public int renderQueue { get; set; }
+        public void SetColor(string n, Color c) { if (n == "_Color") color = c; }
+        public Color GetColor(string n) => color;
+        public void SetFloat(string n, float v) { }
+        public void SetTexture(string n, Texture t) => mainTexture = t;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public Material material { get; set; } = new Material();
+        public Material sharedMaterial { get => material; set => material = value; }
+        public Material[] materials { get; set; } = new Material[0];
+        public Material[] sharedMaterials { get => materials; set => materials = value; }
+        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+        public int sortingOrder { get; set; }
+    }
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
+    public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get; set; } }
+    public class Mesh : Object { }
+
+    public class LineRenderer : Renderer
+    {
+        Vector3[] points = new Vector3[0];
+        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+        public Color startColor { get; set; } = Color.white;
+        public Color endColor { get; set; } = Color.white;
+        public bool useWorldSpace { get; set; } = true;
+        public void SetPosition(int i, Vector3 p) => points[i] = p;
+        public Vector3 GetPosition(int i) => points[i];
+        public void SetPositions(Vector3[] ps) { points = (Vector3[])ps.Clone(); }
+        public void SetVertexCount(int n) => positionCount = n;
+    }
+    public class TrailRenderer : Renderer { public float time { get; set; } public void Clear() { } }
+
+    public enum LightType { Spot, Directional, Point }
+    public class Light : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+        public LightType type { get; set; } = LightType.Directional;
+    }
+
+    public static class RenderSettings
+    {
+        public static Color fogColor { get; set; } = Color.gray;
+        public static bool fog { get; set; }
+        public static Color ambientLight { get; set; } = Color.gray;
+    }
+
+    public static class Handheld
+    {
+        public static int vibrations { get; private set; }
+        public static void Vibrate() => vibrations++;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+        public void Clear() { }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene { public string name { get; set; } public int buildIndex { get; set; } }
+    public enum LoadSceneMode { Single, Additive }
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() => new Scene { name = "Main" };
+    }
+}

@@ -1,0 +1,259 @@
+// Stand-in for the Unity engine's object model: Object (with Unity's null rule for destroyed objects),
+// GameObject, Component, Behaviour, MonoBehaviour (messages found by name, coroutines, Invoke) and ScriptableObject.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        readonly int id = ++nextId;
+        internal bool destroyed;
+        string objName = "";
+
+        public virtual string name { get => objName; set => objName = value; }
+        public int GetInstanceID() => id;
+        public override string ToString() => $"{name} ({GetType().Name})";
+        public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
+        public override int GetHashCode() => id;
+
+        static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = Dead(a), bn = Dead(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !Dead(o);
+
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t)
+        {
+            if (Dead(obj)) return;
+            Engine.ScheduleDestroy(obj, t);
+        }
+        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Engine.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object obj) { }
+
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, false, (position, rotation));
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, (position, rotation));
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null);
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static Object FindObjectOfType(Type t) => Engine.LiveComponents().FirstOrDefault(c => t.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.LiveComponents().OfType<T>().Where(c => (c as Component).gameObject.activeInHierarchy).ToArray();
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelf_ = true;
+        /// <summary>True for a loaded prefab asset: it is a template and receives no messages.</summary>
+        internal bool isAsset;
+        Transform tr;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] types)
+        {
+            this.name = name;
+            isAsset = Engine.BuildingAsset;
+            tr = new Transform();
+            Attach(tr);
+            Engine.Register(this);
+            foreach (var t in types) AddComponent(t);
+        }
+
+        internal void Attach(Component c)
+        {
+            c.go = this;
+            components.Add(c);
+        }
+
+        public Transform transform => tr;
+        public GameObject gameObject => this;
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool CompareTag(string t) => tag == t;
+        public bool activeSelf => activeSelf_;
+        public bool activeInHierarchy => !destroyed && activeSelf_ && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
+        public bool isStatic { get; set; }
+        public GameObject scene => null;
+
+        public void SetActive(bool value)
+        {
+            if (activeSelf_ == value) return;
+            var before = tr.SelfAndDescendants().Select(t => (t.gameObject, t.gameObject.activeInHierarchy)).ToList();
+            activeSelf_ = value;
+            foreach (var (g, was) in before)
+            {
+                bool now = g.activeInHierarchy;
+                if (was == now) continue;
+                if (now) Engine.Activate(g);
+                else Engine.Deactivate(g);
+            }
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type t)
+        {
+            if (t == typeof(RectTransform) || t == typeof(Transform))
+            {
+                if (t == typeof(RectTransform) && !(tr is RectTransform)) ReplaceTransform(new RectTransform());
+                return tr;
+            }
+            var c = (Component)Activator.CreateInstance(t, true);
+            Attach(c);
+            foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var req in new[] { rc.m_Type0, rc.m_Type1 })
+                    if (req != null && GetComponent(req) == null) AddComponent(req);
+            if (!Engine.BuildingAsset && !isAsset) Engine.ComponentAdded(c);
+            return c;
+        }
+
+        internal void ReplaceTransform(Transform n)
+        {
+            var old = tr;
+            n.CopyFrom(old);
+            components[components.IndexOf(old)] = n;
+            n.go = this;
+            tr = n;
+        }
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
+        public Component GetComponent(string typeName) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == typeName);
+        public bool TryGetComponent<T>(out T c) { c = GetComponent<T>(); return c != null; }
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public Component GetComponentInChildren(Type t) => tr.SelfAndDescendants().Where(x => x.gameObject.activeInHierarchy || x.gameObject.isAsset)
+            .Select(x => x.gameObject.GetComponent(t)).FirstOrDefault(c => c != null);
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => tr.SelfAndDescendants()
+            .Where(x => includeInactive || x.gameObject.activeInHierarchy || x.gameObject.isAsset).SelectMany(x => x.gameObject.GetComponents<T>()).ToArray();
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = tr; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+            return default;
+        }
+        public T[] GetComponentsInParent<T>()
+        {
+            var l = new List<T>();
+            for (Transform t = tr; t != null; t = t.parent) l.AddRange(t.gameObject.GetComponents<T>());
+            return l.ToArray();
+        }
+
+        public void SendMessage(string method, object value = null) { foreach (var c in components.OfType<MonoBehaviour>().ToList()) Engine.Message(c, method, value); }
+        public void SendMessage(string method, object value, SendMessageOptions o) => SendMessage(method, value);
+        public void BroadcastMessage(string method, object value = null) { foreach (var t in tr.SelfAndDescendants().ToList()) t.gameObject.SendMessage(method, value); }
+
+        public static GameObject Find(string path) => Engine.FindByPath(path);
+        public static GameObject FindWithTag(string tag) => Engine.Roots().SelectMany(r => r.SelfAndDescendants()).Select(t => t.gameObject).FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Roots().SelectMany(r => r.SelfAndDescendants()).Select(t => t.gameObject).Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+    }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public class Component : Object
+    {
+        internal GameObject go;
+        public GameObject gameObject => go;
+        public Transform transform => go?.transform;
+        public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
+        public string tag { get => go.tag; set => go.tag = value; }
+        public bool CompareTag(string t) => go.tag == t;
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type t) => go.GetComponent(t);
+        public Component GetComponent(string t) => go.GetComponent(t);
+        public bool TryGetComponent<T>(out T c) => go.TryGetComponent(out c);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+        public T[] GetComponentsInParent<T>() => go.GetComponentsInParent<T>();
+        public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
+        public void BroadcastMessage(string method, object value = null) => go.BroadcastMessage(method, value);
+    }
+
+    public class Behaviour : Component
+    {
+        bool enabled_ = true;
+        internal void SetEnabledRaw(bool v) => enabled_ = v;
+        public bool enabled
+        {
+            get => enabled_;
+            set
+            {
+                if (enabled_ == value) return;
+                enabled_ = value;
+                if (go == null || !go.activeInHierarchy || go.isAsset || !(this is MonoBehaviour mb) || !mb.awoken) return;
+                if (value) Engine.Message(mb, "OnEnable");
+                else Engine.Message(mb, "OnDisable");
+            }
+        }
+        public bool isActiveAndEnabled => enabled_ && go != null && go.activeInHierarchy;
+    }
+
+    public class Coroutine : YieldInstruction
+    {
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal MonoBehaviour owner;
+        internal object waiting;
+        internal bool done;
+        internal int yieldFrame = -1;
+        internal float resumeAt;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started;
+        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal readonly List<(string method, float at, float rate)> invokes = new List<(string, float, float)>();
+
+        public bool useGUILayout { get; set; }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine { owner = this };
+            co.stack.Push(routine);
+            coroutines.Add(co);
+            Engine.StepCoroutine(co);
+            return co;
+        }
+        public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), method, 0).Invoke(this, null));
+        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (var co in coroutines.Where(c => c.stack.Contains(routine)).ToList()) StopCoroutine(co);
+        }
+        public void StopCoroutine(string method)
+        {
+            foreach (var co in coroutines.Where(c => c.stack.Count > 0 && c.stack.Last().GetType().Name.Contains("<" + method + ">")).ToList()) StopCoroutine(co);
+        }
+        public void StopAllCoroutines() { foreach (var co in coroutines) co.done = true; coroutines.Clear(); }
+
+        public void Invoke(string method, float time) => invokes.Add((method, Time.time + time, -1f));
+        public void InvokeRepeating(string method, float time, float rate) => invokes.Add((method, Time.time + time, rate));
+        public void CancelInvoke() => invokes.Clear();
+        public void CancelInvoke(string method) => invokes.RemoveAll(i => i.method == method);
+        public bool IsInvoking() => invokes.Count > 0;
+        public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
+
+        public static void print(object message) => Debug.Log(message);
+    }
+}

@@ -1,0 +1,487 @@
+// Stand-in for Unity's UI: events, the EventSystems handlers and UI components holding their state
+// (Button.onClick, Text.text, Toggle.isOn/onValueChanged, InputField, Slider, Image). Nothing is drawn;
+// a Graphic builds its vertices through OnPopulateMesh and the mesh effects when marked dirty.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 a);
+    public delegate void UnityAction<T0, T1>(T0 a, T1 b);
+
+    public abstract class UnityEventBase { }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction a) => calls.Add(a);
+        public void RemoveListener(UnityAction a) => calls.Remove(a);
+        public void RemoveAllListeners() => calls.Clear();
+        public void Invoke() { foreach (var c in calls.ToList()) c(); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> a) => calls.Add(a);
+        public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
+        public void RemoveAllListeners() => calls.Clear();
+        public void Invoke(T0 v) { foreach (var c in calls.ToList()) c(v); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        readonly List<UnityAction<T0, T1>> calls = new List<UnityAction<T0, T1>>();
+        public void AddListener(UnityAction<T0, T1> a) => calls.Add(a);
+        public void RemoveListener(UnityAction<T0, T1> a) => calls.Remove(a);
+        public void RemoveAllListeners() => calls.Clear();
+        public void Invoke(T0 a, T1 b) { foreach (var c in calls.ToList()) c(a, b); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake() { }
+        protected virtual void OnEnable() { }
+        protected virtual void Start() { }
+        protected virtual void OnDisable() { }
+        protected virtual void OnDestroy() { }
+        protected virtual void OnRectTransformDimensionsChange() { }
+        protected virtual void OnValidate() { }
+        public virtual bool IsActive() => isActiveAndEnabled;
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+        public GameObject currentSelectedGameObject { get; private set; }
+        public void SetSelectedGameObject(GameObject g) => currentSelectedGameObject = g;
+        public bool IsPointerOverGameObject() => false;
+        public bool IsPointerOverGameObject(int id) => false;
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem es) { }
+        public bool used { get; private set; }
+        public void Use() => used = true;
+        public GameObject selectedObject { get; set; }
+    }
+
+    public struct RaycastResult { public GameObject gameObject; public Vector3 worldPosition; }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public PointerEventData(EventSystem es) : base(es) { }
+        public Vector2 position { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public Vector2 delta { get; set; }
+        public int pointerId { get; set; }
+        public int clickCount { get; set; } = 1;
+        public InputButton button { get; set; }
+        public GameObject pointerPress { get; set; }
+        public GameObject pointerEnter { get; set; }
+        public GameObject pointerDrag { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerPressRaycast { get; set; }
+        public Camera pressEventCamera => null;
+        public Camera enterEventCamera => null;
+        public bool dragging { get; set; }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
+
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    {
+        [Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+        public List<Entry> triggers = new List<Entry>();
+        void Run(EventTriggerType t, BaseEventData e) { foreach (var en in triggers.ToList()) if (en.eventID == t) en.callback.Invoke(e); }
+        public void OnPointerClick(PointerEventData e) => Run(EventTriggerType.PointerClick, e);
+        public void OnPointerDown(PointerEventData e) => Run(EventTriggerType.PointerDown, e);
+        public void OnPointerUp(PointerEventData e) => Run(EventTriggerType.PointerUp, e);
+        public void OnBeginDrag(PointerEventData e) => Run(EventTriggerType.BeginDrag, e);
+        public void OnDrag(PointerEventData e) => Run(EventTriggerType.Drag, e);
+        public void OnEndDrag(PointerEventData e) => Run(EventTriggerType.EndDrag, e);
+    }
+
+    /// <summary>Delivers a pointer event to the handlers on an object, as the event system would after a raycast.</summary>
+    public static class ExecuteEvents
+    {
+        public static bool Execute<T>(GameObject target, PointerEventData data, Action<T, PointerEventData> call) where T : IEventSystemHandler
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            var handlers = target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled).ToList();
+            foreach (var h in handlers) call(h, data);
+            return handlers.Count > 0;
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public int sortingOrder { get; set; }
+        public bool overrideSorting { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+        public Canvas rootCanvas { get { Canvas c = this; for (var t = transform.parent; t != null; t = t.parent) { var p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
+    }
+    public class CanvasRenderer : Component { public void SetAlpha(float a) { } }
+    public class CanvasGroup : Component { public float alpha { get; set; } = 1f; public bool interactable { get; set; } = true; public bool blocksRaycasts { get; set; } = true; }
+
+    public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>Screen point to the rect's local point, taking the rect's world position as its screen position (overlay canvas).</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            Vector3 p = cam != null ? cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z - cam.transform.position.z)) : (Vector3)screenPoint;
+            localPoint = rect.InverseTransformPoint(p);
+            return true;
+        }
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam = null)
+        {
+            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var lp);
+            return rect.rect.Contains(lp);
+        }
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 p) => cam != null ? (Vector2)cam.WorldToScreenPoint(p) : (Vector2)p;
+    }
+}
+
+namespace UnityEngine.Sprites
+{
+    public static class DataUtility
+    {
+        /// <summary>The sprite's rect in its texture's UV space.</summary>
+        public static Vector4 GetOuterUV(Sprite s)
+        {
+            var t = s.texture; float w = t != null ? t.width : 1, h = t != null ? t.height : 1;
+            var r = s.textureRect;
+            return new Vector4(r.x / w, r.y / h, r.xMax / w, r.yMax / h);
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public struct UIVertex
+    {
+        public Vector3 position, normal;
+        public Color32 color;
+        public Vector2 uv0, uv1;
+        public static UIVertex simpleVert => new UIVertex { color = Color.white };
+    }
+
+    public class VertexHelper : IDisposable
+    {
+        internal readonly List<UIVertex> verts = new List<UIVertex>();
+        internal readonly List<int> indices = new List<int>();
+        public int currentVertCount => verts.Count;
+        public int currentIndexCount => indices.Count;
+        public void Clear() { verts.Clear(); indices.Clear(); }
+        public void AddVert(UIVertex v) => verts.Add(v);
+        public void AddVert(Vector3 p, Color32 c, Vector2 uv) => verts.Add(new UIVertex { position = p, color = c, uv0 = uv });
+        public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
+        public void PopulateUIVertex(ref UIVertex v, int i) => v = verts[i];
+        public void SetUIVertex(UIVertex v, int i) => verts[i] = v;
+        public void GetUIVertexStream(List<UIVertex> s) { s.Clear(); s.AddRange(indices.Select(i => verts[i])); }
+        public void Dispose() { }
+    }
+
+    public interface IMeshModifier { void ModifyMesh(VertexHelper vh); }
+
+    public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
+    {
+        Graphic graphic_;
+        protected Graphic graphic => graphic_ ??= GetComponent<Graphic>();
+        public abstract void ModifyMesh(VertexHelper vh);
+        protected override void OnEnable() { graphic?.SetVerticesDirty(); }
+        protected override void OnDisable() { graphic?.SetVerticesDirty(); }
+    }
+
+    public class Graphic : UIBehaviour
+    {
+        [SerializeField] protected Color m_Color = Color.white;
+        [SerializeField] protected Material m_Material;
+        [SerializeField] bool m_RaycastTarget = true;
+        protected bool useLegacyMeshGeneration { get; set; } = true;
+        public virtual Color color { get => m_Color; set { m_Color = value; SetVerticesDirty(); } }
+        public virtual Material material { get => m_Material; set => m_Material = value; }
+        public bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
+        public RectTransform rectTransform => transform as RectTransform ?? (RectTransform)gameObject.AddComponent<RectTransform>();
+        public Canvas canvas => GetComponentInParent<Canvas>();
+        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>();
+        public virtual Texture mainTexture => null;
+        /// <summary>The vertices of the last rebuild.</summary>
+        public VertexHelper mesh { get; } = new VertexHelper();
+        public virtual void SetVerticesDirty()
+        {
+            if (gameObject == null) return;
+            OnPopulateMesh(mesh);
+            foreach (var m in GetComponents<IMeshModifier>())
+                if (!(m is Behaviour b) || b.isActiveAndEnabled) m.ModifyMesh(mesh);
+        }
+        public virtual void SetAllDirty() => SetVerticesDirty();
+        public virtual void SetMaterialDirty() { }
+        public virtual void SetNativeSize() { }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
+        public void CrossFadeColor(Color c, float d, bool i, bool a) => color = c;
+        protected virtual void OnPopulateMesh(VertexHelper vh)
+        {
+            vh.Clear();
+            var r = rectTransform.rect;
+            vh.AddVert(new Vector3(r.xMin, r.yMin), color, new Vector2(0, 0));
+            vh.AddVert(new Vector3(r.xMin, r.yMax), color, new Vector2(0, 1));
+            vh.AddVert(new Vector3(r.xMax, r.yMax), color, new Vector2(1, 1));
+            vh.AddVert(new Vector3(r.xMax, r.yMin), color, new Vector2(1, 0));
+            vh.AddTriangle(0, 1, 2); vh.AddTriangle(2, 3, 0);
+        }
+    }
+
+    public class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] Sprite m_OverrideSprite;
+        [SerializeField] float m_FillAmount = 1f;
+        [SerializeField] Type m_Type;
+        public Sprite sprite { get => m_Sprite; set { m_Sprite = value; SetVerticesDirty(); } }
+        public Sprite overrideSprite { get => m_OverrideSprite ?? m_Sprite; set => m_OverrideSprite = value; }
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
+        public Type type { get => m_Type; set => m_Type = value; }
+        public FillMethod fillMethod { get; set; }
+        public int fillOrigin { get; set; }
+        public bool fillClockwise { get; set; }
+        public bool preserveAspect { get; set; }
+        public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] Texture m_Texture;
+        public Texture texture { get => m_Texture; set => m_Texture = value; }
+        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
+        public override Texture mainTexture => m_Texture;
+    }
+
+    public class Font : Object { }
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] protected string m_Text = "";
+        public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
+        public Font font { get; set; }
+        public int fontSize { get; set; } = 14;
+        public TextAnchor alignment { get; set; }
+        public bool supportRichText { get; set; } = true;
+        public float preferredWidth => m_Text.Length * fontSize * 0.6f;
+    }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        [SerializeField] bool m_Interactable = true;
+        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+        public Graphic targetGraphic { get; set; }
+        public Transition transition { get; set; }
+        public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
+        public bool IsInteractable() => m_Interactable;
+        public virtual void OnPointerDown(PointerEventData e) { }
+        public virtual void OnPointerUp(PointerEventData e) { }
+        public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        readonly ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick => m_OnClick;
+        public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && interactable) m_OnClick.Invoke(); }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        readonly List<Toggle> toggles = new List<Toggle>();
+        public bool allowSwitchOff { get; set; }
+        internal void Register(Toggle t) { if (!toggles.Contains(t)) toggles.Add(t); }
+        internal void Unregister(Toggle t) => toggles.Remove(t);
+        public void NotifyToggleOn(Toggle on) { foreach (var t in toggles.ToList()) if (t != on) t.isOn = false; }
+        public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
+        public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
+        public void SetAllTogglesOff(bool sendCallback = true) { foreach (var t in toggles.ToList()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        readonly ToggleEvent m_OnValueChanged = new ToggleEvent();
+        [SerializeField] bool m_IsOn;
+        [SerializeField] ToggleGroup m_Group;
+        public Graphic graphic;
+        public ToggleEvent onValueChanged => m_OnValueChanged;
+        public ToggleGroup group
+        {
+            get => m_Group;
+            set { m_Group?.Unregister(this); m_Group = value; if (value != null) { value.Register(this); if (m_IsOn) value.NotifyToggleOn(this); } }
+        }
+        protected override void OnEnable() { m_Group?.Register(this); }
+        public bool isOn { get => m_IsOn; set => Set(value, true); }
+        public void SetIsOnWithoutNotify(bool v) => Set(v, false);
+        void Set(bool v, bool notify)
+        {
+            if (m_IsOn == v) return;
+            if (!v && m_Group != null && !m_Group.allowSwitchOff && m_Group.ActiveToggles().All(t => t == this) && IsActive()) return;
+            m_IsOn = v;
+            if (v && m_Group != null) m_Group.NotifyToggleOn(this);
+            if (graphic != null) graphic.enabled = v;
+            if (notify) m_OnValueChanged.Invoke(v);
+        }
+        public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && interactable) isOn = !isOn; }
+    }
+
+    public class Slider : Selectable
+    {
+        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        readonly SliderEvent m_OnValueChanged = new SliderEvent();
+        [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1f;
+        [SerializeField] bool m_WholeNumbers;
+        public RectTransform fillRect { get; set; }
+        public RectTransform handleRect { get; set; }
+        public Direction direction { get; set; }
+        public SliderEvent onValueChanged => m_OnValueChanged;
+        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
+        public bool wholeNumbers { get => m_WholeNumbers; set => m_WholeNumbers = value; }
+        public float value { get => m_Value; set => Set(value, true); }
+        public float normalizedValue { get => Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value); set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
+        public void SetValueWithoutNotify(float v) => Set(v, false);
+        void Set(float v, bool notify)
+        {
+            v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
+            if (m_WholeNumbers) v = Mathf.Round(v);
+            if (m_Value == v) return;
+            m_Value = v;
+            if (notify) m_OnValueChanged.Invoke(v);
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
+        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        readonly OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        readonly SubmitEvent m_OnEndEdit = new SubmitEvent();
+        [SerializeField] string m_Text = "";
+        [SerializeField] int m_CharacterLimit;
+        public Text textComponent;
+        public Graphic placeholder;
+        public OnChangeEvent onValueChanged => m_OnValueChanged;
+        public OnChangeEvent onValueChange => m_OnValueChanged;
+        public SubmitEvent onEndEdit => m_OnEndEdit;
+        public ContentType contentType { get; set; }
+        public LineType lineType { get; set; }
+        public int characterLimit { get => m_CharacterLimit; set => m_CharacterLimit = value; }
+        public bool isFocused { get; private set; }
+        public bool readOnly { get; set; }
+        public string text
+        {
+            get => m_Text;
+            set
+            {
+                string v = value ?? "";
+                if (m_CharacterLimit > 0 && v.Length > m_CharacterLimit) v = v.Substring(0, m_CharacterLimit);
+                if (m_Text == v) return;
+                m_Text = v;
+                if (textComponent != null) textComponent.text = v;
+                m_OnValueChanged.Invoke(v);
+            }
+        }
+        /// <summary>What typing and then leaving the field does.</summary>
+        public void Type(string v) { if (!interactable || readOnly) return; isFocused = true; text = v; isFocused = false; m_OnEndEdit.Invoke(m_Text); }
+        public void ActivateInputField() => isFocused = true;
+        public void DeactivateInputField() => isFocused = false;
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
+        public RectTransform content;
+        public RectTransform viewport;
+        public bool horizontal = true, vertical = true;
+        public ScrollRectEvent onValueChanged { get; } = new ScrollRectEvent();
+        Vector2 normalized = new Vector2(0, 1);
+        public Vector2 normalizedPosition { get => normalized; set { normalized = value; onValueChanged.Invoke(value); } }
+        public float verticalNormalizedPosition { get => normalized.y; set => normalizedPosition = new Vector2(normalized.x, value); }
+        public float horizontalNormalizedPosition { get => normalized.x; set => normalizedPosition = new Vector2(value, normalized.y); }
+        public Vector2 velocity { get; set; }
+        public void StopMovement() => velocity = Vector2.zero;
+    }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+        public ScaleMode uiScaleMode { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+        public ScreenMatchMode screenMatchMode { get; set; }
+        public float matchWidthOrHeight { get; set; }
+    }
+
+    public class RectOffset { public int left, right, top, bottom; }
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        public RectOffset padding { get; set; } = new RectOffset();
+        public TextAnchor childAlignment { get; set; }
+    }
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+        public Vector2 spacing { get; set; }
+        public Constraint constraint { get; set; }
+        public int constraintCount { get; set; } = 2;
+    }
+    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class ContentSizeFitter : UIBehaviour { }
+    public class Mask : UIBehaviour { }
+    public class Outline : BaseMeshEffect { public override void ModifyMesh(VertexHelper vh) { } }
+    public static class LayoutRebuilder { public static void ForceRebuildLayoutImmediate(RectTransform r) { } }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Pelvevan.DataNet;
+using Pelvevan.Main;
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh player for each test: the engine is reset, saved data lives in a new folder, and the
+/// stats URL points at a listener on this machine that keeps each message it receives.
+/// </summary>
+public class Player : IDisposable
+{
+    public readonly List<DataBase> Stats = new List<DataBase>();
+    readonly HttpListener listener = new HttpListener();
+    readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
+
+    public Player()
+    {
+        Engine.Reset();
+        DG.Tweening.DOTween.Clear();
+        Mintegral.TestReset();
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        PlayerPrefs.Reload();
+        int port = FreePort();
+        Environment.SetEnvironmentVariable("STATS_URL", $"http://127.0.0.1:{port}/GameStatic.asmx/GameStaticData");
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        new Thread(Listen) { IsBackground = true }.Start();
+    }
+
+    public static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    void Listen()
+    {
+        try
+        {
+            while (true)
+            {
+                var ctx = listener.GetContext();
+                var ms = new MemoryStream();
+                ctx.Request.InputStream.CopyTo(ms);
+                byte[] body = ms.ToArray();
+                var type = typeof(DataBase).Assembly.GetTypes().Find(body[0], body[1]);
+                var msg = (DataBase)Activator.CreateInstance(type);
+                msg.FromData(body);
+                lock (Stats) Stats.Add(msg);
+                ctx.Response.Close();
+            }
+        }
+        catch (HttpListenerException) { }
+        catch (ObjectDisposedException) { }
+    }
+
+    /// <summary>Starts the app as the host does: FenraTra on a GameObject, then its first frame.</summary>
+    public FenraTra Start()
+    {
+        var app = new GameObject("FenraTra").AddComponent<FenraTra>();
+        Engine.Step();
+        return app;
+    }
+
+    /// <summary>The stats messages received so far, once the requests on their way have arrived.</summary>
+    public List<DataBase> Received()
+    {
+        UnityWebRequest.WaitPending(5000);
+        Thread.Sleep(50);
+        lock (Stats) return new List<DataBase>(Stats);
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        listener.Close();
+        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+    }
+}
+
+static class MessageTypes
+{
+    public static Type Find(this Type[] types, byte main, byte sub) =>
+        Array.Find(types, t => t.GetCustomAttributes(typeof(MessageIDAttribute), false) is MessageIDAttribute[] a && a.Length == 1 && a[0].MainID == main && a[0].SubID == sub);
+}
