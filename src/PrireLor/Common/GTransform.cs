@@ -2,14 +2,14 @@ using UnityEngine;
 
 namespace PrireLor.Common
 {
-    public class GTransform
+    public static class GTransform
     {
-        public static Vector3 World2ScreenPos(Vector3 pos, Camera cam)
+        public static Vector3 World2ScreenPos(this Vector3 pos, Camera cam)
         {
             return cam.WorldToScreenPoint(pos);
         }
 
-        public static Vector3 Screen2WorldPos(Vector3 pos, Camera cam)
+        public static Vector3 Screen2WorldPos(this Vector3 pos, Camera cam)
         {
             return cam.ScreenToWorldPoint(pos);
         }
