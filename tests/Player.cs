@@ -22,6 +22,20 @@ public class Player : IDisposable
     readonly HttpListener listener = new HttpListener();
     readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
 
+    /// <summary>The game server stand-in, on this machine, for every test; GameInfo reads its address once.</summary>
+    public static readonly int GamePort = FreePort(), GatewayPort = FreePort();
+
+    static Player()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_IP", "127.0.0.1");
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", GamePort.ToString());
+        // The context runs work posted from its owning thread at once. Tests and sockets run on
+        // pool threads, so it is owned by a thread of its own that never runs either.
+        var owned = new ManualResetEventSlim();
+        new Thread(() => { _ = PrireLor.Net.OneThreadSynchronizationContext.Instance; owned.Set(); Thread.Sleep(Timeout.Infinite); }) { IsBackground = true }.Start();
+        owned.Wait();
+    }
+
     public Player()
     {
         Engine.Reset();

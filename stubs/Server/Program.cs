@@ -1,17 +1,23 @@
-// Stand-in for the game's servers, on this machine only: the stats server receives the stats
-// POSTs at STATS_URL and prints each message decoded (ids and fields).
+// Stand-in for the game's servers, on this machine only (see README.md): the stats server prints
+// each stats POST decoded, the game server answers the game's TCP sessions.
 using System;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Threading;
 using Pelvevan.DataNet;
 
-static class Program
+public static class Program
 {
-    static int Main()
+    public static int Main()
     {
         string url = Environment.GetEnvironmentVariable("STATS_URL") ?? "http://127.0.0.1:8091/GameStatic.asmx/GameStaticData";
+        var ip = IPAddress.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_IP") ?? "127.0.0.1");
+        int port = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "9000");
+        int gateway = int.Parse(Environment.GetEnvironmentVariable("GAME_GATEWAY_PORT") ?? (port + 1).ToString());
+        new GameServer(ip, port, gateway, Console.WriteLine).Start();
+        Console.WriteLine($"game server on {ip}:{port}, gateway on {ip}:{gateway}");
         var uri = new Uri(url);
         var listener = new HttpListener();
         listener.Prefixes.Add($"http://{uri.Host}:{uri.Port}/");

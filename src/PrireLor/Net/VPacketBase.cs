@@ -106,6 +106,14 @@ namespace PrireLor.Net
             arrcData[AOffset] = (byte) ((d >> 24) & 0xff);
         }
 
+        protected void DataPacket(Single d) {
+            DataPacket(BitConverter.SingleToInt32Bits(d));
+        }
+
+        protected void DataPacket(Double d) {
+            DataPacket(BitConverter.DoubleToInt64Bits(d));
+        }
+
         protected void DataPacket(Int64 d) {
             arrcData[AOffset] = (byte) ((d >> 0) & 0xffL);
             arrcData[AOffset] = (byte) ((d >> 8) & 0xffL);
