@@ -94,7 +94,7 @@ public class UIFireRidesDie : UIFRBase
     void CanRecive(PrireLor.AD.ADBase.Result result)
     {
         // Success resumes the run in view 3. Any other result goes to view 2, as start over does.
-        if (result == PrireLor.AD.ADBase.Result.Succeeded)
+        if (result == PrireLor.AD.ADBase.Result.Success)
         {
             fireRidesGameMgr.fireSphere.ResetGame();
             fireRidesGameMgr.ChangeView(3);

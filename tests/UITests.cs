@@ -26,7 +26,7 @@ public class UITests
         Assert.True(first == null);
         Assert.NotSame(first, second);
         Assert.Single(Object.FindObjectsOfType<GameMainLogin>());
-        Assert.Single(Engine.Roots().Where(r => r.name == "UIRoot"));
+        Assert.Single(Engine.Roots(), r => r.name == "UIRoot");
     }
 
     [Fact]

@@ -306,21 +306,21 @@ namespace MiniShuttlecock
         {
             if (OnAdvertisingType == 0)
             {
-                if (obj == ADBase.Result.Finish)
+                if (obj == ADBase.Result.Success)
                 {
-                    // Tripled only on Finish; any result still returns to the hall.
+                    // Tripled only on Success; any result still returns to the hall.
                     GameData.curAddGold = GameData.curAddGold * 3;
                 }
                 SetGameState(EGameState.Hall);
             }
             else if (OnAdvertisingType == 1)
             {
-                if (obj == ADBase.Result.Finish)
+                if (obj == ADBase.Result.Success)
                 {
                     OnRevive();
                 }
             }
-            if (obj == ADBase.Result.Finish)
+            if (obj == ADBase.Result.Success)
             {
                 SuccessOnPlayOver?.Invoke();
             }

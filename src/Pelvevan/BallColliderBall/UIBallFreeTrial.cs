@@ -55,7 +55,7 @@ namespace Pelvevan.BallColliderBall
         void CanRecive(ADBase.Result result)
         {
             // Only a completed view grants the trial. Any other result leaves the window open.
-            if (result == ADBase.Result.Completed)
+            if (result == ADBase.Result.Success)
             {
                 var mgr = ballGameManage.playerPrefsManage;
                 ballGameManage.adCoolingTime = System.DateTime.Now;

@@ -25,7 +25,11 @@ public class ADAppWall_Mintegral : ADAppWall
 
     public override void OnUnLoad()
     {
-        MintegralConfig.ADStruct temp = mgr.m_config.InterstitialInfo.Find(a => { return a.adUnitId == adUnitId; });
+        MintegralConfig.ADStruct temp = mgr.m_config.AppWallInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (temp != null)
+        {
+            temp.used = false;
+        }
     }
 
     public override void OnUpdate()

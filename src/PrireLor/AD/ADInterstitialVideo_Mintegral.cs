@@ -47,7 +47,10 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
         loadstate = 2;
         // A Play that came in while loading is carried out now.
         if (playstate == 1)
+        {
+            playstate = 0;
             Play();
+        }
     }
 
     private void onInterstitialVideoDismissedEvent(string obj)

@@ -48,7 +48,10 @@ public class ADInterstitial_Mintegral : ADInterstitial
         loadstate = 2;
         // A Play that came in while loading is carried out now.
         if (playstate == 1)
+        {
+            playstate = 0;
             Play();
+        }
     }
 
     private void onInterstitialDismissedEvent()

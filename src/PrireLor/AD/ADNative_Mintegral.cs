@@ -63,7 +63,10 @@ public class ADNative_Mintegral : ADNative
         campaign = wrapper.objects[0];
         loadstate = 2;
         if (playstate == 1)
+        {
+            playstate = 0;
             Play();
+        }
     }
 
     public override void OnUnLoad()

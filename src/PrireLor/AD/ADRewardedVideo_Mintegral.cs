@@ -79,7 +79,10 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
         loadstate = 2;
         // A Play that arrived while loading is carried out now.
         if (playstate == 1)
+        {
+            playstate = 0;
             Play();
+        }
     }
 
     void DalayLoad(float time)

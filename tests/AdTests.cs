@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using PrireLor.AD;
+using UnityEngine;
+using Xunit;
+
+public class AdTests
+{
+    static (ADMgr ads, List<ADBase.Result> results) Start(Player player)
+    {
+        var app = player.Start();
+        return (app.ADMgr, new List<ADBase.Result>());
+    }
+
+    /// <summary>FenraTra's Update pumps the ads each frame.</summary>
+    static void Frames(ADMgr ads, int n) => Engine.Run(n);
+
+    [Fact]
+    public void StartInitialisesTheNetworkFromTheConfig()
+    {
+        using var player = new Player();
+        var (ads, _) = Start(player);
+        var config = ((ADMgr_Mintegral)ads).m_config;
+        Assert.Equal("100000", Mintegral.AppID);
+        Assert.Equal(config.AppID, Mintegral.AppID);
+        Assert.NotEmpty(config.RewardedVideoInfo);
+    }
+
+    [Fact]
+    public void UnfilledRewardedVideoFailsAfterItsTimeout()
+    {
+        using var player = new Player();
+        var (ads, results) = Start(player);
+        var video = ads.CreatRewardedVideo();
+        video.OnResult += results.Add;
+        Frames(ads, 10);
+        Assert.False(video.CanPlay);
+        video.Play();
+        Frames(ads, 490);
+        Assert.Empty(results);
+        Frames(ads, 20);
+        Assert.Equal(new[] { ADBase.Result.Fail }, results);
+    }
+
+    [Fact]
+    public void FilledRewardedVideoPlaysOnceLoadedAndReportsWatchedOrSkipped()
+    {
+        using var player = new Player();
+        var (ads, results) = Start(player);
+        Mintegral.TestFill(true);
+        var video = ads.CreatRewardedVideo();
+        video.OnResult += results.Add;
+        video.Play();
+        Assert.False(video.CanPlay);
+        Frames(ads, 5);
+        Assert.Equal(new[] { ADBase.Result.Success }, results);
+
+        Mintegral.TestFill(false);
+        Frames(ads, 5);
+        Assert.True(video.CanPlay);
+        video.Play();
+        Frames(ads, 5);
+        Assert.Equal(new[] { ADBase.Result.Success, ADBase.Result.Fail }, results);
+
+        video.Unload();
+        Frames(ads, 5);
+        Mintegral.showRewardedVideo("rv-1", "", "");
+        Frames(ads, 5);
+        Assert.Equal(2, results.Count);
+    }
+
+    [Fact]
+    public void InterstitialsAndNativeReportAsTheirCodeSetsOut()
+    {
+        using var player = new Player();
+        var (ads, results) = Start(player);
+        Mintegral.TestFill(true);
+        var units = new ADBase[] { ads.CreatInterstitialVideo(), ads.CreatInterstitial(), ads.CreatNative() };
+        foreach (var u in units) u.OnResult += results.Add;
+        foreach (var u in units) u.Play();
+        Frames(ads, 10);
+        Assert.Equal(new[] { ADBase.Result.Success, ADBase.Result.Success, ADBase.Result.Success }, results);
+
+        var wall = ads.CreatAppWall();
+        Assert.True(wall.CanPlay);
+        wall.Play();
+        wall.Unload();
+        Frames(ads, 2);
+        Assert.NotNull(ads.CreatAppWall());
+    }
+}
