@@ -69,15 +69,15 @@ public class Player : IDisposable
                 var ms = new MemoryStream();
                 ctx.Request.InputStream.CopyTo(ms);
                 byte[] body = ms.ToArray();
+                ctx.Response.Close();
+                if (body.Length < 2) continue;
                 var type = typeof(DataBase).Assembly.GetTypes().Find(body[0], body[1]);
                 var msg = (DataBase)Activator.CreateInstance(type);
                 msg.FromData(body);
                 lock (Stats) Stats.Add(msg);
-                ctx.Response.Close();
             }
         }
-        catch (HttpListenerException) { }
-        catch (ObjectDisposedException) { }
+        catch (Exception) { }
     }
 
     /// <summary>Starts the app as the host does: FenraTra on a GameObject, then its first frame.</summary>
