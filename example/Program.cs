@@ -27,7 +27,11 @@ static class Program
 
         new GameObject("FenraTra").AddComponent<FenraTra>();
         Frame();
-        if (args.Length > 0) FenraTra.Instance.GameCenter.SwitchGame(args[0]);
+        if (args.Length > 0)
+        {
+            FenraTra.Instance.GameCenter.SwitchGame(args[0]);
+            Frame();
+        }
 
         while (!Engine.QuitRequested)
         {
@@ -66,7 +70,7 @@ static class Program
                 default: Console.WriteLine("? " + line); break;
             }
         }
-        catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException || e is FormatException || e is IndexOutOfRangeException)
+        catch (Exception e)
         {
             Console.WriteLine("! " + line + ": " + e.Message);
         }

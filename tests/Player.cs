@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -108,4 +109,31 @@ static class MessageTypes
 {
     public static Type Find(this Type[] types, byte main, byte sub) =>
         Array.Find(types, t => t.GetCustomAttributes(typeof(MessageIDAttribute), false) is MessageIDAttribute[] a && a.Length == 1 && a[0].MainID == main && a[0].SubID == sub);
+}
+
+/// <summary>What a player's finger does on an object, as the event system delivers it.</summary>
+static class Finger
+{
+    public static void Tap(GameObject g)
+    {
+        var e = new UnityEngine.EventSystems.PointerEventData(null) { pointerPress = g };
+        UnityEngine.EventSystems.ExecuteEvents.Execute<UnityEngine.EventSystems.IPointerDownHandler>(g, e, (h, d) => h.OnPointerDown(d));
+        UnityEngine.EventSystems.ExecuteEvents.Execute<UnityEngine.EventSystems.IPointerUpHandler>(g, e, (h, d) => h.OnPointerUp(d));
+        UnityEngine.EventSystems.ExecuteEvents.Execute<UnityEngine.EventSystems.IPointerClickHandler>(g, e, (h, d) => h.OnPointerClick(d));
+    }
+
+    public static GameObject Find(string path) =>
+        Engine.Roots().Select(r => r.Find(path) ?? FindBelow(r, path)).FirstOrDefault(t => t != null)?.gameObject;
+
+    static Transform FindBelow(Transform t, string path)
+    {
+        foreach (Transform c in t)
+        {
+            var hit = c.Find(path) ?? FindBelow(c, path);
+            if (hit != null) return hit;
+        }
+        return null;
+    }
+
+    public static void Tap(string path) => Tap(Find(path) ?? throw new InvalidOperationException("no " + path));
 }

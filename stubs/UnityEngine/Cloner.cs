@@ -11,8 +11,18 @@ namespace UnityEngine
     internal static class Cloner
     {
         internal static bool Serialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
+            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && SerializableType(f.FieldType)
             && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+
+        /// <summary>The types Unity's serializer keeps: plain values, engine objects, List and arrays of them, [Serializable] classes.</summary>
+        static bool SerializableType(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && SerializableType(t.GetElementType());
+            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && SerializableType(t.GetGenericArguments()[0]);
+            if (typeof(Delegate).IsAssignableFrom(t)) return false;
+            return t.IsDefined(typeof(SerializableAttribute), false) || t.IsValueType && t.Namespace == "UnityEngine";
+        }
 
         internal static IEnumerable<FieldInfo> SerializedFields(Type t)
         {

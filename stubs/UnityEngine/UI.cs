@@ -137,7 +137,11 @@ namespace UnityEngine.EventSystems
         {
             if (target == null || !target.activeInHierarchy) return false;
             var handlers = target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled).ToList();
-            foreach (var h in handlers) call(h, data);
+            foreach (var h in handlers)
+            {
+                try { call(h, data); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             return handlers.Count > 0;
         }
     }
@@ -341,12 +345,20 @@ namespace UnityEngine.UI
         public void NotifyToggleOn(Toggle on) { foreach (var t in toggles.ToList()) if (t != on) t.isOn = false; }
         public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
         public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
-        public void SetAllTogglesOff(bool sendCallback = true) { foreach (var t in toggles.ToList()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
+        public void SetAllTogglesOff(bool sendCallback = true)
+        {
+            bool keep = allowSwitchOff;
+            allowSwitchOff = true;
+            foreach (var t in toggles.ToList()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
+            allowSwitchOff = keep;
+        }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        public enum ToggleTransition { None, Fade }
+        public ToggleTransition toggleTransition { get; set; }
         readonly ToggleEvent m_OnValueChanged = new ToggleEvent();
         [SerializeField] bool m_IsOn;
         [SerializeField] ToggleGroup m_Group;

@@ -174,12 +174,12 @@ namespace Pelvevan.Hall
             PBPacket<PBF_GP_ModifyPersonalInfo> p = new PBPacket<PBF_GP_ModifyPersonalInfo>();
 
             p.Value.DwUserID = UserID;
-            p.Value.StrNickName = NickName;
-            p.Value.StrBirthday = BirthDay;
-            p.Value.StrCity = City;
-            p.Value.StrPassPortID = IDCard;
-            p.Value.StrPassword = Password;
-            p.Value.StrRealName = RealName;
+            p.Value.StrNickName = NickName ?? "";
+            p.Value.StrBirthday = BirthDay ?? "";
+            p.Value.StrCity = City ?? "";
+            p.Value.StrPassPortID = IDCard ?? "";
+            p.Value.StrPassword = Password ?? "";
+            p.Value.StrRealName = RealName ?? "";
             return p;
         }
 

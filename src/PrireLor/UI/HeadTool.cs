@@ -69,7 +69,7 @@ namespace PrireLor.UI
                 }
                 defaultHead = Sprite.Create(texture, new Rect(0, 0, _w, _h), new Vector2(0.5f, 0.5f));       //用素材创建一个sprite对象做默认头像
             }
-            if (!url.Contains("http://"))           // 不是http链接的视为无效的URL，采用默认头像
+            if (url == null || !url.Contains("http://"))           // 不是http链接的视为无效的URL，采用默认头像
             {
                 if (OnFinsh != null)
                 {
