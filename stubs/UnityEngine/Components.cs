@@ -98,6 +98,13 @@ namespace UnityEngine
         }
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
         public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { }
+        /// <summary>A push away from the point, weaker with distance (radius 0: full force), applied as AddForce is.</summary>
+        public void AddExplosionForce(float force, Vector3 point, float radius, float upwards = 0f, ForceMode mode = ForceMode.Force)
+        {
+            Vector3 d = transform.position - point;
+            float k = radius > 0 ? Mathf.Clamp01(1f - d.magnitude / radius) : 1f;
+            AddForce((d.normalized + Vector3.up * upwards).normalized * force * k, mode);
+        }
         public void MovePosition(Vector3 p) => transform.position = p;
         public void MoveRotation(Quaternion q) => transform.rotation = q;
         public void Sleep() { velocity = Vector3.zero; }
@@ -267,6 +274,7 @@ namespace UnityEngine
         public Color GetColor(string n) => color;
         public void SetFloat(string n, float v) { }
         public void SetTexture(string n, Texture t) => mainTexture = t;
+        public void CopyPropertiesFromMaterial(Material m) { color = m.color; mainTexture = m.mainTexture; }
     }
 
     public class Renderer : Component
@@ -324,6 +332,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        public float duration = 1f;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
