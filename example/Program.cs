@@ -27,6 +27,7 @@ static class Program
 
         new GameObject("FenraTra").AddComponent<FenraTra>();
         Frame();
+        Frame();
         if (args.Length > 0)
         {
             FenraTra.Instance.GameCenter.SwitchGame(args[0]);
@@ -58,14 +59,14 @@ static class Program
             {
                 case "wait": for (int i = int.Parse(w[1]); i > 0 && !Engine.QuitRequested; i--) Frame(); break;
                 case "screen": Console.WriteLine(Screen()); break;
-                case "press": Press(Find(w[1])); break;
-                case "type": Find(w[1]).GetComponent<InputField>().Type(w.Length > 2 ? w[2] : ""); break;
-                case "toggle": Find(w[1]).GetComponent<Toggle>().isOn = w[2] == "on"; break;
+                case "press": Press(Find(w[1])); Frame(); break;
+                case "type": Find(w[1]).GetComponent<InputField>().Type(w.Length > 2 ? w[2] : ""); Frame(); break;
+                case "toggle": Find(w[1]).GetComponent<Toggle>().isOn = w[2] == "on"; Frame(); break;
                 case "key": Input.Press(Key(w[1])); Frame(); break;
                 case "hold": Input.Press(Key(w[1]), false); break;
                 case "release": Input.Release(Key(w[1])); break;
                 case "drag": Drag(Find(w[1]), w[2]); break;
-                case "send": Send(Find(w[1]), w.Length > 2 ? w[2] : ""); break;
+                case "send": Send(Find(w[1]), w.Length > 2 ? w[2] : ""); Frame(); break;
                 case "quit": Engine.Quit(); break;
                 default: Console.WriteLine("? " + line); break;
             }
@@ -82,10 +83,14 @@ static class Program
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The first active object whose path ends with the given path.</summary>
-    static GameObject Find(string path) =>
-        Engine.Roots().SelectMany(All).FirstOrDefault(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path))?.gameObject
-        ?? throw new InvalidOperationException("no active object " + path);
+    /// <summary>The first active object whose path ends with the given path; "PATH#n" picks the n-th (from 0).</summary>
+    static GameObject Find(string path)
+    {
+        int n = 0, hash = path.LastIndexOf('#');
+        if (hash > 0) { n = int.Parse(path.Substring(hash + 1)); path = path.Substring(0, hash); }
+        return Engine.Roots().SelectMany(All).Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path)).Skip(n).FirstOrDefault()?.gameObject
+            ?? throw new InvalidOperationException("no active object " + path);
+    }
 
     static PointerEventData Pointer(GameObject g) => new PointerEventData(EventSystem.current) { pointerPress = g, position = Input.mousePosition, pressPosition = Input.mousePosition };
 
@@ -112,9 +117,13 @@ static class Program
             var p = start + new Vector2(v[0], v[1]) * i / frames;
             e.delta = p - e.position;
             e.position = p;
+            Input.SetAxis("Mouse X", e.delta.x * 0.1f);
+            Input.SetAxis("Mouse Y", e.delta.y * 0.1f);
             ExecuteEvents.Execute<IDragHandler>(g, e, (h, d) => h.OnDrag(d));
             Frame();
         }
+        Input.SetAxis("Mouse X", 0);
+        Input.SetAxis("Mouse Y", 0);
         ExecuteEvents.Execute<IEndDragHandler>(g, e, (h, d) => h.OnEndDrag(d));
         ExecuteEvents.Execute<IPointerUpHandler>(g, e, (h, d) => h.OnPointerUp(d));
     }
@@ -131,7 +140,13 @@ static class Program
         if (w.Length > 1)
         {
             if (method.StartsWith("OnTrigger")) arg = Find(w[1]).GetComponent<Collider>() ?? throw new InvalidOperationException(w[1] + " has no Collider");
-            else if (method.StartsWith("OnCollision")) arg = new Collision { collider = Find(w[1]).GetComponent<Collider>() };
+            else if (method.StartsWith("OnCollision"))
+            {
+                var other = Find(w[1]);
+                if (other.GetComponent<Collider>() == null) throw new InvalidOperationException(w[1] + " has no Collider");
+                Vector3 a = g.transform.position, b = other.transform.position;
+                arg = new Collision { collider = other.GetComponent<Collider>(), contacts = new[] { new ContactPoint { point = (a + b) / 2, normal = (a - b).normalized } } };
+            }
             else arg = w[1];
         }
         foreach (var mb in g.GetComponents<MonoBehaviour>()) Engine.Message(mb, method, arg);

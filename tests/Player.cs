@@ -122,18 +122,12 @@ static class Finger
         UnityEngine.EventSystems.ExecuteEvents.Execute<UnityEngine.EventSystems.IPointerClickHandler>(g, e, (h, d) => h.OnPointerClick(d));
     }
 
-    public static GameObject Find(string path) =>
-        Engine.Roots().Select(r => r.Find(path) ?? FindBelow(r, path)).FirstOrDefault(t => t != null)?.gameObject;
+    /// <summary>The first active object whose hierarchy path ends with the given path.</summary>
+    public static GameObject Find(string path, bool includeInactive = false) =>
+        Engine.Roots().SelectMany(All).FirstOrDefault(t => (includeInactive || t.gameObject.activeInHierarchy) && ("/" + PathOf(t)).EndsWith("/" + path))?.gameObject;
 
-    static Transform FindBelow(Transform t, string path)
-    {
-        foreach (Transform c in t)
-        {
-            var hit = c.Find(path) ?? FindBelow(c, path);
-            if (hit != null) return hit;
-        }
-        return null;
-    }
+    static IEnumerable<Transform> All(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(All));
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
     public static void Tap(string path) => Tap(Find(path) ?? throw new InvalidOperationException("no " + path));
 }

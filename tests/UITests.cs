@@ -18,7 +18,7 @@ public class UITests
         app.GameCenter.SwitchGame("Login");
         var first = app.DataCenter.Get<GameMainLogin>("Login");
         Assert.NotNull(first);
-        Assert.NotNull(first.WinMgr.GetUIParent(UIType.WindowUI).Find("UILogin"));
+        Assert.NotNull(first.WinMgr.GetUIParent(UIType.SceneUI).Find("UILogin"));
 
         app.GameCenter.SwitchGame("Login");
         Engine.Step();

@@ -43,6 +43,18 @@ public static class MintegralManager
     public static event Action<string> onInterstitialFailedEvent, onInterstitialShownFailedEvent;
     public static event Action<string> onNativeLoadedEvent, onNativeFailedEvent, onNativeLoggingImpressionEvent;
 
+    /// <summary>Drops every handler (a fresh SDK).</summary>
+    internal static void Clear()
+    {
+        onRewardedVideoLoadedEvent = onRewardedVideoFailedEvent = onRewardedVideoShownFailedEvent = null;
+        onRewardedVideoShownEvent = null;
+        onRewardedVideoClosedEvent = null;
+        onInterstitialVideoLoadedEvent = onInterstitialVideoFailedEvent = onInterstitialVideoShownFailedEvent = onInterstitialVideoShownEvent = onInterstitialVideoDismissedEvent = null;
+        onInterstitialLoadedEvent = onInterstitialShownEvent = onInterstitialDismissedEvent = null;
+        onInterstitialFailedEvent = onInterstitialShownFailedEvent = null;
+        onNativeLoadedEvent = onNativeFailedEvent = onNativeLoggingImpressionEvent = null;
+    }
+
     internal static void RewardedLoaded(string id) => onRewardedVideoLoadedEvent?.Invoke(id);
     internal static void RewardedFailed(string e) => onRewardedVideoFailedEvent?.Invoke(e);
     internal static void RewardedShown() => onRewardedVideoShownEvent?.Invoke();
@@ -81,9 +93,10 @@ public static class Mintegral
         converted = watched;
     }
 
-    /// <summary>Back to the network as shipped: nothing fills.</summary>
+    /// <summary>Back to the network as shipped: nothing fills, and no handler is left.</summary>
     public static void TestReset()
     {
+        MintegralManager.Clear();
         fill = false;
         ready.Clear();
         next.Clear();

@@ -91,10 +91,12 @@ namespace UnityEngine
         public RigidbodyConstraints constraints { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        /// <summary>Forces change the velocity at once as an impulse would; nothing integrates it.</summary>
+        /// <summary>A force changes the velocity by one physics step's worth (impulses at once); nothing moves the body.</summary>
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
-            velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? f : f / mass;
+            if (isKinematic) return;
+            float dt = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1f;
+            velocity += (mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? f : f / mass) * dt;
         }
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
         public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { }
@@ -280,9 +282,9 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material material { get; set; } = new Material();
+        public Material[] materials { get; set; } = { new Material() };
+        public Material material { get => materials[0]; set => materials[0] = value; }
         public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get; set; } = new Material[0];
         public Material[] sharedMaterials { get => materials; set => materials = value; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         public int sortingOrder { get; set; }

@@ -774,7 +774,7 @@ namespace Pelvevan.BallColliderBall
             ///////////////// 发送时间数据
             var staticTime = new DataNet.StaticTime();
             staticTime.TimeType = 1;
-            staticTime.Times = liveTime.Seconds;
+            staticTime.Times = (int)liveTime.TotalSeconds;
             dataNetMgr.Send(staticTime);
 
             /////////////////////// 发送游戏数据

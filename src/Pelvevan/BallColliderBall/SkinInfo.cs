@@ -56,9 +56,9 @@ namespace Pelvevan.BallColliderBall
             this.skinInterfaceManage = skinInterfaceManage;
             this.skinButtonEnum = skinButtonEnum;
 
-            // Init only switches on the elements each state needs; the Gold and Video cases leave
-            // the tick and use button as they were, so a card reused across states can keep stale
-            // visuals.
+            // The tick shows only on the worn card; otherwise Init switches on the elements each
+            // state needs, and the Gold and Video cases leave the use button as it was.
+            tickImage.gameObject.SetActive(false);
             switch (skinButtonEnum)
             {
                 case SkinButtonEnum.Now:

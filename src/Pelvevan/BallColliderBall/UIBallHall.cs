@@ -227,8 +227,8 @@ namespace Pelvevan.BallColliderBall
                 int indexTail2 = UnityEngine.Random.Range(0, inmInshopinfoTail[indexTail].shopInfos.Count);
 
                 var person = CreatePersonModel(inshopinfoPerson[indexPerson].shopInfos[indexPerson2].obj);
-                var car = CreatePersonModel(inshopinfoCar[indexCar].shopInfos[indexCar2].obj);
-                var tail = CreatePersonModel(inmInshopinfoTail[indexTail].shopInfos[indexTail2].obj);
+                var car = CreateCarModel(inshopinfoCar[indexCar].shopInfos[indexCar2].obj);
+                var tail = CreateTailModel(inmInshopinfoTail[indexTail].shopInfos[indexTail2].obj);
                 CerateCtr(i, person, car, tail, obj);
             }
             ballGameManage.playerPrefsManage.GameStartNum += 1;

@@ -12,7 +12,7 @@ namespace PrireLor.UI
         internal string path;
         private bool closed;
 
-        public virtual UIType UIType { get { return UIType.WindowUI; } }
+        public virtual UIType UIType { get { return UIType.SceneUI; } }
 
         public virtual int CloseType { get { return 0; } }
 
