@@ -84,6 +84,7 @@ public class MapControl : MonoBehaviour
 
             SetWallPos(pillarItem.gameObject);
         }
+        fireRidesGameMgr.curPillarItemPos = transform.GetChild(0).GetComponent<PillarItem>();
 
         oldX = 0;
 
@@ -97,6 +98,8 @@ public class MapControl : MonoBehaviour
             index = i;
             CreateMapItem(i);
         }
+        // The ball starts at the first pillar, before it has left any.
+        fireRidesGameMgr.curPillarItemPos = transform.GetChild(0).GetComponent<PillarItem>();
         mapRady?.Invoke();
     }
 

@@ -288,6 +288,7 @@ namespace UnityEngine
         public Material[] sharedMaterials { get => materials; set => materials = value; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
@@ -346,8 +347,16 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene { public string name { get; set; } public int buildIndex { get; set; } }
     public enum LoadSceneMode { Single, Additive }
+    /// <summary>No scene files: loading a scene ends the current one, destroying every root object not kept by DontDestroyOnLoad.</summary>
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { name = "Main" };
+        static Scene active = new Scene { name = "Main" };
+        public static Scene GetActiveScene() => active;
+        public static void LoadScene(string name)
+        {
+            foreach (var r in Engine.Roots())
+                if (!r.gameObject.persistent) Object.Destroy(r.gameObject);
+            active = new Scene { name = name };
+        }
     }
 }

@@ -37,7 +37,11 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
         public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
+        public static void DontDestroyOnLoad(Object obj)
+        {
+            var g = obj as GameObject ?? (obj as Component)?.gameObject;
+            if (g != null) g.transform.root.gameObject.persistent = true;
+        }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
@@ -62,6 +66,8 @@ namespace UnityEngine
         internal bool activeSelf_ = true;
         /// <summary>True for a loaded prefab asset: it is a template and receives no messages.</summary>
         internal bool isAsset;
+        /// <summary>Kept across scene loads (DontDestroyOnLoad).</summary>
+        internal bool persistent;
         Transform tr;
 
         public GameObject() : this("New Game Object") { }

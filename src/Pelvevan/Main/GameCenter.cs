@@ -1,10 +1,12 @@
 using Pelvevan.Core;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Pelvevan.Main
 {
     /// <summary>
-    /// Runs one module at a time: each lives in its root prefab Assets/Games/key/key.prefab.
+    /// Runs one module at a time: each lives in its own scene, whose objects come from its root
+    /// prefab Assets/Games/key/key.prefab.
     /// </summary>
     public class GameCenter
     {
@@ -20,8 +22,8 @@ namespace Pelvevan.Main
         }
 
         /// <summary>
-        /// Ends the running module (its OnClearData, then its object is destroyed) and starts the
-        /// named one. Its GameMainC is in the DataCenter under its Key before its OnInte runs.
+        /// Ends the running module (its OnClearData, then its scene's objects are destroyed) and
+        /// starts the named one. Its GameMainC is in the DataCenter under its Key before its OnInte runs.
         /// </summary>
         public void SwitchGame(string key)
         {
@@ -33,9 +35,10 @@ namespace Pelvevan.Main
                     running.ClearData();
                     FenraTra.Instance.DataCenter.Remove(running.Key);
                 }
-                Object.Destroy(current);
                 current = null;
             }
+            // The module's scene replaces the running one; its objects come from the root prefab.
+            SceneManager.LoadScene(key);
             GameObject prefab = Assets.Load<GameObject>(string.Format(ModulePath, key)).asset as GameObject;
             if (prefab == null)
             {
