@@ -39,6 +39,8 @@ public class Player : IDisposable
 
     public Player()
     {
+        // A fresh process: the game's static event table starts empty.
+        ((System.Collections.IDictionary)typeof(EventManager).GetField("eventTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         Engine.Reset();
         DG.Tweening.DOTween.Clear();
         Mintegral.TestReset();

@@ -3,12 +3,14 @@
 // parameters, plays nothing), audio (silent), renderers, lights and textures (nothing is drawn).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public static Camera main => FindObjectOfType<Camera>();
+        /// <summary>The first active camera tagged MainCamera, else the first active camera.</summary>
+        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")) ?? FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled);
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; }

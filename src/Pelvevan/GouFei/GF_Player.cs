@@ -224,7 +224,7 @@ namespace Pelvevan.GouFei {
         /// <param name="hunter_ID"></param>
         /// <param name="hurt"></param>
         /// <returns></returns>
-        public bool Caught(bool caught, int hunter_ID, int hurt = 1) {
+        public bool Caught(bool caught, int hunter_ID = -1, int hurt = 1) {
             bool result = true;
 
             // Both the data and the prey component track the caught state and hunter, and they

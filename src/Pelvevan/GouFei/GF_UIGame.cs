@@ -272,7 +272,7 @@ namespace Pelvevan.GouFei
             }
             else
             {
-                Rank.Value = n;
+                Rank.Value = n + 1;
                 Kill.text  = gameMain.PlayersIDDic[0].Grade.ToString();
                 Win.SetActive(false);
                 San.SetActive(true);

@@ -53,10 +53,10 @@ namespace Pelvevan.GouFei
         /// </summary>
         void StartGame()
         {
-            // Order matters here: the start event is posted, then the game window is created, then
-            // this window closes.
-            EventManager.PostEvent("GF_GAMESTAR",new EventMessageArgs());
+            // Order matters here: the game window is created first, so it is listening when the
+            // start event posts the first ranking; then this window closes.
             gameMain.WinMgr.CreateUIByPath(string.Format("Assets/Games/GouFei/Prefab/UI/{0}.prefab", "GF_UIGame"), true);
+            EventManager.PostEvent("GF_GAMESTAR",new EventMessageArgs());
             CloseMe();
         }
 
