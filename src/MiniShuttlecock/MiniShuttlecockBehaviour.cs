@@ -322,7 +322,7 @@ namespace MiniShuttlecock
             int pathFrame = (int)(AnimTime / Time.fixedDeltaTime);
             for (int i = 0; i < path.Length; i++)
             {
-                if (MiniShuttleGameMgr.Instance.GameData.BallNetCollider.ContainsPoint(path[i]))
+                if (((ShuttleCubeCollider)MiniShuttleGameMgr.Instance.GameData.BallNetCollider).ContainsPoint(path[i]))
                 {
                     Attribute.BallType = EBallType.BallNet;
                 }

@@ -167,10 +167,18 @@ namespace UnityEngine
     }
     public struct JointSpring { public float spring, damper, targetPosition; }
 
-    /// <summary>Keeps its parameters; no animation is played.</summary>
+    /// <summary>
+    /// Keeps its parameters and its current state; no animation is played. A state started with
+    /// Play lasts clipLength seconds (0: until the next Play), then the animator is back in its
+    /// entry state, as a clip's exit transition would take it.
+    /// </summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        [SerializeField] string entryState = "";
+        [SerializeField] float clipLength;
+        string state;
+        float playedAt;
         public float speed { get; set; } = 1f;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public string lastPlayed { get; private set; }
@@ -182,9 +190,28 @@ namespace UnityEngine
         public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0f;
         public void SetInteger(string n, int v) => parameters[n] = v;
         public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
-        public void Play(string state, int layer = -1, float normalizedTime = 0f) => lastPlayed = state;
-        public void CrossFade(string state, float t, int layer = -1) => lastPlayed = state;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo(lastPlayed);
+        public void Play(string s, int layer = -1, float normalizedTime = 0f) { state = lastPlayed = s; playedAt = Time.time; }
+        public void CrossFade(string s, float t, int layer = -1) => Play(s);
+        string Current
+        {
+            get
+            {
+                if (state == null || clipLength > 0 && state != entryState && Time.time - playedAt >= clipLength) state = entryState;
+                return state;
+            }
+        }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo(Current);
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => new AnimatorStateInfo(null);
+        /// <summary>A stable hash of a state or parameter name (FNV-1a).</summary>
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int h = (int)2166136261;
+                foreach (char c in name ?? "") h = (h ^ c) * 16777619;
+                return h;
+            }
+        }
     }
     public class RuntimeAnimatorController : Object { }
     public struct AnimatorStateInfo
@@ -192,6 +219,7 @@ namespace UnityEngine
         readonly string state;
         internal AnimatorStateInfo(string s) { state = s; }
         public bool IsName(string n) => state == n;
+        public int shortNameHash => state == null ? 0 : Animator.StringToHash(state);
         public float normalizedTime => 0f;
         public float length => 0f;
     }
@@ -320,6 +348,16 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
         public LightType type { get; set; } = LightType.Directional;
+    }
+
+    /// <summary>Nothing is drawn: gizmo calls only keep the colour and matrix they are given.</summary>
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static Matrix4x4 matrix { get; set; }
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawWireSphere(Vector3 c, float r) { }
+        public static void DrawWireCube(Vector3 c, Vector3 s) { }
     }
 
     public static class RenderSettings

@@ -104,6 +104,13 @@ namespace UnityEngine
     }
 
     [Serializable]
+    public struct Vector2Int
+    {
+        public int x, y;
+        public Vector2Int(int x, int y) { this.x = x; this.y = y; }
+    }
+
+    [Serializable]
     public struct Vector4
     {
         public float x, y, z, w;
