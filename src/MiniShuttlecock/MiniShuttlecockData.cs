@@ -258,9 +258,8 @@ namespace MiniShuttlecock
                     }
                     else
                     {
-                        // Rank is lowered here at once. curAddGrading shows -1 only if the rank is
-                        // still above zero after the drop.
-                        MinusGradingLevel();
+                        // The rank is lowered when the player is back in the hall (HallInitData);
+                        // curAddGrading shows -1 only if there is a rank above zero to lose.
                         if (GetGradingLevel() > 0)
                         {
                             curAddGrading = -1;

@@ -147,6 +147,7 @@ namespace UnityEngine
         /// <summary>One frame of the player loop.</summary>
         public static void Step()
         {
+            FlushDestroyed();
             Time.Advance();
             foreach (var mb in Behaviours())
                 if (Running(mb) && !mb.started) { mb.started = true; Message(mb, "Start"); }
@@ -166,12 +167,18 @@ namespace UnityEngine
             }
             foreach (var mb in Behaviours()) if (Running(mb) && mb.started) Message(mb, "LateUpdate");
             AfterFrame?.Invoke();
+            FlushDestroyed();
+            Input.EndFrame();
+        }
+
+        /// <summary>Destroys what is due; also at the start of a frame, for what was destroyed between frames.</summary>
+        static void FlushDestroyed()
+        {
             foreach (var d in pendingDestroy.Where(d => d.at <= Time.time + 1e-4f).ToList())
             {
                 pendingDestroy.Remove(d);
                 DestroyNow(d.obj);
             }
-            Input.EndFrame();
         }
 
         internal static void StepCoroutine(Coroutine co)
@@ -229,6 +236,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.Reset();
             Input.Clear();
+            Physics.gravity = new Vector3(0, -9.81f, 0);
         }
 
         /// <summary>Runs n frames.</summary>

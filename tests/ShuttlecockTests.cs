@@ -1,0 +1,202 @@
+using System.Linq;
+using MiniShuttlecock;
+using Pelvevan.Main;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class ShuttlecockTests : System.IDisposable
+{
+    readonly Player player = new Player();
+    readonly FenraTra app;
+    static MiniShuttleGameMgr Mgr => MiniShuttleGameMgr.Instance;
+    static MiniShuttlecockData Data => Mgr.GameData;
+    static ShuttlePlayer Me => (ShuttlePlayer)Data.my;
+    static ShuttlePlayer Ai => (ShuttlePlayer)Data.enemy;
+
+    public ShuttlecockTests()
+    {
+        app = player.Start();
+        app.GameCenter.SwitchGame("Shuttlecock");
+        Engine.Run(2);
+    }
+
+    public void Dispose() => player.Dispose();
+
+    static string Text(string path) => Finger.Find(path).GetComponent<Text>().text;
+
+    static void StartMatch()
+    {
+        Finger.Tap("UI/Main/Start");
+        Engine.Run(3);
+    }
+
+    /// <summary>Kicks with a key and opens the kick's hit window, as the kick animation's events would.</summary>
+    static void Kick(ShuttlePlayer who, KeyCode key)
+    {
+        if (who == Me) { Input.Press(key); Engine.Step(); }
+        else who.Attack();
+        who.m_MiniAnimEventFind.AnimKey("Skill_Enter_Collider");
+        Engine.Step();
+        who.m_MiniAnimEventFind.AnimKey("Skill_Over_Collider");
+    }
+
+    [Fact]
+    public void EnteringLoadsTheConfigAndShowsTheMenu()
+    {
+        Assert.Equal(10f, ShuttleConfigMgr.GameData.length);
+        Assert.Equal("0 : 0", Finger.Find("UI/Score/Time", true).GetComponent<Text>().text);
+        Assert.Equal("0", Text("UI/Main/Gold"));
+        Assert.Equal("Bronze", Text("UI/Main/Grading/Name"));
+    }
+
+    [Fact]
+    public void AMatchPutsThePlayersAtTheirSidesUnderTheBanner()
+    {
+        StartMatch();
+        Assert.Equal(-4f, Me.transform.position.x, 3);
+        Assert.Equal(4f, Ai.transform.position.x, 1.6);
+        Assert.Equal("Game 1 of the first set", Text("UI/Banner/Game"));
+        Assert.Equal("Your serve", Text("UI/Banner/Server"));
+        Engine.Run(110);
+        Assert.Null(Finger.Find("UI/Banner"));
+    }
+
+    [Fact]
+    public void KeysMoveAndKickAndTheHitSendsTheShuttleAlongItsPath()
+    {
+        StartMatch();
+        Input.Press(KeyCode.A, false);
+        Engine.Run(10);
+        Input.Release(KeyCode.A);
+        Assert.True(Me.transform.position.x < -4f);
+        Engine.Run(20);
+
+        float power = Me.GetPowerValue();
+        Kick(Me, KeyCode.Q);
+        Assert.True(Me.GetPowerValue() <= power - 5);
+        Assert.True(Data.IsServeBall);
+        var shuttle = Data.Shuttle.transform;
+        var start = shuttle.position;
+        Engine.Run(20);
+        Assert.True(shuttle.position.x > start.x + 1);
+        Assert.True(shuttle.position.y > start.y);
+    }
+
+    [Fact]
+    public void StaminaDrainsOnAKickRecoversAtRestAndTheBarFollows()
+    {
+        StartMatch();
+        Kick(Me, KeyCode.E);
+        Engine.Run(10);
+        float tired = Me.GetPowerValue();
+        Assert.True(tired < 95);
+        Engine.Run(60);
+        Assert.True(Me.GetPowerValue() > tired);
+        Assert.Equal(Me.GetPowerValue() / 100f, Finger.Find("UI/Power/Left").GetComponent<Image>().fillAmount, 2);
+    }
+
+    [Fact]
+    public void APointEndsWhenTheShuttleLandsAndTheNextStartsAfterTwoSeconds()
+    {
+        StartMatch();
+        Kick(Me, KeyCode.Q);
+        Engine.Run(200);
+        Assert.Equal(1, Data.curLeftScore);
+        Assert.Same(Ai, Data.ServeBallPlayer);
+        Assert.Equal("1", Text("UI/Score/Left"));
+        Assert.Equal(EGameState.Start, Mgr.GetGameState);
+        Assert.False(Data.IsServeBall);
+    }
+
+    [Fact]
+    public void TheAIInterceptsAfterAHitAndServesOnItsTurn()
+    {
+        StartMatch();
+        var ai = Ai.GetComponent<ShuttlePlayerAi>();
+        Kick(Me, KeyCode.Q);
+        Assert.False(ai.IsAttackBall);
+        Assert.NotEqual(0f, ai.PerfectMovePoint.x);
+        Engine.Run(200);
+        Assert.Same(Ai, Data.ServeBallPlayer);
+        for (int i = 0; i < 400 && Ai.IsStandby; i++) Engine.Step();
+        Assert.False(Ai.IsStandby);
+        Ai.m_MiniAnimEventFind.AnimKey("Skill_Enter_Collider");
+        Engine.Step();
+        Assert.True(Data.IsServeBall);
+    }
+
+    [Fact]
+    public void WinningTheMatchShowsTheSettleScreenAndTheMenuKeepsRankAndGold()
+    {
+        StartMatch();
+        for (int i = 0; i < 10; i++)
+        {
+            Data.ServeBallPlayer = Me;
+            Engine.Step();
+            Kick(Me, KeyCode.Q);
+            Engine.Run(200);
+        }
+        Assert.Equal(EGameState.GameOver, Mgr.GetGameState);
+        Assert.NotNull(Finger.Find("UI/Settle/Win"));
+        Assert.Equal("+200", Text("UI/Settle/Score/Gold"));
+        Assert.Equal("+1", Text("UI/Settle/Score/Grading"));
+        Finger.Tap("UI/Settle/TryAgain");
+        Engine.Step();
+        Assert.Equal(200, Data.GetMyGold);
+        Assert.Equal(1, Data.GetGradingLevel());
+        Assert.Equal("200", Text("UI/Main/Gold"));
+    }
+
+    [Fact]
+    public void LosingTheMatchOffersARevivalThenTheLoseScreenAndLowersTheRankOnce()
+    {
+        PlayerPrefs.SetInt("ShuttlecockGradingLevel", 3);
+        StartMatch();
+        for (int i = 0; i < 10; i++)
+        {
+            Data.ServeBallPlayer = Ai;
+            Data.Shuttlecock.Following(new Vector3(-3, 2, 0));
+            Data.IsServeBall = true;
+            Data.Shuttlecock.AddForce(Vector3.zero, new Vector2(-1, 0), 1, Ai);
+            Engine.Run(200);
+        }
+        Assert.Equal(EGameState.GameOver, Mgr.GetGameState);
+        Assert.NotNull(Finger.Find("UI/Settle/Revive"));
+        Engine.Run(260);
+        Assert.NotNull(Finger.Find("UI/Settle/Lose"));
+        Assert.Equal("-1", Text("UI/Settle/Score/Grading"));
+        Finger.Tap("UI/Settle/TryAgain");
+        Engine.Step();
+        Assert.Equal(2, Data.GetGradingLevel());
+    }
+
+    [Fact]
+    public void SettingsAreSavedTheLayoutEditorMovesSavesAndResetsAndExitGoesToTheLobby()
+    {
+        Finger.Tap("UI/Main/MenuList/music");
+        Assert.False(UIViewLocalData.GetSetMusic);
+
+        Finger.Tap("UI/Main/OpenSetting");
+        Finger.Tap("UI/Main/SettingMenu/Layout");
+        var attack = Finger.Find("UI/Layout/Attack");
+        var e = new PointerEventData(null) { pressPosition = new Vector2(0, 0), position = new Vector2(0, 0) };
+        ExecuteEvents.Execute<IPointerDownHandler>(attack, e, (h, d) => h.OnPointerDown(d));
+        ExecuteEvents.Execute<IBeginDragHandler>(attack, e, (h, d) => h.OnBeginDrag(d));
+        e.position = new Vector2(30, 40);
+        ExecuteEvents.Execute<IDragHandler>(attack, e, (h, d) => h.OnDrag(d));
+        var moved = attack.GetComponent<RectTransform>().anchoredPosition;
+        Finger.Tap("UI/Layout/Save");
+        Assert.True(UIViewLocalData.GetAttackBTPos == moved);
+        Assert.True(Finger.Find("UI/Skill/Attack", true).GetComponent<RectTransform>().anchoredPosition == moved);
+        Finger.Tap("UI/Layout/Reset");
+        Assert.False(UIViewLocalData.GetAttackBTPos == moved);
+        Finger.Tap("UI/Layout/Exit");
+        Assert.NotNull(Finger.Find("UI/Main/Start"));
+
+        Finger.Tap("UI/Main/Exit");
+        Engine.Step();
+        Assert.NotNull(app.DataCenter.Get<Pelvevan.Hall.GameMainHall>("Hall"));
+    }
+}
