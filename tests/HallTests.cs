@@ -71,8 +71,15 @@ public class HallTests : IDisposable
     [Fact]
     public void PanelsOpenFromTheirButtonsAndCloseByBackKeyOrCloseButton()
     {
-        var rule = Open<UILBRule>("Rule");
-        Assert.True(rule.gameObject.activeInHierarchy);
+        Finger.Tap("MainTab/Me");
+        Finger.Tap("Me/Rule");
+        var rule = UnityEngine.Object.FindObjectOfType<UILBRule>();
+        var rect = rule.GetComponent<RectTransform>();
+        Assert.Equal(300f, rect.anchoredPosition.x);
+        Engine.Run(8);
+        Assert.InRange(rect.anchoredPosition.x, 1f, 299f);
+        Engine.Run(10);
+        Assert.Equal(0f, rect.anchoredPosition.x);
         Finger.Tap("Me/Shop");
         Assert.Contains("暂未开放", Messages());
 

@@ -237,6 +237,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Clear();
             Physics.gravity = new Vector3(0, -9.81f, 0);
+            Screen.SetResolution(1080, 1920, true);
         }
 
         /// <summary>Runs n frames.</summary>

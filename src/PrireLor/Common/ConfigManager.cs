@@ -45,7 +45,7 @@ namespace PrireLor.Common
         {
             string path = string.Format("{0}/{1}.json", _path, name);
             Asset asset = _assets.Load(path, typeof (System.Object));
-            if (asset == null)
+            if (asset == null || asset.asset == null)
             {
                 XDebug.LogError("Config path no exists:" + path);
                 return;
