@@ -105,8 +105,6 @@ namespace DG.Tweening
         public Sequence Append(Tween t) => Add(length, t);
         public Sequence Join(Tween t) => Add(lastStart, t);
         public Sequence Insert(float at, Tween t) => Add(at, t);
-        public Sequence AppendInterval(float d) { length += d; return this; }
-        public Sequence AppendCallback(TweenCallback cb) { callbacks.Add((length, cb)); return this; }
     }
 
     static class EaseFn

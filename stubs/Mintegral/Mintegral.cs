@@ -29,8 +29,6 @@ public static class MintegralManager
     public class MTGRewardData
     {
         public bool converted;
-        public string rewardName;
-        public string rewardAmount;
     }
 
     public static event Action<string> onRewardedVideoLoadedEvent, onRewardedVideoFailedEvent, onRewardedVideoShownFailedEvent;

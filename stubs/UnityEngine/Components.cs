@@ -15,9 +15,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; }
         public Color backgroundColor { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
         /// <summary>A pinhole projection onto a Screen.width x Screen.height image.</summary>
         public Vector3 WorldToScreenPoint(Vector3 p)
@@ -34,7 +31,6 @@ namespace UnityEngine
             float f = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
             return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) * s.z / f, (s.y - Screen.height / 2f) * s.z / f, s.z));
         }
-        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
         public Ray ScreenPointToRay(Vector3 s)
         {
             var far = ScreenToWorldPoint(new Vector3(s.x, s.y, 1f));
@@ -46,7 +42,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 o, Vector3 d) { origin = o; direction = d.normalized; }
-        public Vector3 GetPoint(float d) => origin + direction * d;
     }
 
     public struct RaycastHit
@@ -64,7 +59,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string n) => Math.Abs(n.GetHashCode()) % 32;
-        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) m |= 1 << NameToLayer(n); return m; }
     }
 
     /// <summary>The physics engine is not rebuilt: a raycast never hits.</summary>
@@ -75,7 +69,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = -1) { hit = default; return false; }
         public static bool Raycast(Vector3 o, Vector3 d, float maxDistance = float.PositiveInfinity, int mask = -1) => false;
         public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int mask = -1) => false;
-        public static Collider[] OverlapSphere(Vector3 p, float r, int mask = -1) => new Collider[0];
     }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -84,13 +77,10 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public RigidbodyConstraints constraints { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         /// <summary>A force changes the velocity by one physics step's worth (impulses at once); nothing moves the body.</summary>
@@ -101,7 +91,6 @@ namespace UnityEngine
             velocity += (mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? f : f / mass) * dt;
         }
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { }
         /// <summary>A push away from the point, weaker with distance (radius 0: full force), applied as AddForce is.</summary>
         public void AddExplosionForce(float force, Vector3 point, float radius, float upwards = 0f, ForceMode mode = ForceMode.Force)
         {
@@ -109,10 +98,7 @@ namespace UnityEngine
             float k = radius > 0 ? Mathf.Clamp01(1f - d.magnitude / radius) : 1f;
             AddForce((d.normalized + Vector3.up * upwards).normalized * force * k, mode);
         }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion q) => transform.rotation = q;
         public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public class Collider : Component
@@ -147,22 +133,16 @@ namespace UnityEngine
     {
         public Collider collider;
         public ContactPoint[] contacts = new ContactPoint[0];
-        public Vector3 relativeVelocity;
         public GameObject gameObject => collider != null ? collider.gameObject : null;
         public Transform transform => collider != null ? collider.transform : null;
         public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public ContactPoint GetContact(int i) => contacts[i];
-        public int contactCount => contacts.Length;
     }
 
     public class HingeJoint : Component
     {
         public Rigidbody connectedBody { get; set; }
         public Vector3 anchor { get; set; }
-        public Vector3 connectedAnchor { get; set; }
         public Vector3 axis { get; set; }
-        public bool autoConfigureConnectedAnchor { get; set; } = true;
-        public bool useSpring { get; set; }
         public JointSpring spring { get; set; }
     }
     public struct JointSpring { public float spring, damper, targetPosition; }
@@ -180,18 +160,11 @@ namespace UnityEngine
         string state;
         float playedAt;
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public string lastPlayed { get; private set; }
-        public void SetTrigger(string n) { parameters[n] = true; lastPlayed = n; }
-        public void ResetTrigger(string n) => parameters[n] = false;
         public void SetBool(string n, bool v) => parameters[n] = v;
-        public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
         public void SetFloat(string n, float v) => parameters[n] = v;
         public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string n, int v) => parameters[n] = v;
-        public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
         public void Play(string s, int layer = -1, float normalizedTime = 0f) { state = lastPlayed = s; playedAt = Time.time; }
-        public void CrossFade(string s, float t, int layer = -1) => Play(s);
         string Current
         {
             get
@@ -218,7 +191,6 @@ namespace UnityEngine
     {
         readonly string state;
         internal AnimatorStateInfo(string s) { state = s; }
-        public bool IsName(string n) => state == n;
         public int shortNameHash => state == null ? 0 : Animator.StringToHash(state);
         public float normalizedTime => 0f;
         public float length => 0f;
@@ -253,14 +225,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; }
-        public float pitch { get; set; } = 1f;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c, float v = 1f) { }
     }
     public class AudioClip : Object { public float length => 0f; }
 
@@ -273,7 +241,6 @@ namespace UnityEngine
         public bool LoadImage(byte[] data) => data != null && data.Length > 0;
         public void Apply() { }
         public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) => Color.white;
         public Color GetPixelBilinear(float u, float v) => Color.white;
         public void Resize(int w, int h) { width = w; height = h; }
         public byte[] EncodeToPNG() => new byte[0];
@@ -287,7 +254,6 @@ namespace UnityEngine
         public Rect rect { get; set; } = new Rect(0, 0, 2, 2);
         public Rect textureRect => rect;
         public Vector2 pivot { get; set; }
-        public Vector4 border { get; set; }
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0));
         public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, rect = r, pivot = pivot };
     }
@@ -301,11 +267,8 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public int renderQueue { get; set; }
         public void SetColor(string n, Color c) { if (n == "_Color") color = c; }
-        public Color GetColor(string n) => color;
         public void SetFloat(string n, float v) { }
-        public void SetTexture(string n, Texture t) => mainTexture = t;
         public void CopyPropertiesFromMaterial(Material m) { color = m.color; mainTexture = m.mainTexture; }
     }
 
@@ -314,8 +277,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public Material[] materials { get; set; } = { new Material() };
         public Material material { get => materials[0]; set => materials[0] = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] sharedMaterials { get => materials; set => materials = value; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
@@ -330,15 +291,8 @@ namespace UnityEngine
     {
         Vector3[] points = new Vector3[0];
         public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public bool useWorldSpace { get; set; } = true;
         public void SetPosition(int i, Vector3 p) => points[i] = p;
         public Vector3 GetPosition(int i) => points[i];
-        public void SetPositions(Vector3[] ps) { points = (Vector3[])ps.Clone(); }
-        public void SetVertexCount(int n) => positionCount = n;
     }
     public class TrailRenderer : Renderer { public float time { get; set; } public void Clear() { } }
 
@@ -346,7 +300,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
         public LightType type { get; set; } = LightType.Directional;
     }
 
@@ -356,15 +309,11 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static Matrix4x4 matrix { get; set; }
         public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawWireSphere(Vector3 c, float r) { }
-        public static void DrawWireCube(Vector3 c, Vector3 s) { }
     }
 
     public static class RenderSettings
     {
         public static Color fogColor { get; set; } = Color.gray;
-        public static bool fog { get; set; }
-        public static Color ambientLight { get; set; } = Color.gray;
     }
 
     public static class Handheld
@@ -391,7 +340,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static Scene active = new Scene { name = "Main" };
-        public static Scene GetActiveScene() => active;
         public static void LoadScene(string name)
         {
             foreach (var r in Engine.Roots())

@@ -77,7 +77,6 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 Normalize(Vector3 v) => v.normalized;
         public static Vector3 Project(Vector3 v, Vector3 n) { float d = Dot(n, n); return d < 1e-15f ? zero : n * Dot(v, n) / d; }
-        public static Vector3 ProjectOnPlane(Vector3 v, Vector3 n) => v - Project(v, n);
         public static float Angle(Vector3 a, Vector3 b)
         {
             float d = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
@@ -208,7 +207,6 @@ namespace UnityEngine
             return new Quaternion(c.x, c.y, c.z, 1f + d).Normalized();
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             float d = Dot(a, b);
@@ -247,7 +245,6 @@ namespace UnityEngine
         public static Color red => new Color(1, 0, 0);
         public static Color green => new Color(0, 1, 0);
         public static Color blue => new Color(0, 0, 1);
-        public static Color yellow => new Color(1, 0.92f, 0.016f);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f);
         public static Color clear => new Color(0, 0, 0, 0);
         public static Color Lerp(Color x, Color y, float t)
@@ -312,8 +309,6 @@ namespace UnityEngine
         Quaternion rot; Vector3 pos; Vector3 scale;
         public static Matrix4x4 TRS(Vector3 p, Quaternion q, Vector3 s) => new Matrix4x4 { pos = p, rot = q, scale = s };
         public Vector3 MultiplyPoint(Vector3 v) => pos + rot * Vector3.Scale(scale, v);
-        public Vector3 MultiplyPoint3x4(Vector3 v) => MultiplyPoint(v);
-        public Vector3 MultiplyVector(Vector3 v) => rot * Vector3.Scale(scale, v);
     }
 
     public static class Mathf
@@ -348,16 +343,10 @@ namespace UnityEngine
         public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
         public static float MoveTowards(float c, float t, float d) => Math.Abs(t - c) <= d ? t : c + Math.Sign(t - c) * d;
         public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
-        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Floor(float f) => (float)Math.Floor(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static float Ceil(float f) => (float)Math.Ceiling(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-        public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1920929E-07f * 8f);
         public static float DeltaAngle(float c, float t) { float d = Repeat(t - c, 360f); return d > 180f ? d - 360f : d; }
-        public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
         public static float SmoothDamp(float c, float t, ref float vel, float smooth, float maxSpeed = float.PositiveInfinity) => SmoothDamp(c, t, ref vel, smooth, maxSpeed, Time.deltaTime);
         public static float SmoothDamp(float c, float t, ref float vel, float smooth, float maxSpeed, float dt)
         {
@@ -375,7 +364,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(Environment.GetEnvironmentVariable("RANDOM_SEED") is string s && int.TryParse(s, out int v) ? v : Environment.TickCount);
-        public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>Integer range: max is exclusive, as in Unity.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);

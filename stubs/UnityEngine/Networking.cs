@@ -104,6 +104,5 @@ namespace UnityEngine
     {
         static readonly System.Text.Json.JsonSerializerOptions options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => System.Text.Json.JsonSerializer.Deserialize<T>(json, options);
-        public static string ToJson(object o) => System.Text.Json.JsonSerializer.Serialize(o, o.GetType(), options);
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         string objName = "";
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => $"{name} ({GetType().Name})";
         public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
         public override int GetHashCode() => id;
@@ -94,7 +93,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => tag == t;
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => !destroyed && activeSelf_ && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
         public GameObject scene => null;
 
         public void SetActive(bool value)
@@ -167,8 +165,6 @@ namespace UnityEngine
 
         public static GameObject Find(string path) => Engine.FindByPath(path);
         public static GameObject FindWithTag(string tag) => Engine.Roots().SelectMany(r => r.SelfAndDescendants()).Select(t => t.gameObject).FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Roots().SelectMany(r => r.SelfAndDescendants()).Select(t => t.gameObject).Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -231,7 +227,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<(string method, float at, float rate)> invokes = new List<(string, float, float)>();
 
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -254,12 +249,10 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (var co in coroutines) co.done = true; coroutines.Clear(); }
 
         public void Invoke(string method, float time) => invokes.Add((method, Time.time + time, -1f));
-        public void InvokeRepeating(string method, float time, float rate) => invokes.Add((method, Time.time + time, rate));
         public void CancelInvoke() => invokes.Clear();
         public void CancelInvoke(string method) => invokes.RemoveAll(i => i.method == method);
         public bool IsInvoking() => invokes.Count > 0;
         public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
 
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -13,12 +13,9 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float time => (float)(frameCount * (double)Step);
         public static float deltaTime => Step * timeScale;
-        public static float unscaledDeltaTime => Step;
         public static float fixedDeltaTime { get; set; } = Step;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup => time;
-        public static float unscaledTime => time;
-        public static float timeSinceLevelLoad => time;
         internal static void Advance() => frameCount++;
         internal static void Reset() { frameCount = 0; timeScale = 1f; }
     }
@@ -32,8 +29,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> releaseNext = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get; set; }
-        public static bool touchSupported => false;
-        public static int touchCount => 0;
 
         /// <summary>Presses a key: down this frame, held until Release (or for one frame with release true).</summary>
         public static void Press(KeyCode k, bool release = true)
@@ -96,8 +91,6 @@ namespace UnityEngine
         public static float GetFloat(string k, float d = 0f) => Data.TryGetValue(k, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float r) ? r : d;
         public static string GetString(string k, string d = "") => Data.TryGetValue(k, out var v) ? v : d;
         public static bool HasKey(string k) => Data.ContainsKey(k);
-        public static void DeleteKey(string k) { if (Data.Remove(k)) Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
     }
 
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsEditor }
@@ -106,16 +99,11 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         /// <summary>Setting PERSISTENT_DATA_PATH moves it; by default PersistentData in the working folder.</summary>
         public static string persistentDataPath => Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/') + "/Assets";
-        public static string streamingAssetsPath => dataPath + "/StreamingAssets";
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static string version => "1.0";
-        public static SystemLanguage systemLanguage => SystemLanguage.ChineseSimplified;
         public static void Quit() => Engine.Quit();
     }
 
@@ -124,30 +112,21 @@ namespace UnityEngine
         public static void Log(object m) => Console.WriteLine(m);
         public static void LogFormat(string f, params object[] a) => Console.WriteLine(f, a);
         public static void LogWarning(object m) => Console.Error.WriteLine("Warning: " + m);
-        public static void LogWarningFormat(string f, params object[] a) => LogWarning(string.Format(f, a));
         public static void LogError(object m) => Console.Error.WriteLine("Error: " + m);
         public static void LogErrorFormat(string f, params object[] a) => LogError(string.Format(f, a));
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
         public static void Assert(bool c, object m = null) { if (!c) LogError("Assertion failed: " + m); }
         public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float d = 0) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c = default, float d = 0) { }
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static float dpi => 320;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
-        public static int sleepTimeout { get; set; }
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
     }
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }

@@ -74,7 +74,6 @@ namespace UnityEngine.EventSystems
         public BaseEventData(EventSystem es) { }
         public bool used { get; private set; }
         public void Use() => used = true;
-        public GameObject selectedObject { get; set; }
     }
 
     public struct RaycastResult { public GameObject gameObject; public Vector3 worldPosition; }
@@ -86,16 +85,8 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
         public Vector2 delta { get; set; }
-        public int pointerId { get; set; }
-        public int clickCount { get; set; } = 1;
         public InputButton button { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
-        public Camera pressEventCamera => null;
-        public Camera enterEventCamera => null;
         public bool dragging { get; set; }
     }
 
@@ -152,12 +143,8 @@ namespace UnityEngine
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
         public bool overrideSorting { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public Canvas rootCanvas { get { Canvas c = this; for (var t = transform.parent; t != null; t = t.parent) { var p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
     }
     public class CanvasRenderer : Component { public void SetAlpha(float a) { } }
     public class CanvasGroup : Component { public float alpha { get; set; } = 1f; public bool interactable { get; set; } = true; public bool blocksRaycasts { get; set; } = true; }
@@ -202,8 +189,7 @@ namespace UnityEngine.UI
     {
         public Vector3 position, normal;
         public Color32 color;
-        public Vector2 uv0, uv1;
-        public static UIVertex simpleVert => new UIVertex { color = Color.white };
+        public Vector2 uv0;
     }
 
     public class VertexHelper : IDisposable
@@ -216,9 +202,6 @@ namespace UnityEngine.UI
         public void AddVert(UIVertex v) => verts.Add(v);
         public void AddVert(Vector3 p, Color32 c, Vector2 uv) => verts.Add(new UIVertex { position = p, color = c, uv0 = uv });
         public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
-        public void PopulateUIVertex(ref UIVertex v, int i) => v = verts[i];
-        public void SetUIVertex(UIVertex v, int i) => verts[i] = v;
-        public void GetUIVertexStream(List<UIVertex> s) { s.Clear(); s.AddRange(indices.Select(i => verts[i])); }
         public void Dispose() { }
     }
 
@@ -241,10 +224,8 @@ namespace UnityEngine.UI
         protected bool useLegacyMeshGeneration { get; set; } = true;
         public virtual Color color { get => m_Color; set { m_Color = value; SetVerticesDirty(); } }
         public virtual Material material { get => m_Material; set => m_Material = value; }
-        public bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         public RectTransform rectTransform => transform as RectTransform ?? (RectTransform)gameObject.AddComponent<RectTransform>();
         public Canvas canvas => GetComponentInParent<Canvas>();
-        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>();
         public virtual Texture mainTexture => null;
         /// <summary>The vertices of the last rebuild.</summary>
         public VertexHelper mesh { get; } = new VertexHelper();
@@ -255,11 +236,7 @@ namespace UnityEngine.UI
             foreach (var m in GetComponents<IMeshModifier>())
                 if (!(m is Behaviour b) || b.isActiveAndEnabled) m.ModifyMesh(mesh);
         }
-        public virtual void SetAllDirty() => SetVerticesDirty();
-        public virtual void SetMaterialDirty() { }
         public virtual void SetNativeSize() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color c, float d, bool i, bool a) => color = c;
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
@@ -286,10 +263,6 @@ namespace UnityEngine.UI
         public Sprite overrideSprite { get => m_OverrideSprite ?? m_Sprite; set => m_OverrideSprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public Type type { get => m_Type; set => m_Type = value; }
-        public FillMethod fillMethod { get; set; }
-        public int fillOrigin { get; set; }
-        public bool fillClockwise { get; set; }
-        public bool preserveAspect { get; set; }
         public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
     }
 
@@ -297,7 +270,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Texture m_Texture;
         public Texture texture { get => m_Texture; set => m_Texture = value; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
         public override Texture mainTexture => m_Texture;
     }
 
@@ -308,9 +280,6 @@ namespace UnityEngine.UI
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public float preferredWidth => m_Text.Length * fontSize * 0.6f;
     }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
@@ -322,7 +291,6 @@ namespace UnityEngine.UI
         public Graphic targetGraphic { get; set; }
         public Transition transition { get; set; }
         public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
-        public bool IsInteractable() => m_Interactable;
         public virtual void OnPointerDown(PointerEventData e) { }
         public virtual void OnPointerUp(PointerEventData e) { }
         public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
@@ -343,7 +311,6 @@ namespace UnityEngine.UI
         internal void Register(Toggle t) { if (!toggles.Contains(t)) toggles.Add(t); }
         internal void Unregister(Toggle t) => toggles.Remove(t);
         public void NotifyToggleOn(Toggle on) { foreach (var t in toggles.ToList()) if (t != on) t.isOn = false; }
-        public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
         public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
         public void SetAllTogglesOff(bool sendCallback = true)
         {
@@ -391,16 +358,9 @@ namespace UnityEngine.UI
         readonly SliderEvent m_OnValueChanged = new SliderEvent();
         [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1f;
         [SerializeField] bool m_WholeNumbers;
-        public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
         public Direction direction { get; set; }
         public SliderEvent onValueChanged => m_OnValueChanged;
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set => m_WholeNumbers = value; }
         public float value { get => m_Value; set => Set(value, true); }
-        public float normalizedValue { get => Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value); set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        public void SetValueWithoutNotify(float v) => Set(v, false);
         void Set(float v, bool notify)
         {
             v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
@@ -424,11 +384,6 @@ namespace UnityEngine.UI
         public Text textComponent;
         public Graphic placeholder;
         public OnChangeEvent onValueChanged => m_OnValueChanged;
-        public OnChangeEvent onValueChange => m_OnValueChanged;
-        public SubmitEvent onEndEdit => m_OnEndEdit;
-        public ContentType contentType { get; set; }
-        public LineType lineType { get; set; }
-        public int characterLimit { get => m_CharacterLimit; set => m_CharacterLimit = value; }
         public bool isFocused { get; private set; }
         public bool readOnly { get; set; }
         public string text
@@ -446,48 +401,35 @@ namespace UnityEngine.UI
         }
         /// <summary>What typing and then leaving the field does.</summary>
         public void Type(string v) { if (!interactable || readOnly) return; isFocused = true; text = v; isFocused = false; m_OnEndEdit.Invoke(m_Text); }
-        public void ActivateInputField() => isFocused = true;
-        public void DeactivateInputField() => isFocused = false;
     }
 
     public class ScrollRect : UIBehaviour
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public RectTransform content;
-        public RectTransform viewport;
         public bool horizontal = true, vertical = true;
         public ScrollRectEvent onValueChanged { get; } = new ScrollRectEvent();
         Vector2 normalized = new Vector2(0, 1);
         public Vector2 normalizedPosition { get => normalized; set { normalized = value; onValueChanged.Invoke(value); } }
-        public float verticalNormalizedPosition { get => normalized.y; set => normalizedPosition = new Vector2(normalized.x, value); }
-        public float horizontalNormalizedPosition { get => normalized.x; set => normalizedPosition = new Vector2(value, normalized.y); }
         public Vector2 velocity { get; set; }
-        public void StopMovement() => velocity = Vector2.zero;
     }
 
     public class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-        public ScaleMode uiScaleMode { get; set; }
-        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-        public ScreenMatchMode screenMatchMode { get; set; }
         public float matchWidthOrHeight { get; set; }
     }
 
     public class RectOffset { public int left, right, top, bottom; }
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
     }
     public class GridLayoutGroup : LayoutGroup
     {
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
-        public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
     }
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
@@ -495,5 +437,4 @@ namespace UnityEngine.UI
     public class ContentSizeFitter : UIBehaviour { }
     public class Mask : UIBehaviour { }
     public class Outline : BaseMeshEffect { public override void ModifyMesh(VertexHelper vh) { } }
-    public static class LayoutRebuilder { public static void ForceRebuildLayoutImmediate(RectTransform r) { } }
 }
