@@ -70,7 +70,16 @@ public class ShuttlecockTests : System.IDisposable
         Input.Press(KeyCode.A, false);
         Engine.Run(10);
         Input.Release(KeyCode.A);
-        Assert.True(Me.transform.position.x < -4f);
+        float x = Me.transform.position.x;
+        Assert.True(x < -4f);
+        var touch = Finger.Find("UI/Touch");
+        var e = new PointerEventData(null) { pressPosition = new Vector2(100, 100), position = new Vector2(100, 100) };
+        ExecuteEvents.Execute<IBeginDragHandler>(touch, e, (h, d) => h.OnBeginDrag(d));
+        e.position = new Vector2(160, 100);
+        ExecuteEvents.Execute<IDragHandler>(touch, e, (h, d) => h.OnDrag(d));
+        Engine.Run(5);
+        ExecuteEvents.Execute<IEndDragHandler>(touch, e, (h, d) => h.OnEndDrag(d));
+        Assert.True(Me.transform.position.x > x);
         Engine.Run(20);
 
         float power = Me.GetPowerValue();
