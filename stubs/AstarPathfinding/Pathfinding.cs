@@ -8,23 +8,21 @@ using UnityEngine;
 public class AstarPath : MonoBehaviour
 {
     public static AstarPath active;
-    public int scans { get; private set; }
     void Awake() => active = this;
     void OnDestroy() { if (active == this) active = null; }
-    public void Scan() => scans++;
+    public void Scan() { }
 }
 
 namespace Pathfinding
 {
     public class GraphNode { }
     public class NavGraph { }
-    public struct Progress { public float progress; public string description; }
-    public struct GraphHitInfo { public Vector3 point; public GraphNode node; }
+    public struct Progress { }
+    public struct GraphHitInfo { }
 
     public class Path
     {
         public List<Vector3> vectorPath = new List<Vector3>();
-        public bool error;
     }
 
     public class Seeker : MonoBehaviour

@@ -72,7 +72,6 @@ namespace UnityEngine
     }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyConstraints { None = 0, FreezePositionY = 4, FreezeRotation = 112, FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
@@ -335,7 +334,6 @@ namespace UnityEngine
 namespace UnityEngine.SceneManagement
 {
     public struct Scene { public string name { get; set; } public int buildIndex { get; set; } }
-    public enum LoadSceneMode { Single, Additive }
     /// <summary>No scene files: loading a scene ends the current one, destroying every root object not kept by DontDestroyOnLoad.</summary>
     public static class SceneManager
     {

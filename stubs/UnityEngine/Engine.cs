@@ -21,7 +21,6 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
 
         internal static void Register(GameObject g) { if (!g.isAsset) objects.Add(g); }
-        internal static void ParentChanged(Transform t) { }
         public static IEnumerable<Transform> Roots() => objects.Where(g => !g.destroyed && g.transform.parent == null).Select(g => g.transform).ToList();
         internal static IEnumerable<Component> LiveComponents() => objects.Where(g => !g.destroyed).SelectMany(g => g.components.ToList()).Where(c => !c.destroyed).ToList();
         static List<MonoBehaviour> Behaviours() => LiveComponents().OfType<MonoBehaviour>().ToList();

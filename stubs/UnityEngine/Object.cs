@@ -164,7 +164,6 @@ namespace UnityEngine
         public void BroadcastMessage(string method, object value = null) { foreach (var t in tr.SelfAndDescendants().ToList()) t.gameObject.SendMessage(method, value); }
 
         public static GameObject Find(string path) => Engine.FindByPath(path);
-        public static GameObject FindWithTag(string tag) => Engine.Roots().SelectMany(r => r.SelfAndDescendants()).Select(t => t.gameObject).FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -94,7 +94,6 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsEditor }
-    public enum SystemLanguage { ChineseSimplified, English }
 
     public static class Application
     {
@@ -111,7 +110,6 @@ namespace UnityEngine
     {
         public static void Log(object m) => Console.WriteLine(m);
         public static void LogFormat(string f, params object[] a) => Console.WriteLine(f, a);
-        public static void LogWarning(object m) => Console.Error.WriteLine("Warning: " + m);
         public static void LogError(object m) => Console.Error.WriteLine("Error: " + m);
         public static void LogErrorFormat(string f, params object[] a) => LogError(string.Format(f, a));
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
@@ -164,9 +162,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1f : 0f;
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

@@ -48,7 +48,6 @@ namespace UnityEngine
             parent_?.children.Remove(this);
             parent_ = p;
             if (p != null) p.children.Add(this);
-            Engine.ParentChanged(this);
             if (worldPositionStays)
             {
                 position = wp; rotation = wr;
@@ -130,12 +129,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Transform t) => LookAt(t.position);
         public void LookAt(Vector3 p) => LookAt(p, Vector3.up);
         public void LookAt(Vector3 p, Vector3 up) { if ((p - position).sqrMagnitude > 0) rotation = Quaternion.LookRotation(p - position, up); }
@@ -152,12 +145,5 @@ namespace UnityEngine
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public enum Axis { Horizontal, Vertical }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
     }
 }

@@ -76,7 +76,6 @@ namespace UnityEngine.EventSystems
         public void Use() => used = true;
     }
 
-    public struct RaycastResult { public GameObject gameObject; public Vector3 worldPosition; }
 
     public class PointerEventData : BaseEventData
     {
@@ -140,11 +139,9 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
         public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
     }
     public class CanvasRenderer : Component { public void SetAlpha(float a) { } }
     public class CanvasGroup : Component { public float alpha { get; set; } = 1f; public bool interactable { get; set; } = true; public bool blocksRaycasts { get; set; } = true; }
@@ -159,11 +156,6 @@ namespace UnityEngine
             Vector3 p = cam != null ? cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z - cam.transform.position.z)) : (Vector3)screenPoint;
             localPoint = rect.InverseTransformPoint(p);
             return true;
-        }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam = null)
-        {
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var lp);
-            return rect.rect.Contains(lp);
         }
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 p) => cam != null ? (Vector2)cam.WorldToScreenPoint(p) : (Vector2)p;
     }
@@ -254,7 +246,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Sprite m_OverrideSprite;
         [SerializeField] float m_FillAmount = 1f;
@@ -279,9 +270,7 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
         public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
     }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
@@ -373,8 +362,6 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         readonly OnChangeEvent m_OnValueChanged = new OnChangeEvent();
@@ -405,29 +392,20 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public RectTransform content;
         public bool horizontal = true, vertical = true;
-        public ScrollRectEvent onValueChanged { get; } = new ScrollRectEvent();
-        Vector2 normalized = new Vector2(0, 1);
-        public Vector2 normalizedPosition { get => normalized; set { normalized = value; onValueChanged.Invoke(value); } }
-        public Vector2 velocity { get; set; }
     }
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
         public float matchWidthOrHeight { get; set; }
     }
 
-    public class RectOffset { public int left, right, top, bottom; }
     public abstract class LayoutGroup : UIBehaviour
     {
     }
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
     }
