@@ -142,6 +142,16 @@ public class HallTests : IDisposable
     }
 
     [Fact]
+    public void LobbyTextsFollowTheChosenLanguage()
+    {
+        Assert.Equal("游戏", Text("MainTab/Games/Label"));
+        LanguageScriptObject.LanguageIndex = 1;
+        app.GameCenter.SwitchGame("Hall");
+        Engine.Step();
+        Assert.Equal("Games", Text("MainTab/Games/Label"));
+    }
+
+    [Fact]
     public void JoiningAGameEndsTheLobby()
     {
         var lobbyRoot = hall.UIMgr.GetUIParent(UIType.SceneUI).root.gameObject;

@@ -287,6 +287,10 @@ public class SharedTests : IDisposable
         Assert.False(a.activeSelf);
         Assert.True(b.activeSelf);
 
+        var empty = On<Empty4Raycast>("Catcher");
+        empty.SetVerticesDirty();
+        Assert.Equal(0, empty.mesh.currentVertCount);
+
         var assets = new XAsset.Assets();
         var holder = new GameObject("Holder");
         var sprite = XAsset.ReleaseAssetOnDestroy.Load<Sprite>(holder, "Assets/Games/Hall/Sprites/GouFei.png", assets);
