@@ -15,7 +15,6 @@ namespace PrireLor.Protocol
         public const int SCSID_GW_S_HEARTGATEWAY2 = 2;
         public const int SCSID_GW_S_RESULTBIND2 = 3;
         public const int SCSID_GW_S_RESULTBIND3 = 4;
-        public const int CSSID_GW_C_REGISTER2 = 5;
         public const int SCSID_GW_S_RESULTREGISTER2 = 6;
         public const int CSSID_GW_C_REGISTER3 = 7;
         public const int SCSID_GW_S_RESULTREGISTER3 = 8;
