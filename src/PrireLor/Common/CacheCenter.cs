@@ -37,11 +37,6 @@ namespace PrireLor.Common
             return c;
         }
 
-        public void Set(string key, CacheBase cache)
-        {
-            caches[key] = cache;
-        }
-
         public void OnUpdate()
         {
             foreach (CacheBase c in new List<CacheBase>(caches.Values))
