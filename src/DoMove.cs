@@ -28,7 +28,7 @@ public class DoMove : GameTweenBase
         }
         else if (space == Space.World)
         {
-            rect.DOMove(endValue, time);
+            anim = rect.DOMove(endValue, time);
         }
     }
 }

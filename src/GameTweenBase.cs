@@ -4,7 +4,7 @@ using UnityEngine.Events;
 
 /// <summary>
 /// A tween set up on an object: InitTweener builds it from these settings when the object wakes,
-/// and onStart runs when it is enabled, before the tween's first step. Unless itsLocation is set,
+/// and each enable runs onStart, then plays the tween again from its start. Unless itsLocation is set,
 /// the subclasses' start listeners first put the object at startValue.
 /// </summary>
 public abstract class GameTweenBase : MonoBehaviour
@@ -28,10 +28,12 @@ public abstract class GameTweenBase : MonoBehaviour
     protected virtual void Awake()
     {
         InitTweener();
+        anim?.SetAutoKill(false);
     }
 
     protected virtual void OnEnable()
     {
         onStart.Invoke();
+        anim?.Restart();
     }
 }

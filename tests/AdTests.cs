@@ -15,14 +15,16 @@ public class AdTests
     static void Frames(ADMgr ads, int n) => Engine.Run(n);
 
     [Fact]
-    public void StartInitialisesTheNetworkFromTheConfig()
+    public void EachUnitTakesAFreeConfigEntryAndItsUnloadFreesIt()
     {
         using var player = new Player();
         var (ads, _) = Start(player);
-        var config = ((ADMgr_Mintegral)ads).m_config;
-        Assert.Equal("100000", Mintegral.AppID);
-        Assert.Equal(config.AppID, Mintegral.AppID);
-        Assert.NotEmpty(config.RewardedVideoInfo);
+        var first = (ADRewardedVideo_Mintegral)ads.CreatRewardedVideo();
+        var second = (ADRewardedVideo_Mintegral)ads.CreatRewardedVideo();
+        Assert.NotEqual(first.adUnitId, second.adUnitId);
+        first.Unload();
+        Frames(ads, 2);
+        Assert.Equal(first.adUnitId, ((ADRewardedVideo_Mintegral)ads.CreatRewardedVideo()).adUnitId);
     }
 
     [Fact]
@@ -81,8 +83,7 @@ public class AdTests
         Assert.Equal(new[] { ADBase.Result.Success, ADBase.Result.Success, ADBase.Result.Success }, results);
 
         var wall = ads.CreatAppWall();
-        Assert.True(wall.CanPlay);
-        wall.Play();
+        Assert.Null(ads.CreatAppWall());
         wall.Unload();
         Frames(ads, 2);
         Assert.NotNull(ads.CreatAppWall());

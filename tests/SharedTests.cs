@@ -220,6 +220,12 @@ public class SharedTests : IDisposable
         Engine.Run(40);
         Assert.Equal(3f, g.transform.localScale.x, 3);
         Assert.Equal(10f, g.transform.localPosition.x, 3);
+        g.SetActive(false);
+        g.SetActive(true);
+        Engine.Run(13);
+        Assert.InRange(g.transform.localScale.x, 2.1f, 2.99f);
+        Engine.Run(40);
+        Assert.Equal(10f, g.transform.localPosition.x, 3);
         Assert.Same(scale, g.transform.GetTween());
         Assert.Equal(2, g.transform.GetTweens().Length);
     }

@@ -18,7 +18,7 @@ namespace DG.Tweening
     {
         internal object target;
         internal float delay, elapsed, delayElapsed;
-        internal bool started, killed, isSequenced, playing = true;
+        internal bool started, killed, isSequenced, playing = true, autoKill = true;
         internal TweenCallback onComplete, onUpdate, onStart;
         public abstract float Duration();
         public bool active => !killed;
@@ -41,7 +41,7 @@ namespace DG.Tweening
             Apply(elapsed);
             onUpdate?.Invoke();
             if (elapsed + 1e-5f < Duration()) return false;
-            killed = true;
+            killed = autoKill;
             onComplete?.Invoke();
             return true;
         }
@@ -209,6 +209,7 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback cb) where T : Tween { t.onComplete = cb; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback cb) where T : Tween { t.onUpdate = cb; return t; }
         public static T OnStart<T>(this T t, TweenCallback cb) where T : Tween { t.onStart = cb; return t; }
+        public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween { t.autoKill = autoKill; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static Tweener From(this Tweener t) { if (!t.started) t.makeFrom(); return t; }
     }
@@ -216,6 +217,16 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
+        /// <summary>Rewinds to the start values taken at its first start and plays again.</summary>
+        public static void Restart(this Tween t)
+        {
+            if (t.started) t.Apply(0);
+            t.elapsed = t.delayElapsed = 0;
+            t.killed = false;
+            t.playing = true;
+            DOTween.Remove(t);
+            DOTween.Add(t);
+        }
         public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
         public static void Kill(this Tween t, bool complete = false) { if (t == null) return; if (complete) t.CompleteNow(); t.killed = true; DOTween.Remove(t); }
         public static void Complete(this Tween t) => t.CompleteNow();
@@ -243,7 +254,7 @@ namespace DG.Tweening
             if (mode == RotateMode.LocalAxisAdd)
             {
                 Quaternion start = t.localRotation;
-                return DOTween.Make(t, () => 0f, v => t.localRotation = start * Quaternion.Euler(end * v), 1f, d, L1);
+                return DOTween.Make(t, () => { start = t.localRotation; return 0f; }, v => t.localRotation = start * Quaternion.Euler(end * v), 1f, d, L1);
             }
             return DOTween.Make(t, () => t.rotation, v => t.rotation = v, Quaternion.Euler(end), d, Quaternion.SlerpUnclamped);
         }

@@ -235,6 +235,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.Reset();
             Input.Clear();
+            AssetFiles.Clear();
             Physics.gravity = new Vector3(0, -9.81f, 0);
             Screen.SetResolution(1080, 1920, true);
         }

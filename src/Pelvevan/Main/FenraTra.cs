@@ -123,6 +123,7 @@ namespace Pelvevan.Main
           
             // The int cast drops the fraction, so 125.8 seconds since startup is sent as 125.
             _dataNetMgr.Send(new StaticTime() { TimeType = 1, Times = (int)Time.realtimeSinceStartup });
+            LogHelper.OnGameOver();
         }
 
 

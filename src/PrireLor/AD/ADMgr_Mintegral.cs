@@ -107,6 +107,7 @@ namespace PrireLor.AD
             MintegralConfig.RewardedVideo temp = m_config.RewardedVideoInfo.Find(a => { return !a.used; });
             if (temp == null)
                 return null;
+            temp.used = true;
             ADRewardedVideo_Mintegral rewardedVideo = new ADRewardedVideo_Mintegral();
             rewardedVideo.mgr = this;
             rewardedVideo.adUnitId = temp.adUnitId;
@@ -122,6 +123,7 @@ namespace PrireLor.AD
             MintegralConfig.ADStruct temp = m_config.InterstitialVideoInfo.Find(a => { return !a.used; });
             if (temp == null)
                 return null;
+            temp.used = true;
             ADInterstitialVideo_Mintegral interstitialVideo = new ADInterstitialVideo_Mintegral();
             interstitialVideo.mgr = this;
             interstitialVideo.adUnitId = temp.adUnitId;
@@ -136,6 +138,7 @@ namespace PrireLor.AD
             MintegralConfig.ADStruct temp = m_config.InterstitialInfo.Find(a => { return !a.used; });
             if (temp == null)
                 return null;
+            temp.used = true;
             ADInterstitial_Mintegral interstitial = new ADInterstitial_Mintegral();
             interstitial.mgr = this;
             interstitial.adUnitId = temp.adUnitId;
@@ -150,6 +153,7 @@ namespace PrireLor.AD
             MintegralConfig.ADStruct temp = m_config.AppWallInfo.Find(a => { return !a.used; });
             if (temp == null)
                 return null;
+            temp.used = true;
             ADAppWall_Mintegral appWall = new ADAppWall_Mintegral();
             appWall.mgr = this;
             appWall.adUnitId = temp.adUnitId;
@@ -164,6 +168,7 @@ namespace PrireLor.AD
             MintegralConfig.Native temp = m_config.NativeInfo.Find(a => { return !a.used; });
             if (temp == null)
                 return null;
+            temp.used = true;
             ADNative_Mintegral native = new ADNative_Mintegral();
             native.mgr = this;
             native.adUnitId = temp.adUnitId;
