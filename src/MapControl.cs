@@ -84,7 +84,7 @@ public class MapControl : MonoBehaviour
 
             SetWallPos(pillarItem.gameObject);
         }
-        fireRidesGameMgr.curPillarItemPos = transform.GetChild(0).GetComponent<PillarItem>();
+        fireRidesGameMgr.curPillarItemPos = transform.GetChild((int)-transform.position.x).GetComponent<PillarItem>();
 
         oldX = 0;
 
@@ -98,8 +98,9 @@ public class MapControl : MonoBehaviour
             index = i;
             CreateMapItem(i);
         }
-        // The ball starts at the first pillar, before it has left any.
-        fireRidesGameMgr.curPillarItemPos = transform.GetChild(0).GetComponent<PillarItem>();
+        // The ball starts at x 0, in the pillar there, with the camera centred on it and pillars on
+        // both sides; that pillar is the current one.
+        fireRidesGameMgr.curPillarItemPos = transform.GetChild((int)-transform.position.x).GetComponent<PillarItem>();
         mapRady?.Invoke();
     }
 

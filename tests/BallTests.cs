@@ -109,6 +109,23 @@ public class BallTests : System.IDisposable
     }
 
     [Fact]
+    public void AVideoCardCountsWatchedVideosAndIsOwnedAtItsNumber()
+    {
+        Mintegral.TestFill(true);
+        Engine.Run(300);
+        Finger.Tap("UIBallHall/skinBtn");
+        Engine.Run(2);
+        Finger.Tap(Card("niuNiu").gameObject);
+        Engine.Run(5);
+        Assert.Equal("1", Card("niuNiu").videoButton.GetComponentInChildren<Text>().text);
+        Assert.False(prefs.GetExist("niuNiu"));
+        Finger.Tap(Card("niuNiu").gameObject);
+        Engine.Run(5);
+        Assert.True(prefs.GetExist("niuNiu"));
+        Assert.True(Card("niuNiu").useButton.activeSelf);
+    }
+
+    [Fact]
     public void SettingsAreSavedAndTheirButtonShowsThem()
     {
         var buttons = Finger.Find("Setting/Buttons", true);
@@ -199,6 +216,16 @@ public class BallTests : System.IDisposable
         Assert.NotNull(Finger.Find("UIBallHall"));
         Assert.Null(Finger.Find("BallGameScene(Clone)"));
         Assert.Null(Finger.Find("UIBallFinish"));
+    }
+
+    [Fact]
+    public void AWinnerNoBallHitIsShownNoCause()
+    {
+        var balls = StartMatch();
+        Engine.Run(90);
+        foreach (var b in balls.Skip(1)) Fall(b);
+        Engine.Run(180);
+        Assert.Equal("", Finger.Find("UIBallFinish/text").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -51,6 +51,26 @@ public class FireRidesTests : System.IDisposable
         Assert.False(mgr.lr.gameObject.activeSelf);
     }
 
+    /// <summary>The ball flies one pillar on and leaves the one it was in, as the physics engine reports.</summary>
+    void FlyOn()
+    {
+        var ball = mgr.fireSphere.transform;
+        var pillar = mgr.mapCon.transform.Cast<Transform>().OrderBy(p => Mathf.Abs(p.position.x - ball.position.x)).First();
+        ball.position += Vector3.right;
+        Engine.Message(pillar.GetComponent<PillarItem>(), "OnTriggerExit", Finger.Find("FllowSphere").GetComponent<Collider>());
+    }
+
+    /// <summary>Holds the touch until the rope is on, and lets go: the hold the rope took.</summary>
+    Transform Rope()
+    {
+        Input.Press(KeyCode.Mouse0, false);
+        Engine.Run(5);
+        var hold = mgr.fireSphere.GetComponent<HingeJoint>().connectedBody.transform;
+        Input.Release(KeyCode.Mouse0);
+        Engine.Step();
+        return hold;
+    }
+
     [Fact]
     public void GatesLevelLinesAndPillarExitsScore()
     {
@@ -61,28 +81,18 @@ public class FireRidesTests : System.IDisposable
         Assert.True(mgr.fireSphere.fllowSphere.go.transform.GetChild(2).gameObject.activeSelf);
         Assert.False(Gate("Good").enabled);
 
-        var map = mgr.mapCon.transform;
-        var rear = map.GetChild(0);
-        var front = map.GetChild(44);
-        var ball = Finger.Find("FllowSphere").GetComponent<Collider>();
-        mgr.fireSphere.transform.position += Vector3.right;
-        Engine.Message(map.GetChild(3).GetComponent<PillarItem>(), "OnTriggerExit", ball);
-        Assert.Same(rear, map.GetChild(44));
-        Assert.Equal(front.position.x + 1, rear.position.x, 3);
-
-        var line = map.GetChild(5).GetComponent<PillarItem>();
-        line.SetProperty(200, new Vector3(0, 20, 0), new Vector3(0, -18, 0));
-        Assert.True(line.line.activeSelf);
-        mgr.fireSphere.transform.position += Vector3.right;
-        Engine.Message(line, "OnTriggerExit", ball);
-        Assert.Equal("+10", mgr.txt_addScore.text);
-        Assert.False(line.line.activeSelf);
-        Assert.True(mgr.fireSphere.huangEffect.activeSelf);
-
-        mgr.cameraFoll = true;
-        mgr.fireSphere.fllowSphere.transform.position = new Vector3(20, 0, 0);
+        Finger.Tap("UIBeginFRView/playerGame");
+        Engine.Run(11);
+        var ball = mgr.fireSphere.transform;
+        for (int exits = 0; exits < 200; exits++)
+        {
+            if (exits % 25 == 1) Assert.True(Rope().position.x > ball.position.x);
+            FlyOn();
+        }
         Engine.Step();
-        Assert.True(mgr.conScore > 1);
+        Assert.Equal("+10", mgr.txt_addScore.text);
+        Assert.True(mgr.fireSphere.huangEffect.activeSelf);
+        Assert.True(mgr.conScore > 10);
         Assert.Equal((2 + 3 + 10 + mgr.conScore).ToString("f2"), Text("UI/Score"));
     }
 
@@ -124,6 +134,12 @@ public class FireRidesTests : System.IDisposable
         Assert.Equal(1, mgr.fireSphere.fllowSphere.go.indexId);
         Assert.Same(mgr.lrs[1], mgr.lr);
         Assert.Equal(1, PlayerPrefs.GetInt(mgr.SELECTSPHERE));
+
+        Finger.Tap("UIBeginFRView/playerGame");
+        Engine.Run(11);
+        Rope();
+        Touch(Finger.Find("Up/Wall").GetComponent<Collider>());
+        Assert.True(mgr.uiDie.gameObject.activeSelf);
     }
 
     [Fact]

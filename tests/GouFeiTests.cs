@@ -99,26 +99,42 @@ public class GouFeiTests : System.IDisposable
         Assert.Equal(Hook_Stage.Idle, hand.m_hook_state);
     }
 
+    static void Catch(GF_Player hunter, GF_Player prey, int times)
+    {
+        var hook = hunter.GetComponentInChildren<GF_Hook>();
+        var preyCollider = prey.GetComponentInChildren<GF_Prey>().GetComponent<Collider>();
+        for (int i = 0; i < times; i++)
+        {
+            hunter.Attack();
+            Engine.Message(hook, "OnTriggerEnter", preyCollider);
+            hunter.GetComponentInChildren<GF_Player_Hand>().Attack_End();
+        }
+    }
+
     [Fact]
     public void HookingAPreyHurtsItAndTheFifthCatchKillsAndScores()
     {
         StartMatch();
-        var prey = Players().First(p => p != Me);
-        var hook = Me.GetComponentInChildren<GF_Hook>();
-        var preyCollider = prey.GetComponentInChildren<GF_Prey>().GetComponent<Collider>();
+        var bots = Players().Where(p => p != Me).ToArray();
+        var killText = Finger.Find("GF_UIGame/KillText").GetComponent<Text>();
+        var prey = bots[0];
         for (int i = 1; i <= 5; i++)
         {
-            Me.Attack();
-            Engine.Message(hook, "OnTriggerEnter", preyCollider);
+            Catch(Me, prey, 1);
             if (i < 5) Assert.Equal(100 - 20 * i, prey.player_data.hp);
-            Me.GetComponentInChildren<GF_Player_Hand>().Attack_End();
         }
         Assert.Equal(100, prey.player_data.hp);
         Assert.Equal(1, Me.player_data.kill);
         Assert.Equal(1, Me.player_data.score);
-        Assert.Equal(1, gouFei.PlayersIDDic[0].Kill);
-        Assert.Equal("1杀", Finger.Find("GF_UIGame/KillText").GetComponent<Text>().text);
+        Assert.Equal("1杀", killText.text);
         Assert.Equal("自己", Ranking()[0]);
+        Catch(Me, prey, 1);
+        Assert.Equal(80, prey.player_data.hp);
+
+        Engine.Run(30);
+        Catch(bots[1], bots[2], 5);
+        Assert.Equal(1, bots[1].player_data.kill);
+        Assert.True(killText.color.a < 0.1f);
     }
 
     [Fact]

@@ -57,15 +57,18 @@ public class HallTests : IDisposable
     [Fact]
     public void TheLobbyListsTheGamesAndThePlayerCardOnTheSettingsAddress()
     {
-        var names = Finger.Find("Games/Content").GetComponentsInChildren<UIJoinGameButton>().Select(b => b.tex_GameName.text);
-        Assert.Equal(new[] { "BallColliderBall", "GouFei", "Shuttlecock", "FireRides" }, names);
+        string[] Names() => Finger.Find("Games/Content").GetComponentsInChildren<UIJoinGameButton>().Select(b => b.tex_GameName.text).ToArray();
+        Assert.Equal(new[] { "BallColliderBall", "GouFei", "Shuttlecock", "FireRides" }, Names());
         Assert.Equal(("0级", "0", "0"), (Text("Card/Level"), Text("Card/Coin"), Text("Card/ID")));
         Assert.NotNull(Finger.Find("Card/Head").GetComponent<Image>().sprite);
         Assert.NotNull(hall.NetMgr.GetSession(enSocketType.Login));
 
         Finger.Tap("Games/Tabs/Portrait");
         Finger.Tap("Games/Tabs/Landscape");
-        Assert.Equal(new[] { "Shuttlecock" }, Finger.Find("Games/Content").GetComponentsInChildren<UIJoinGameButton>().Select(b => b.tex_GameName.text));
+        Assert.Equal(new[] { "Shuttlecock" }, Names());
+        Finger.Tap("MainTab/Me");
+        Finger.Tap("MainTab/Games");
+        Assert.Equal(new[] { "BallColliderBall", "Shuttlecock" }, Names());
     }
 
     [Fact]

@@ -80,6 +80,15 @@ public class ShuttlecockTests : System.IDisposable
         Engine.Run(5);
         ExecuteEvents.Execute<IEndDragHandler>(touch, e, (h, d) => h.OnEndDrag(d));
         Assert.True(Me.transform.position.x > x);
+        x = Me.transform.position.x;
+        var left = Finger.Find("UI/Move/Left");
+        ExecuteEvents.Execute<IPointerDownHandler>(left, e, (h, d) => h.OnPointerDown(d));
+        Engine.Run(5);
+        ExecuteEvents.Execute<IPointerUpHandler>(left, e, (h, d) => h.OnPointerUp(d));
+        Assert.True(Me.transform.position.x < x);
+        x = Me.transform.position.x;
+        Engine.Run(5);
+        Assert.Equal(x, Me.transform.position.x);
         Engine.Run(20);
 
         float power = Me.GetPowerValue();
@@ -136,18 +145,30 @@ public class ShuttlecockTests : System.IDisposable
         Assert.True(Data.IsServeBall);
     }
 
+    /// <summary>
+    /// Plays until the match ends. The player serves with Q and, if told to, kicks a shuttle over
+    /// its head back with the HangUpsideDown skill (Space). The AI's kicks get the animation events the engine would send: all of
+    /// them, or only its serves.
+    /// </summary>
+    static void PlayMatch(bool iReturn, bool aiReturns)
+    {
+        var reach = Me.AreaToolDic["HarmArea_HangUpsideDown"];
+        bool aiKicking = false;
+        for (int f = 0; f < 20000 && Mgr.GetGameState != EGameState.GameOver; f++)
+        {
+            if (Mgr.GetGameState == EGameState.Start && Data.ServeBallPlayer == Me && !Data.IsServeBall && Me.IsStandby) Kick(Me, KeyCode.Q);
+            if (iReturn && Data.IsServeBall && Me.IsStandby && reach.Intersect(Data.Shuttle.transform.position) != null) Kick(Me, KeyCode.Space);
+            if (!aiKicking && !Ai.IsStandby && (aiReturns || !Data.IsServeBall)) { Ai.m_MiniAnimEventFind.AnimKey("Skill_Enter_Collider"); aiKicking = true; }
+            else if (aiKicking && Ai.IsStandby) { Ai.m_MiniAnimEventFind.AnimKey("Skill_Over_Collider"); aiKicking = false; }
+            Engine.Step();
+        }
+    }
+
     [Fact]
     public void WinningTheMatchShowsTheSettleScreenAndTheMenuKeepsRankAndGold()
     {
         StartMatch();
-        for (int i = 0; i < 10; i++)
-        {
-            Data.ServeBallPlayer = Me;
-            Engine.Step();
-            Kick(Me, KeyCode.Q);
-            Engine.Run(200);
-        }
-        Assert.Equal(EGameState.GameOver, Mgr.GetGameState);
+        PlayMatch(true, false);
         Assert.NotNull(Finger.Find("UI/Settle/Win"));
         Assert.Equal("+200", Text("UI/Settle/Score/Gold"));
         Assert.Equal("+1", Text("UI/Settle/Score/Grading"));
@@ -161,24 +182,16 @@ public class ShuttlecockTests : System.IDisposable
     [Fact]
     public void LosingTheMatchOffersARevivalThenTheLoseScreenAndLowersTheRankOnce()
     {
-        PlayerPrefs.SetInt("ShuttlecockGradingLevel", 3);
+        PlayerPrefs.SetInt("ShuttlecockGradingLevel", 30);
         StartMatch();
-        for (int i = 0; i < 10; i++)
-        {
-            Data.ServeBallPlayer = Ai;
-            Data.Shuttlecock.Following(new Vector3(-3, 2, 0));
-            Data.IsServeBall = true;
-            Data.Shuttlecock.AddForce(Vector3.zero, new Vector2(-1, 0), 1, Ai);
-            Engine.Run(200);
-        }
-        Assert.Equal(EGameState.GameOver, Mgr.GetGameState);
+        PlayMatch(false, true);
         Assert.NotNull(Finger.Find("UI/Settle/Revive"));
         Engine.Run(260);
         Assert.NotNull(Finger.Find("UI/Settle/Lose"));
         Assert.Equal("-1", Text("UI/Settle/Score/Grading"));
         Finger.Tap("UI/Settle/TryAgain");
         Engine.Step();
-        Assert.Equal(2, Data.GetGradingLevel());
+        Assert.Equal(29, Data.GetGradingLevel());
     }
 
     [Fact]

@@ -146,6 +146,13 @@ namespace MiniShuttlecock
             AggravateAttackBT.onClick.AddListener(() => { OnAggravateAttack(); });
             Skill1BT.onClick.AddListener(() => { OnSkill1BT(); });
             ExitGameBT.onClick.AddListener(() => { OnExitGame();});
+            // The move buttons steer while held: -1 or 1 on press, 0 on release.
+            UIEventListener leftListener = leftMoveBT.gameObject.AddComponent<UIEventListener>();
+            leftListener.onPointerDown = (go, e) => { LeftControl(-1); };
+            leftListener.onPointerUp = (go, e) => { LeftControl(0); };
+            UIEventListener rightListener = rightMoveBT.gameObject.AddComponent<UIEventListener>();
+            rightListener.onPointerDown = (go, e) => { RightControl(1); };
+            rightListener.onPointerUp = (go, e) => { RightControl(0); };
         }
 
         private void OnGameOver()

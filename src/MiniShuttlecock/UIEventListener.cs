@@ -7,9 +7,10 @@ namespace MiniShuttlecock
     /// <summary>
     /// Hands the pointer and drag events of its object to callbacks, with the object.
     /// </summary>
-    public class UIEventListener : MonoBehaviour, IPointerDownHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class UIEventListener : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public Action<GameObject, BaseEventData> onPointerDown;
+        public Action<GameObject, BaseEventData> onPointerUp;
         public Action<GameObject, BaseEventData> onBeginDrag;
         public Action<GameObject, BaseEventData> onDrag;
         public Action<GameObject, BaseEventData> onEndDrag;
@@ -17,6 +18,11 @@ namespace MiniShuttlecock
         public void OnPointerDown(PointerEventData eventData)
         {
             if (onPointerDown != null) onPointerDown(gameObject, eventData);
+        }
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            if (onPointerUp != null) onPointerUp(gameObject, eventData);
         }
 
         public void OnBeginDrag(PointerEventData eventData)

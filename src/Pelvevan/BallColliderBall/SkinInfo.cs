@@ -1,5 +1,6 @@
 using Pelvevan.DataNet;
 using Pelvevan.Main;
+using PrireLor.AD;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -86,9 +87,9 @@ namespace Pelvevan.BallColliderBall
                     videoButton.SetActive(true);
                     Text[] texts = videoButton.GetComponentsInChildren<Text>();
                     // Expects at least two Text children under the video button: the first shows
-                    // the clicks so far for this skin, keyed by the image object's name, the
+                    // the videos watched so far for this skin, keyed by its sprite's name, the
                     // second the "/total" part, e.g. "2" and "/5".
-                    texts[0].text = ballGameManage.playerPrefsManage.GetVideoClickNum(image.name).ToString();
+                    texts[0].text = ballGameManage.playerPrefsManage.GetVideoClickNum(image.sprite.name).ToString();
                     texts[1].text = string.Format("/{0}", videoNumber);
                     break;
             }
@@ -163,12 +164,32 @@ namespace Pelvevan.BallColliderBall
                     SendButtonMessage(true);
                     break;
                 case SkinButtonEnum.VideoButton:
+                    ballGameManage.aDRewardedVideo.OnResult = VideoRecive;
+                    ballGameManage.aDRewardedVideo.Play();
                     break;
                 default:
                     break;
             }
 
             // Redraws this card for whatever state the switch left, including unchanged ones.
+            Init(skinButtonEnum, skinInterfaceManage, shopInfo.gold, shopInfo.videoNumber, shopInfo);
+        }
+
+        /// <summary>
+        /// Each watched video counts for this skin; at videoNumber the skin is owned, as a bought one is.
+        /// </summary>
+        private void VideoRecive(ADBase.Result result)
+        {
+            if (result != ADBase.Result.Success) return;
+            ballGameManage.adCoolingTime = DateTime.Now;
+            BallPlayerPrefsManage playerPrefs = ballGameManage.playerPrefsManage;
+            int num = playerPrefs.GetVideoClickNum(image.sprite.name) + 1;
+            playerPrefs.SetVideoClickNum(image.sprite.name, num);
+            if (num >= shopInfo.videoNumber)
+            {
+                skinButtonEnum = SkinButtonEnum.UseButton;
+                playerPrefs.AddOwnObj(skinInterfaceManage.nowSkinSelectEnum, image.sprite.name);
+            }
             Init(skinButtonEnum, skinInterfaceManage, shopInfo.gold, shopInfo.videoNumber, shopInfo);
         }
 

@@ -93,8 +93,8 @@ namespace Pelvevan.BallColliderBall
 
         private void InitText()
         {
-            // A null killer means the ball died on its own; a winner shows nothing.
-            if (ballDataSystem.murdererName == null)
+            // A loser with a null killer died on its own; a winner shows nothing.
+            if (ballDataSystem.murdererName == null && ballDataSystem.ranking != 1)
             {
                 text.text = "Suicide";
             }

@@ -222,7 +222,8 @@ namespace Pelvevan.GouFei
         {
             if (dic_player.ContainsKey(player_ID))
                 dic_player[player_ID].Kill();
-            if (this.m_center.PlayersIDDic.ContainsKey((ushort)player_ID))
+            // Only the local player's kills are counted here: each count shows the kill pop-up.
+            if (m_playerController.Player.IsSelf(player_ID) && m_center.PlayersIDDic.ContainsKey((ushort)player_ID))
                 m_center.PlayersIDDic[(ushort)player_ID].Kill += 1;
         }
 

@@ -133,9 +133,11 @@ namespace Pelvevan.GouFei {
             position_born = position;
 
             m_target.position = position_born;
-            // Reset restores hp to 100 and clears the caught state; the title bar then uses a max
-            // of 100, which must stay equal to the hp in Reset.
+            // Reset restores hp to 100 and clears the caught state, and the prey is no longer
+            // held by its killer; the title bar then uses a max of 100, which must stay equal to
+            // the hp in Reset.
             player_data.Reset();
+            m_prey.Caught(false);
 
             m_title.SetHP(player_data.hp, 100);
 
