@@ -130,7 +130,7 @@ static class Program
 
     /// <summary>
     /// "send Obj OnTriggerEnter Other" and "send Obj OnCollisionEnter Other" deliver what the physics
-    /// engine would; "send Obj Method [text]" calls a message such as an animation event.
+    /// engine would; "send Obj Method [text]" delivers an animation event to an object with an Animator.
     /// </summary>
     static void Send(GameObject g, string rest)
     {
@@ -149,6 +149,10 @@ static class Program
             }
             else arg = w[1];
         }
+        // Physics messages go to any object; any other message is an animation event, which the
+        // engine sends only to an object that plays animations.
+        bool physics = method.StartsWith("OnTrigger") || method.StartsWith("OnCollision");
+        if (!physics && g.GetComponent<Animator>() == null) throw new InvalidOperationException(PathOf(g.transform) + " has no Animator");
         foreach (var mb in g.GetComponents<MonoBehaviour>()) Engine.Message(mb, method, arg);
     }
 

@@ -12,7 +12,7 @@ public class AdTests
     }
 
     /// <summary>FenraTra's Update pumps the ads each frame.</summary>
-    static void Frames(ADMgr ads, int n) => Engine.Run(n);
+    static void Frames(ADMgr ads, int n) => Player.Run(n);
 
     [Fact]
     public void EachUnitTakesAFreeConfigEntryAndItsUnloadFreesIt()

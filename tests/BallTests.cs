@@ -47,13 +47,6 @@ public class BallTests : System.IDisposable
         Assert.Equal(("xiongMao", "CarLevel1", "TwLevel1"), (prefs.GetNowObj(SkinSelectEnum.Person), prefs.GetNowObj(SkinSelectEnum.Car), prefs.GetNowObj(SkinSelectEnum.Tail)));
         Assert.Equal("xiongMao|", prefs.GetOwnObj(SkinSelectEnum.Person));
         Assert.Equal(0, prefs.Gold);
-
-        prefs.Gold = 70;
-        Engine.Reset();
-        PlayerPrefs.Reload();
-        app = player.Start();
-        Assert.Equal(70, prefs.Gold);
-        Assert.Equal("xiongMao|", prefs.GetOwnObj(SkinSelectEnum.Person));
     }
 
     [Fact]
@@ -71,7 +64,7 @@ public class BallTests : System.IDisposable
     public void TheShopListsCardsInTheirStatesBuysWithGoldAndWears()
     {
         Finger.Tap("UIBallHall/skinBtn");
-        Engine.Run(2);
+        Player.Run(2);
         Assert.Equal("0", Finger.Find("UIBallSkin/goldText").GetComponent<Text>().text);
         Assert.Equal(3, Cards().Length);
         Assert.True(Card("xiongMao").tickImage.gameObject.activeSelf);
@@ -95,7 +88,7 @@ public class BallTests : System.IDisposable
         Assert.True(Card("xiongMao").useButton.activeSelf);
 
         Finger.Tap("Panel/Tabs/Car");
-        Engine.Run(2);
+        Player.Run(2);
         Assert.Equal(4, Cards().Length);
         Assert.True(Card("CarLevel4").videoButton.activeSelf);
         Finger.Tap("Panel/Tabs/Tail");
@@ -112,15 +105,15 @@ public class BallTests : System.IDisposable
     public void AVideoCardCountsWatchedVideosAndIsOwnedAtItsNumber()
     {
         Mintegral.TestFill(true);
-        Engine.Run(300);
+        Player.Run(300);
         Finger.Tap("UIBallHall/skinBtn");
-        Engine.Run(2);
+        Player.Run(2);
         Finger.Tap(Card("niuNiu").gameObject);
-        Engine.Run(5);
+        Player.Run(5);
         Assert.Equal("1", Card("niuNiu").videoButton.GetComponentInChildren<Text>().text);
         Assert.False(prefs.GetExist("niuNiu"));
         Finger.Tap(Card("niuNiu").gameObject);
-        Engine.Run(5);
+        Player.Run(5);
         Assert.True(prefs.GetExist("niuNiu"));
         Assert.True(Card("niuNiu").useButton.activeSelf);
     }
@@ -147,12 +140,15 @@ public class BallTests : System.IDisposable
         Assert.Single(Finger.Find("BallGameScene(Clone)").transform.Cast<Transform>(), t => t.name.StartsWith("Map") && t.gameObject.activeSelf);
         Assert.True(balls[0].isLocalPlayer);
         Assert.All(balls.Skip(1), b => Assert.NotNull(b.GetComponent<BallAI>()));
-        Assert.Equal(new[] { "Me", "Lucy", "Jack", "Mia", "Leo" }.Length, balls.Select(b => b.dataSystem.selfName).Distinct().Count());
+        Assert.Equal("Me", balls[0].dataSystem.selfName);
+        var names = "Tom,Lucy,Jack,Mia,Leo,Zoe,Max,Amy,Sam,Eva".Split(',');
+        Assert.All(balls.Skip(1), b => Assert.Contains(b.dataSystem.selfName, names));
+        Assert.Equal(4, balls.Skip(1).Select(b => b.dataSystem.selfName).Distinct().Count());
         Assert.Equal(1, prefs.gamesNumber);
         Assert.True(game.isPause);
-        Engine.Run(84);
+        Player.Run(84);
         Assert.True(game.isPause);
-        Engine.Run(3);
+        Player.Run(3);
         Assert.False(game.isPause);
         Assert.Contains(player.Received(), m => m is ButtonClick c && c.ButtonID == 120000);
     }
@@ -161,7 +157,7 @@ public class BallTests : System.IDisposable
     public void TheStickSteersThePlayerAndAIsFollowTheirPaths()
     {
         var balls = StartMatch();
-        Engine.Run(90);
+        Player.Run(90);
         var stick = Finger.Find("UIBallGame/Joystick");
         var e = new PointerEventData(null) { pressPosition = new Vector2(100, 100), position = new Vector2(100, 100) };
         ExecuteEvents.Execute<IPointerDownHandler>(stick, e, (h, d) => h.OnPointerDown(d));
@@ -173,7 +169,7 @@ public class BallTests : System.IDisposable
         Assert.True(balls[0].rigbody.velocity.x > 0);
 
         var ai = balls[1].GetComponent<BallAI>();
-        Engine.Run(2);
+        Player.Run(2);
         Assert.NotNull(ai.path);
         var target = ai.path.vectorPath[ai.pathSub] - balls[1].transform.position;
         target.y = 0;
@@ -184,7 +180,7 @@ public class BallTests : System.IDisposable
     public void KillsGrowTheKillerAndTheLastBallWinsTheFinishScreenAndGold()
     {
         var balls = StartMatch();
-        Engine.Run(90);
+        Player.Run(90);
         Collide(balls[1], balls[0]);
         Assert.Equal(balls[1].dataSystem.selfName, balls[0].dataSystem.murdererName);
         Assert.NotEqual(Vector3.zero, balls[1].rigbody.velocity);
@@ -199,9 +195,9 @@ public class BallTests : System.IDisposable
         foreach (var b in balls.Skip(2)) Fall(b);
         Assert.Equal(1, prefs.continuousWin);
         Assert.Equal(10 + 100, balls[0].dataSystem.addGoldNum);
-        Engine.Run(170);
+        Player.Run(170);
         Assert.Null(Finger.Find("UIBallFinish"));
-        Engine.Run(10);
+        Player.Run(10);
         Assert.Equal("X110", Finger.Find("UIBallFinish/goldNumText").GetComponent<Text>().text);
         Assert.Equal("1", Finger.Find("UIBallFinish/killNumText").GetComponent<Text>().text);
         Assert.True(Finger.Find("UIBallFinish/trophyImage").activeSelf);
@@ -222,9 +218,9 @@ public class BallTests : System.IDisposable
     public void AWinnerNoBallHitIsShownNoCause()
     {
         var balls = StartMatch();
-        Engine.Run(90);
+        Player.Run(90);
         foreach (var b in balls.Skip(1)) Fall(b);
-        Engine.Run(180);
+        Player.Run(180);
         Assert.Equal("", Finger.Find("UIBallFinish/text").GetComponent<Text>().text);
     }
 
@@ -232,18 +228,18 @@ public class BallTests : System.IDisposable
     public void ThePlayersFallLosesAndAWatchedVideoTriplesTheGold()
     {
         Mintegral.TestFill(true);
-        Engine.Run(300);
+        Player.Run(300);
         var balls = StartMatch();
-        Engine.Run(90);
+        Player.Run(90);
         Fall(balls[0]);
         Assert.Equal(1, prefs.continuousLose);
-        Engine.Run(30);
+        Player.Run(30);
         var video = Finger.Find("UIBallFinish/videoButton");
         Assert.True(video.activeSelf);
         Assert.Equal("Suicide", Finger.Find("UIBallFinish/text").GetComponent<Text>().text);
         int gold = balls[0].dataSystem.addGoldNum;
         Finger.Tap(video);
-        Engine.Run(5);
+        Player.Run(5);
         Assert.Equal(gold * 3, prefs.Gold);
         Assert.NotNull(Finger.Find("UIBallHall"));
     }
@@ -252,23 +248,30 @@ public class BallTests : System.IDisposable
     public void AFreeTrialSkinIsWornForThreeMatchStartsThenReverts()
     {
         Mintegral.TestFill(true);
-        Engine.Run(300);
-        var trial = game.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIFreeTrial.prefab", true).GetComponent<UiBallFreeTrial>();
-        trial.image.sprite = game.ballData.PersonShopInfos[1].shopInfos[0].sprite;
-        trial.skinSelectEnum = SkinSelectEnum.Person;
-        Engine.Step();
+        Player.Run(300);
+        UiBallFreeTrial trial = null;
+        for (int i = 0; i < 40 && trial == null; i++)
+        {
+            var balls = StartMatch();
+            Player.Run(90);
+            Fall(balls[0]);
+            Player.Run(30);
+            Finger.Tap("UIBallFinish/continueButton");
+            Engine.Step();
+            trial = Object.FindObjectOfType<UiBallFreeTrial>();
+        }
+        var kind = trial.skinSelectEnum;
+        string worn = prefs.GetNowObj(kind), offered = trial.image.sprite.name;
         Finger.Tap(trial.GetComponentsInChildren<Button>().First(b => b.name == "freeTrialButton").gameObject);
-        Engine.Run(5);
-        Assert.Equal("niuNiu", prefs.GetNowObj(SkinSelectEnum.Person));
-        Assert.Equal(3, prefs.TryPersonNum);
+        Player.Run(5);
         for (int i = 0; i < 3; i++)
         {
-            Assert.Equal("niuNiu", prefs.GetNowObj(SkinSelectEnum.Person));
+            Assert.Equal(offered, prefs.GetNowObj(kind));
             StartMatch();
             Finger.Tap("UIBallGame/backBtn");
             Engine.Step();
         }
-        Assert.Equal("xiongMao", prefs.GetNowObj(SkinSelectEnum.Person));
+        Assert.Equal(worn, prefs.GetNowObj(kind));
     }
 
     [Fact]

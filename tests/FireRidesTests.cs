@@ -12,7 +12,7 @@ public class FireRidesTests : System.IDisposable
     {
         var app = player.Start();
         app.GameCenter.SwitchGame("FireRides");
-        Engine.Run(2);
+        Player.Run(2);
         mgr = Object.FindObjectOfType<FireRidesGameMgr>();
     }
 
@@ -36,9 +36,9 @@ public class FireRidesTests : System.IDisposable
     public void PlayShowsTheBeginButtonThenTheBallGrabsAndLetsGo()
     {
         Finger.Tap("UIBeginFRView/playerGame");
-        Engine.Run(9);
+        Player.Run(9);
         Assert.False(mgr.setOver);
-        Engine.Run(2);
+        Player.Run(2);
         Assert.True(mgr.setOver && Finger.Find("UIBeginFRView/beginGame") != null);
 
         Input.Press(KeyCode.Mouse0, false);
@@ -64,7 +64,7 @@ public class FireRidesTests : System.IDisposable
     Transform Rope()
     {
         Input.Press(KeyCode.Mouse0, false);
-        Engine.Run(5);
+        Player.Run(5);
         var hold = mgr.fireSphere.GetComponent<HingeJoint>().connectedBody.transform;
         Input.Release(KeyCode.Mouse0);
         Engine.Step();
@@ -82,7 +82,7 @@ public class FireRidesTests : System.IDisposable
         Assert.False(Gate("Good").enabled);
 
         Finger.Tap("UIBeginFRView/playerGame");
-        Engine.Run(11);
+        Player.Run(11);
         var ball = mgr.fireSphere.transform;
         for (int exits = 0; exits < 200; exits++)
         {
@@ -107,13 +107,13 @@ public class FireRidesTests : System.IDisposable
         Assert.True(Finger.Find("UIFireRidesDie/tvGo") != null);
 
         Finger.Tap("UIFireRidesDie/revive");
-        Engine.Run(240);
+        Player.Run(240);
         Assert.True(mgr.uiDie.gameObject.activeSelf);
-        Engine.Run(20);
+        Player.Run(20);
         Assert.True(mgr.uiRestGame.gameObject.activeSelf);
 
         Finger.Tap("UIRestGame/againStart");
-        Engine.Run(12);
+        Player.Run(12);
         Assert.True(mgr.uiBeginView.gameObject.activeSelf);
         Assert.False(mgr.fireSphere.isDie);
         Assert.Equal(0, mgr.conScore);
@@ -136,7 +136,7 @@ public class FireRidesTests : System.IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt(mgr.SELECTSPHERE));
 
         Finger.Tap("UIBeginFRView/playerGame");
-        Engine.Run(11);
+        Player.Run(11);
         Rope();
         Touch(Finger.Find("Up/Wall").GetComponent<Collider>());
         Assert.True(mgr.uiDie.gameObject.activeSelf);

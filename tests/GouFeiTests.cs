@@ -17,7 +17,7 @@ public class GouFeiTests : System.IDisposable
     {
         app = player.Start();
         app.GameCenter.SwitchGame("GouFei");
-        Engine.Run(2);
+        Player.Run(2);
     }
 
     public void Dispose() => player.Dispose();
@@ -28,7 +28,7 @@ public class GouFeiTests : System.IDisposable
     void StartMatch()
     {
         Finger.Tap("GF_UIMain/btn_Start");
-        Engine.Run(2);
+        Player.Run(2);
     }
 
     string[] Ranking() => Finger.Find("GF_UIGame/List").GetComponentsInChildren<Text>().Where(t => t.name == "txt_Nick").Select(t => t.text).ToArray();
@@ -72,7 +72,7 @@ public class GouFeiTests : System.IDisposable
         Assert.Equal(10, Ranking().Length);
         Assert.Equal("1:59", Finger.Find("GF_UIGame/GameTime").GetComponent<Text>().text);
         Me.transform.Find("GF_Target").position = new Vector3(3, 0, 4);
-        Engine.Run(60);
+        Player.Run(60);
         Assert.True(Vector3.Distance(game.m_playerController.f_camera.position, new Vector3(3, 0, 4)) < 0.5f);
     }
 
@@ -87,15 +87,15 @@ public class GouFeiTests : System.IDisposable
         ExecuteEvents.Execute<IPointerDownHandler>(stick, e, (h, d) => h.OnPointerDown(d));
         e.position = new Vector2(100, 0);
         ExecuteEvents.Execute<IDragHandler>(stick, e, (h, d) => h.OnDrag(d));
-        Engine.Run(30);
+        Player.Run(30);
         Assert.True(target.position.x > start.x + 1);
 
         ExecuteEvents.Execute<IPointerUpHandler>(stick, e, (h, d) => h.OnPointerUp(d));
         var hand = Me.GetComponentInChildren<GF_Player_Hand>();
         Assert.Equal(Hook_Stage.Forward, hand.m_hook_state);
-        Engine.Run(20);
+        Player.Run(20);
         Assert.True(Me.transform.Find("GF_Hand/Chain_Parent").childCount > 1);
-        Engine.Run(300);
+        Player.Run(300);
         Assert.Equal(Hook_Stage.Idle, hand.m_hook_state);
     }
 
@@ -131,7 +131,7 @@ public class GouFeiTests : System.IDisposable
         Catch(Me, prey, 1);
         Assert.Equal(80, prey.player_data.hp);
 
-        Engine.Run(30);
+        Player.Run(30);
         Catch(bots[1], bots[2], 5);
         Assert.Equal(1, bots[1].player_data.kill);
         Assert.True(killText.color.a < 0.1f);
@@ -160,11 +160,12 @@ public class GouFeiTests : System.IDisposable
         StartMatch();
         Assert.Equal(120f, gouFei.GameTime, 0);
         gouFei.GameTime = 1;
-        Engine.Run(55);
+        Player.Run(55);
         var result = Finger.Find("GF_UIGame/ResultPanel");
         Assert.NotNull(result);
         Assert.Equal("0", Finger.Find("ResultPanel/Kill").GetComponent<Text>().text);
-        Assert.True(Finger.Find("ResultPanel/Win") != null || Finger.Find("ResultPanel/San") != null);
+        Assert.Null(Finger.Find("ResultPanel/Win"));
+        Assert.Equal(10, Finger.Find("ResultPanel/San/Rank").GetComponent<PrireLor.UI.UINumberX>().Value);
         Assert.All(Players(), p => Assert.False(p.player_data.alive));
 
         Finger.Tap("GF_UIGame/btn_Exit");

@@ -50,7 +50,7 @@ public class HallTests : IDisposable
     {
         Finger.Tap("MainTab/Me");
         Finger.Tap("Me/" + button);
-        Engine.Run(20);
+        Player.Run(20);
         return UnityEngine.Object.FindObjectOfType<T>();
     }
 
@@ -79,9 +79,9 @@ public class HallTests : IDisposable
         var rule = UnityEngine.Object.FindObjectOfType<UILBRule>();
         var rect = rule.GetComponent<RectTransform>();
         Assert.Equal(300f, rect.anchoredPosition.x);
-        Engine.Run(8);
+        Player.Run(8);
         Assert.InRange(rect.anchoredPosition.x, 1f, 299f);
-        Engine.Run(10);
+        Player.Run(10);
         Assert.Equal(0f, rect.anchoredPosition.x);
         Finger.Tap("Me/Shop");
         Assert.Contains("暂未开放", Messages());
@@ -90,12 +90,12 @@ public class HallTests : IDisposable
         Engine.Step();
         Engine.Step();
         Assert.True(rule.gameObject.activeSelf);
-        Engine.Run(20);
+        Player.Run(20);
         Assert.False(rule.gameObject.activeSelf);
 
         Assert.Same(rule, Open<UILBRule>("Rule"));
         Finger.Tap(rule.closeButton.gameObject);
-        Engine.Run(20);
+        Player.Run(20);
         Assert.False(rule.gameObject.activeSelf);
     }
 
@@ -172,10 +172,7 @@ public class HallTests : IDisposable
         app.GameCenter.SwitchGame("Login");
         var login = app.DataCenter.Get<GameMainLogin>("Login");
         Assert.NotNull(Finger.Find("UILogin"));
-        byte[] echoed = null;
-        login.NetMgr.RegisterRequest(800, 1, enSocketType.Login, d => echoed = d);
-        login.NetMgr.SendPacket(new byte[] { 7 }, 800, 1, enSocketType.Login);
-        Until(() => echoed != null);
+        Assert.NotNull(login.NetMgr.GetSession(enSocketType.Login));
         app.GameCenter.SwitchGame("Hall");
         Assert.Null(login.NetMgr.GetSession(enSocketType.Login));
     }

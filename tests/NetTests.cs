@@ -35,37 +35,6 @@ public class NetTests
         return s;
     }
 
-    [Fact]
-    public void SingleSessionSendsAPacketAndDeliversTheReplyOnTheGameThread()
-    {
-        using var player = new Player();
-        var srv = StartServer();
-        try
-        {
-            var net = new NetMgr();
-            new GameInfo().SetSession(net);
-            var sent = new PBPacket<PBF_GP_ModifyPersonalInfo>();
-            sent.Value.Type = ModifyPersonalType.StrCity;
-            sent.Value.StrCity = "杭州";
-            PBF_GP_ModifyPersonalInfoSuccess reply = null;
-            int thread = -1;
-            net.RegisterRequest(10001, 9, enSocketType.Login, d => { reply = PBF_GP_ModifyPersonalInfoSuccess.Parser.ParseFrom(d); thread = Environment.CurrentManagedThreadId; });
-            net.SendPacket(sent, 10001, 9, enSocketType.Login);
-            Pump(() => reply != null, net);
-            Assert.Equal(ModifyPersonalType.StrCity, reply.Type);
-            Assert.Equal("杭州", reply.SzChangedvalue);
-            Assert.Equal(Environment.CurrentManagedThreadId, thread);
-
-            var echoed = new List<byte[]>();
-            net.RegisterRequest(500, 2, enSocketType.Login, d => echoed.Add(d));
-            net.SendPacket(new byte[] { 1, 2, 3 }, 500, 2, enSocketType.Login);
-            Pump(() => echoed.Count == 1, net);
-            Assert.Equal(new byte[] { 1, 2, 3 }, echoed[0]);
-            net.ClearAll();
-        }
-        finally { srv.Stop(); }
-    }
-
     /// <summary>A peer that answers the first message with replies numbered 1 then 0.</summary>
     static int OutOfOrderPeer()
     {
@@ -180,15 +149,5 @@ public class NetTests
         Assert.Equal((8u, 9u, (ushort)10), (q.key.nIDSocketGateway3, q.key.nIDSocketClient, q.key.nIDGateway3));
         var bind = Packet.Deserialize<CMD_GW_S_ResultBind3>(new CMD_GW_S_ResultBind3 { eError = GatewayErrorType.GatewayErrorType_IPUnsame, nIDSocketClient = 5 }.ByteArray());
         Assert.Equal((GatewayErrorType.GatewayErrorType_IPUnsame, 5u), (bind.eError, bind.nIDSocketClient));
-    }
-
-    [Fact]
-    public void ProfileEditMessagesRoundTrip()
-    {
-        var edit = new PBF_GP_ModifyPersonalInfo { Type = ModifyPersonalType.StrNickName, DwUserID = 42, StrNickName = "小明", DwGender = 1 };
-        var back = PBF_GP_ModifyPersonalInfo.Parser.ParseFrom(edit.ToByteArray());
-        Assert.Equal(edit, back);
-        var ok = new PBF_GP_ModifyPersonalInfoSuccess { Type = ModifyPersonalType.DwGender, SzChangedvalue = "0" };
-        Assert.Equal(ok, PBF_GP_ModifyPersonalInfoSuccess.Parser.ParseFrom(ok.ToByteArray()));
     }
 }

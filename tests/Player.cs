@@ -53,6 +53,9 @@ public class Player : IDisposable
         new Thread(Listen) { IsBackground = true }.Start();
     }
 
+    /// <summary>Runs n frames.</summary>
+    public static void Run(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
+
     public static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);

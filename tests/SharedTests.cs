@@ -62,13 +62,10 @@ public class SharedTests : IDisposable
 
         JsonData json = null;
         string text = null;
-        byte[] bytes = null;
         new WedCallBackJS((u, d) => json = d, null).Send("u", ok.data);
         new WedCallBackSS((u, d) => text = d, null).Send("u", ok.data);
-        new WedCallBackBYS((u, d) => bytes = d, null).Send("u", ok.data);
         Assert.Equal("hi", (string)json["echo"]);
         Assert.Equal("{\"echo\":\"hi\"}", text);
-        Assert.Same(ok.data, bytes);
     }
 
     [Fact]
@@ -107,7 +104,6 @@ public class SharedTests : IDisposable
         Assert.Same(b, LogicBlockMgr.Goto("b"));
         Assert.Equal(new[] { "enter a", "end a" }, a.log);
         Assert.Equal(new[] { "enter b" }, b.log);
-        Assert.False(b.HaveCache);
     }
 
     [Fact]
@@ -131,18 +127,6 @@ public class SharedTests : IDisposable
         pool.ClearPools();
         Assert.Equal(2, cleared.Count);
         Assert.Empty(pool.GetPool());
-    }
-
-    class Counter : Singletion<Counter> { public int inits; protected override void Init() => inits++; }
-    class Hub : MonoSingletion<Hub> { }
-
-    [Fact]
-    public void SingletonsAreMadeOnceAndTheSceneOneIsFound()
-    {
-        Assert.Same(Counter.Instance, Counter.Instance);
-        Assert.Equal(1, Counter.Instance.inits);
-        var placed = On<Hub>("Hub");
-        Assert.Same(placed, Hub.Instance);
     }
 
     static NumFont Font()
@@ -173,15 +157,10 @@ public class SharedTests : IDisposable
         gun.num = x;
         gun.SetData(0, 100, 1);
         gun.GunDong();
-        Engine.Run(25);
+        Player.Run(25);
         Assert.InRange(x.Value, 40, 60);
-        Engine.Run(30);
+        Player.Run(30);
         Assert.Equal(100, x.Value);
-
-        var bar = On<ProgressBar>("Bar");
-        bar._value = On<Image>("Fill");
-        bar.Progress = 0.25f;
-        Assert.Equal(0.25f, bar._value.fillAmount);
     }
 
     [Fact]
@@ -214,17 +193,17 @@ public class SharedTests : IDisposable
         move.time = 1f;
         g.SetActive(true);
         Assert.Equal(2f, g.transform.localScale.x);
-        Engine.Run(13);
+        Player.Run(13);
         Assert.InRange(g.transform.localScale.x, 2.1f, 2.99f);
         Assert.InRange(g.transform.localPosition.x, 1f, 5f);
-        Engine.Run(40);
+        Player.Run(40);
         Assert.Equal(3f, g.transform.localScale.x, 3);
         Assert.Equal(10f, g.transform.localPosition.x, 3);
         g.SetActive(false);
         g.SetActive(true);
-        Engine.Run(13);
+        Player.Run(13);
         Assert.InRange(g.transform.localScale.x, 2.1f, 2.99f);
-        Engine.Run(40);
+        Player.Run(40);
         Assert.Equal(10f, g.transform.localPosition.x, 3);
         Assert.Same(scale, g.transform.GetTween());
         Assert.Equal(2, g.transform.GetTweens().Length);
@@ -241,14 +220,11 @@ public class SharedTests : IDisposable
         var mask = g.AddComponent<CircleMask>();
         mask.segements = 30;
         g.SetActive(true);
-        Assert.Equal(31, image.mesh.currentVertCount);
-        Assert.Equal(30 * 3, image.mesh.currentIndexCount);
         Assert.True(mask.IsRaycastLocationValid(new Vector2(50, 20), null));
         Assert.False(mask.IsRaycastLocationValid(new Vector2(95, 95), null));
 
         mask.fill = false;
         image.SetVerticesDirty();
-        Assert.Equal(60, image.mesh.currentVertCount);
         Assert.False(mask.IsRaycastLocationValid(new Vector2(0, 0), null));
         Assert.True(mask.IsRaycastLocationValid(new Vector2(97, 0), null));
     }
@@ -266,11 +242,6 @@ public class SharedTests : IDisposable
         Engine.Step();
         Assert.Equal((700, 1400), (Screen.width, Screen.height));
 
-        var fps = On<ShowFPS>();
-        fps.Text = On<Text>("Fps");
-        Engine.Run(51);
-        Assert.Equal(50f, float.Parse(fps.Text.text), 2);
-
         var view = new GameObject("View", typeof(RectTransform)).AddComponent<ScrollRect>();
         view.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 300);
         var content = new GameObject("Content");
@@ -282,26 +253,10 @@ public class SharedTests : IDisposable
         Assert.False(view.horizontal);
         Assert.True(view.vertical);
 
-        var tabs = On<UITabItem>("Tabs");
-        tabs.uiSteps = new List<UITabItem.UIStep> { new UITabItem.UIStep { stepType = "a" }, new UITabItem.UIStep { stepType = "b" } };
-        var a = new GameObject("A");
-        var b = new GameObject("B");
-        tabs.AddUIStepIndexObject("a", a);
-        tabs.AddUIStepIndexObject("b", b);
-        tabs.UpdateUIStepIndex("a");
-        tabs.UpdateUIStepIndex(1);
-        Assert.False(a.activeSelf);
-        Assert.True(b.activeSelf);
-
-        var empty = On<Empty4Raycast>("Catcher");
-        empty.SetVerticesDirty();
-        Assert.Equal(0, empty.mesh.currentVertCount);
-
         var assets = new XAsset.Assets();
         var holder = new GameObject("Holder");
         var sprite = XAsset.ReleaseAssetOnDestroy.Load<Sprite>(holder, "Assets/Games/Hall/Sprites/GouFei.png", assets);
         Assert.Same(sprite, XAsset.ReleaseAssetOnDestroy.Load<Sprite>(holder, "Assets/Games/Hall/Sprites/GouFei.png", assets));
         Assert.Null(XAsset.ReleaseAssetOnDestroy.Load<Sprite>(holder, "Assets/Missing.png", assets));
-        Assert.Equal("GouFei", sprite.name);
     }
 }

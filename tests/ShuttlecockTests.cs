@@ -19,7 +19,7 @@ public class ShuttlecockTests : System.IDisposable
     {
         app = player.Start();
         app.GameCenter.SwitchGame("Shuttlecock");
-        Engine.Run(2);
+        Player.Run(2);
     }
 
     public void Dispose() => player.Dispose();
@@ -29,7 +29,7 @@ public class ShuttlecockTests : System.IDisposable
     static void StartMatch()
     {
         Finger.Tap("UI/Main/Start");
-        Engine.Run(3);
+        Player.Run(3);
     }
 
     /// <summary>Kicks with a key and opens the kick's hit window, as the kick animation's events would.</summary>
@@ -59,7 +59,7 @@ public class ShuttlecockTests : System.IDisposable
         Assert.Equal(4f, Ai.transform.position.x, 1.6);
         Assert.Equal("Game 1 of the first set", Text("UI/Banner/Game"));
         Assert.Equal("Your serve", Text("UI/Banner/Server"));
-        Engine.Run(110);
+        Player.Run(110);
         Assert.Null(Finger.Find("UI/Banner"));
     }
 
@@ -68,7 +68,7 @@ public class ShuttlecockTests : System.IDisposable
     {
         StartMatch();
         Input.Press(KeyCode.A, false);
-        Engine.Run(10);
+        Player.Run(10);
         Input.Release(KeyCode.A);
         float x = Me.transform.position.x;
         Assert.True(x < -4f);
@@ -77,19 +77,19 @@ public class ShuttlecockTests : System.IDisposable
         ExecuteEvents.Execute<IBeginDragHandler>(touch, e, (h, d) => h.OnBeginDrag(d));
         e.position = new Vector2(160, 100);
         ExecuteEvents.Execute<IDragHandler>(touch, e, (h, d) => h.OnDrag(d));
-        Engine.Run(5);
+        Player.Run(5);
         ExecuteEvents.Execute<IEndDragHandler>(touch, e, (h, d) => h.OnEndDrag(d));
         Assert.True(Me.transform.position.x > x);
         x = Me.transform.position.x;
         var left = Finger.Find("UI/Move/Left");
         ExecuteEvents.Execute<IPointerDownHandler>(left, e, (h, d) => h.OnPointerDown(d));
-        Engine.Run(5);
+        Player.Run(5);
         ExecuteEvents.Execute<IPointerUpHandler>(left, e, (h, d) => h.OnPointerUp(d));
         Assert.True(Me.transform.position.x < x);
         x = Me.transform.position.x;
-        Engine.Run(5);
+        Player.Run(5);
         Assert.Equal(x, Me.transform.position.x);
-        Engine.Run(20);
+        Player.Run(20);
 
         float power = Me.GetPowerValue();
         Kick(Me, KeyCode.Q);
@@ -97,7 +97,7 @@ public class ShuttlecockTests : System.IDisposable
         Assert.True(Data.IsServeBall);
         var shuttle = Data.Shuttle.transform;
         var start = shuttle.position;
-        Engine.Run(20);
+        Player.Run(20);
         Assert.True(shuttle.position.x > start.x + 1);
         Assert.True(shuttle.position.y > start.y);
     }
@@ -107,10 +107,10 @@ public class ShuttlecockTests : System.IDisposable
     {
         StartMatch();
         Kick(Me, KeyCode.E);
-        Engine.Run(10);
+        Player.Run(10);
         float tired = Me.GetPowerValue();
         Assert.True(tired < 95);
-        Engine.Run(60);
+        Player.Run(60);
         Assert.True(Me.GetPowerValue() > tired);
         Assert.Equal(Me.GetPowerValue() / 100f, Finger.Find("UI/Power/Left").GetComponent<Image>().fillAmount, 2);
     }
@@ -120,7 +120,7 @@ public class ShuttlecockTests : System.IDisposable
     {
         StartMatch();
         Kick(Me, KeyCode.Q);
-        Engine.Run(200);
+        Player.Run(200);
         Assert.Equal(1, Data.curLeftScore);
         Assert.Same(Ai, Data.ServeBallPlayer);
         Assert.Equal("1", Text("UI/Score/Left"));
@@ -136,7 +136,7 @@ public class ShuttlecockTests : System.IDisposable
         Kick(Me, KeyCode.Q);
         Assert.False(ai.IsAttackBall);
         Assert.NotEqual(0f, ai.PerfectMovePoint.x);
-        Engine.Run(200);
+        Player.Run(200);
         Assert.Same(Ai, Data.ServeBallPlayer);
         for (int i = 0; i < 400 && Ai.IsStandby; i++) Engine.Step();
         Assert.False(Ai.IsStandby);
@@ -186,7 +186,7 @@ public class ShuttlecockTests : System.IDisposable
         StartMatch();
         PlayMatch(false, true);
         Assert.NotNull(Finger.Find("UI/Settle/Revive"));
-        Engine.Run(260);
+        Player.Run(260);
         Assert.NotNull(Finger.Find("UI/Settle/Lose"));
         Assert.Equal("-1", Text("UI/Settle/Score/Grading"));
         Finger.Tap("UI/Settle/TryAgain");
@@ -210,10 +210,10 @@ public class ShuttlecockTests : System.IDisposable
         ExecuteEvents.Execute<IDragHandler>(attack, e, (h, d) => h.OnDrag(d));
         var moved = attack.GetComponent<RectTransform>().anchoredPosition;
         Finger.Tap("UI/Layout/Save");
-        Assert.True(UIViewLocalData.GetAttackBTPos == moved);
-        Assert.True(Finger.Find("UI/Skill/Attack", true).GetComponent<RectTransform>().anchoredPosition == moved);
+        Assert.Equal(moved, UIViewLocalData.GetAttackBTPos);
+        Assert.Equal(moved, Finger.Find("UI/Skill/Attack", true).GetComponent<RectTransform>().anchoredPosition);
         Finger.Tap("UI/Layout/Reset");
-        Assert.False(UIViewLocalData.GetAttackBTPos == moved);
+        Assert.NotEqual(moved, UIViewLocalData.GetAttackBTPos);
         Finger.Tap("UI/Layout/Exit");
         Assert.NotNull(Finger.Find("UI/Main/Start"));
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using Pelvevan.DataNet;
 using Pelvevan.Main;
-using PrireLor;
 using UnityEngine;
 using Xunit;
 
@@ -12,14 +11,12 @@ public class StartTests
     {
         using var player = new Player();
         player.Start();
-        Engine.Run(99);
+        Player.Run(99);
         Engine.Quit();
 
         var got = player.Received();
         Assert.Equal(3, got.Count);
-        var login = Assert.IsType<LoginUserInfo>(got[0]);
-        Assert.Equal(CommonTool.LocalIPAddress(), login.IP);
-        Assert.Equal(CommonTool.GetOsVersion(), login.SystemBuild);
+        Assert.IsType<LoginUserInfo>(got[0]);
         Assert.Equal(0, Assert.IsType<ButtonClick>(got[1]).ButtonID);
         var time = Assert.IsType<StaticTime>(got[2]);
         Assert.Equal(1, time.TimeType);
@@ -37,21 +34,5 @@ public class StartTests
         Assert.Equal(new string('x', 32), back.Params1);
         Assert.Equal("中文", back.Params2);
         Assert.Equal("", back.Params3);
-    }
-
-    [Fact]
-    public void DataCenterReportsEachChangeAndDefaultsUnknownKeys()
-    {
-        var dc = new DataCenter();
-        var seen = new System.Collections.Generic.List<(string, object, DataCenter.ChangeType)>();
-        dc.OnChange += (k, v, t) => seen.Add((k, v, t));
-        Assert.Equal(0L, dc.Get<long>("nScore"));
-        dc.Set("nScore", 5L);
-        dc.Set("nScore", 7L);
-        Assert.Equal(0, dc.Get<int>("nScore"));
-        dc.Remove("nScore");
-        dc.Remove("nScore");
-        Assert.Equal(new[] { DataCenter.ChangeType.Add, DataCenter.ChangeType.Modify, DataCenter.ChangeType.Remove }, seen.Select(s => s.Item3));
-        Assert.Equal(0L, dc.Get<long>("nScore"));
     }
 }

@@ -73,9 +73,9 @@ public class UITests
         Text[] Shown() => msg.GetComponentsInChildren<Text>();
         Assert.Equal(new[] { "saved", "saved" }, Shown().Select(t => t.text));
 
-        Engine.Run(99);
+        Player.Run(99);
         Assert.Equal(2, Shown().Length);
-        Engine.Run(2);
+        Player.Run(2);
         Assert.Empty(Shown());
 
         msg.ShowSimpleMsg("again");

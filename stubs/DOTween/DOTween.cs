@@ -11,23 +11,21 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T v);
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack, OutBounce }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack, OutBounce }
+    public enum RotateMode { Fast, LocalAxisAdd }
 
     public abstract class Tween
     {
         internal object target;
         internal float delay, elapsed, delayElapsed;
-        internal bool started, killed, isSequenced, playing = true, autoKill = true;
-        internal TweenCallback onComplete, onUpdate, onStart;
+        internal bool started, killed, isSequenced, autoKill = true;
+        internal TweenCallback onComplete, onUpdate;
         public abstract float Duration();
-        public bool active => !killed;
 
         /// <summary>Moves the tween on by dt seconds; true once it has ended.</summary>
         internal bool Advance(float dt)
         {
             if (killed) return true;
-            if (!playing) return false;
             if (!started)
             {
                 delayElapsed += dt;
@@ -35,7 +33,6 @@ namespace DG.Tweening
                 dt = delayElapsed - delay;
                 started = true;
                 Begin();
-                onStart?.Invoke();
             }
             elapsed = Math.Min(elapsed + dt, Duration());
             Apply(elapsed);
@@ -80,7 +77,7 @@ namespace DG.Tweening
     {
         readonly List<(float at, Tween t)> items = new List<(float, Tween)>();
         readonly List<(float at, TweenCallback cb)> callbacks = new List<(float, TweenCallback)>();
-        float length, lastStart;
+        float length;
         public override float Duration() => length;
         internal override void Apply(float time)
         {
@@ -98,13 +95,10 @@ namespace DG.Tweening
             t.isSequenced = true;
             items.Add((at, t));
             if (target == null) target = t.target;
-            lastStart = at;
             length = Math.Max(length, at + t.delay + t.Duration());
             return this;
         }
         public Sequence Append(Tween t) => Add(length, t);
-        public Sequence Join(Tween t) => Add(lastStart, t);
-        public Sequence Insert(float at, Tween t) => Add(at, t);
     }
 
     static class EaseFn
@@ -208,30 +202,23 @@ namespace DG.Tweening
         }
         public static T OnComplete<T>(this T t, TweenCallback cb) where T : Tween { t.onComplete = cb; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback cb) where T : Tween { t.onUpdate = cb; return t; }
-        public static T OnStart<T>(this T t, TweenCallback cb) where T : Tween { t.onStart = cb; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween { t.autoKill = autoKill; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static Tweener From(this Tweener t) { if (!t.started) t.makeFrom(); return t; }
     }
 
     public static class TweenExtensions
     {
-        public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
         /// <summary>Rewinds to the start values taken at its first start and plays again.</summary>
         public static void Restart(this Tween t)
         {
             if (t.started) t.Apply(0);
             t.elapsed = t.delayElapsed = 0;
             t.killed = false;
-            t.playing = true;
             DOTween.Remove(t);
             DOTween.Add(t);
         }
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
         public static void Kill(this Tween t, bool complete = false) { if (t == null) return; if (complete) t.CompleteNow(); t.killed = true; DOTween.Remove(t); }
-        public static void Complete(this Tween t) => t.CompleteNow();
-        public static bool IsPlaying(this Tween t) => t != null && !t.killed && t.playing;
-        public static bool IsActive(this Tween t) => t != null && !t.killed;
+        public static bool IsPlaying(this Tween t) => t != null && !t.killed;
     }
 
     public static class ShortcutExtensions

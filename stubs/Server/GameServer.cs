@@ -25,6 +25,8 @@ public class GameServer
     readonly Action<string> log;
     readonly List<Client> gatewayClients = new List<Client>();
     int nextSocketId = 1000;
+    /// <summary>The keys handed out in binds (gateway socket id, client socket id); a register must name one.</summary>
+    readonly HashSet<(uint, uint)> keys = new HashSet<(uint, uint)>();
 
     class Client
     {
@@ -84,6 +86,7 @@ public class GameServer
             {
                 lock (gatewayClients) gatewayClients.Add(c);
                 uint id = (uint)Interlocked.Increment(ref nextSocketId);
+                lock (keys) keys.Add((id, id + 1));
                 var bind = new MemoryStream();
                 var w = new BinaryWriter(bind);
                 w.Write(0); w.Write(id); w.Write(id + 1);
@@ -114,7 +117,12 @@ public class GameServer
     {
         if (isGateway && main == SCMID_GATEWAY)
         {
-            if (sub == CSSID_GW_C_REGISTER3) Send(c, SCMID_GATEWAY, SCSID_GW_S_RESULTREGISTER3, 0, Int(0));
+            if (sub == CSSID_GW_C_REGISTER3)
+            {
+                bool known;
+                lock (keys) known = body.Length >= 8 && keys.Contains((BitConverter.ToUInt32(body, 0), BitConverter.ToUInt32(body, 4)));
+                Send(c, SCMID_GATEWAY, SCSID_GW_S_RESULTREGISTER3, 0, Int(known ? 0 : 1));
+            }
             else if (sub == CSSID_GW_C_HEARTGATEWAY2) Send(c, SCMID_GATEWAY, SCSID_GW_S_HEARTGATEWAY2, 0, new byte[0]);
             return;
         }

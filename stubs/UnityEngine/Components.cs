@@ -15,7 +15,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; }
         public Color backgroundColor { get; set; }
-        public float depth { get; set; }
         /// <summary>A pinhole projection onto a Screen.width x Screen.height image.</summary>
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -46,19 +45,18 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
-        public float distance;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public struct LayerMask
     {
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int NameToLayer(string n) => Math.Abs(n.GetHashCode()) % 32;
+        static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+        /// <summary>Unity's built-in layers at their numbers; any other name gets a user layer (8-31) from its characters, the same in every run.</summary>
+        public static int NameToLayer(string n)
+        {
+            int i = Array.IndexOf(builtIn, n);
+            return i >= 0 ? i : 8 + n.Sum(c => c) % 24;
+        }
     }
 
     /// <summary>The physics engine is not rebuilt: a raycast never hits.</summary>
@@ -66,9 +64,6 @@ namespace UnityEngine
     {
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = -1) { hit = default; return false; }
-        public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = -1) { hit = default; return false; }
-        public static bool Raycast(Vector3 o, Vector3 d, float maxDistance = float.PositiveInfinity, int mask = -1) => false;
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int mask = -1) => false;
     }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -80,8 +75,6 @@ namespace UnityEngine
         public float drag { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         /// <summary>A force changes the velocity by one physics step's worth (impulses at once); nothing moves the body.</summary>
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
@@ -89,7 +82,6 @@ namespace UnityEngine
             float dt = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1f;
             velocity += (mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? f : f / mass) * dt;
         }
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
         /// <summary>A push away from the point, weaker with distance (radius 0: full force), applied as AddForce is.</summary>
         public void AddExplosionForce(float force, Vector3 point, float radius, float upwards = 0f, ForceMode mode = ForceMode.Force)
         {
@@ -97,30 +89,15 @@ namespace UnityEngine
             float k = radius > 0 ? Mathf.Clamp01(1f - d.magnitude / radius) : 1f;
             AddForce((d.normalized + Vector3.up * upwards).normalized * force * k, mode);
         }
-        public void Sleep() { velocity = Vector3.zero; }
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
-    public class BoxCollider : Collider { public Vector3 size { get; set; } = Vector3.one; public Vector3 center { get; set; } }
-    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; public Vector3 center { get; set; } }
-    public class CapsuleCollider : Collider { public float radius { get; set; } = 0.5f; public float height { get; set; } = 2f; }
-    public class MeshCollider : Collider { }
-
-    public struct Bounds
-    {
-        public Vector3 center, size;
-        public Bounds(Vector3 c, Vector3 s) { center = c; size = s; }
-        public Vector3 extents => size / 2f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-    }
+    public class BoxCollider : Collider { }
+    public class SphereCollider : Collider { }
+    public class CapsuleCollider : Collider { }
 
     public struct ContactPoint
     {
@@ -133,8 +110,6 @@ namespace UnityEngine
         public Collider collider;
         public ContactPoint[] contacts = new ContactPoint[0];
         public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public class HingeJoint : Component
@@ -142,9 +117,7 @@ namespace UnityEngine
         public Rigidbody connectedBody { get; set; }
         public Vector3 anchor { get; set; }
         public Vector3 axis { get; set; }
-        public JointSpring spring { get; set; }
     }
-    public struct JointSpring { public float spring, damper, targetPosition; }
 
     /// <summary>
     /// Keeps its parameters and its current state; no animation is played. A state started with
@@ -158,11 +131,9 @@ namespace UnityEngine
         [SerializeField] float clipLength;
         string state;
         float playedAt;
-        public float speed { get; set; } = 1f;
         public string lastPlayed { get; private set; }
         public void SetBool(string n, bool v) => parameters[n] = v;
         public void SetFloat(string n, float v) => parameters[n] = v;
-        public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0f;
         public void Play(string s, int layer = -1, float normalizedTime = 0f) { state = lastPlayed = s; playedAt = Time.time; }
         string Current
         {
@@ -185,27 +156,20 @@ namespace UnityEngine
             }
         }
     }
-    public class RuntimeAnimatorController : Object { }
     public struct AnimatorStateInfo
     {
         readonly string state;
         internal AnimatorStateInfo(string s) { state = s; }
         public int shortNameHash => state == null ? 0 : Animator.StringToHash(state);
-        public float normalizedTime => 0f;
-        public float length => 0f;
     }
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class AnimationCurve
     {
         public Keyframe[] keys = new Keyframe[0];
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0f;
@@ -216,36 +180,38 @@ namespace UnityEngine
         }
     }
     [Serializable]
-    public struct Keyframe { public float time, value; public Keyframe(float t, float v) { time = t; value = v; } }
+    public struct Keyframe { public float time, value; }
 
-    /// <summary>Silent: keeps what it is told to play.</summary>
+    /// <summary>Silent: nothing ever plays.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
     }
-    public class AudioClip : Object { public float length => 0f; }
+    public class AudioClip : Object { }
 
     public class Texture : Object { public int width { get; set; } = 2; public int height { get; set; } = 2; }
-    public enum TextureFormat { RGBA32, RGB24, ARGB32 }
+    public enum TextureFormat { RGBA32, RGB24 }
     public class Texture2D : Texture
     {
         public Texture2D(int w, int h) { width = w; height = h; }
         public Texture2D(int w, int h, TextureFormat f, bool mip) : this(w, h) { }
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+        byte[] image = new byte[0];
+        /// <summary>Takes PNG or JPEG data only (by its signature) and keeps it; nothing is decoded.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            bool png = data != null && data.Length > 8 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G';
+            bool jpeg = data != null && data.Length > 3 && data[0] == 0xFF && data[1] == 0xD8 && data[2] == 0xFF;
+            if (png || jpeg) image = data;
+            return png || jpeg;
+        }
         public void Apply() { }
         public void SetPixel(int x, int y, Color c) { }
         public Color GetPixelBilinear(float u, float v) => Color.white;
-        public void Resize(int w, int h) { width = w; height = h; }
-        public byte[] EncodeToPNG() => new byte[0];
-        public byte[] EncodeToJPG() => new byte[0];
+        /// <summary>The image data it was loaded with, as it was.</summary>
+        public byte[] EncodeToPNG() => image;
+        public byte[] EncodeToJPG() => image;
     }
-    public class RenderTexture : Texture { }
 
     public class Sprite : Object
     {
@@ -253,53 +219,34 @@ namespace UnityEngine
         public Rect rect { get; set; } = new Rect(0, 0, 2, 2);
         public Rect textureRect => rect;
         public Vector2 pivot { get; set; }
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0));
         public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, rect = r, pivot = pivot };
     }
 
-    public class Shader : Object { public static Shader Find(string n) => new Shader { name = n }; }
     public class Material : Object
     {
-        public Material() { }
-        public Material(Shader s) { shader = s; }
-        public Material(Material m) { shader = m.shader; color = m.color; mainTexture = m.mainTexture; }
-        public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public void SetColor(string n, Color c) { if (n == "_Color") color = c; }
-        public void SetFloat(string n, float v) { }
         public void CopyPropertiesFromMaterial(Material m) { color = m.color; mainTexture = m.mainTexture; }
     }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public Material[] materials { get; set; } = { new Material() };
         public Material material { get => materials[0]; set => materials[0] = value; }
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
-        public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
-    public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get; set; } }
-    public class Mesh : Object { }
 
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
         public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
         public void SetPosition(int i, Vector3 p) => points[i] = p;
-        public Vector3 GetPosition(int i) => points[i];
     }
-    public class TrailRenderer : Renderer { public float time { get; set; } public void Clear() { } }
 
-    public enum LightType { Spot, Directional, Point }
     public class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public LightType type { get; set; } = LightType.Directional;
     }
 
     /// <summary>Nothing is drawn: gizmo calls only keep the colour and matrix they are given.</summary>
@@ -317,23 +264,18 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static int vibrations { get; private set; }
-        public static void Vibrate() => vibrations++;
+        public static void Vibrate() { }
     }
 
     public class ParticleSystem : Component
     {
         public float duration = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Clear() { }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name { get; set; } public int buildIndex { get; set; } }
+    public struct Scene { public string name { get; set; } }
     /// <summary>No scene files: loading a scene ends the current one, destroying every root object not kept by DontDestroyOnLoad.</summary>
     public static class SceneManager
     {

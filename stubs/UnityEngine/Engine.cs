@@ -25,20 +25,6 @@ namespace UnityEngine
         internal static IEnumerable<Component> LiveComponents() => objects.Where(g => !g.destroyed).SelectMany(g => g.components.ToList()).Where(c => !c.destroyed).ToList();
         static List<MonoBehaviour> Behaviours() => LiveComponents().OfType<MonoBehaviour>().ToList();
 
-        internal static GameObject FindByPath(string path)
-        {
-            string[] parts = path.TrimStart('/').Split(new[] { '/' }, 2);
-            foreach (var r in Roots())
-            {
-                if (r.name != parts[0] || !r.gameObject.activeInHierarchy) continue;
-                var t = parts.Length > 1 ? r.Find(parts[1]) : r;
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-            if (parts.Length == 1)
-                return objects.FirstOrDefault(g => !g.destroyed && g.name == path && g.activeInHierarchy);
-            return null;
-        }
-
         internal static MethodInfo FindMethod(Type t, string name, int argCount)
         {
             var key = (t, name + "/" + argCount);
@@ -188,7 +174,6 @@ namespace UnityEngine
                 {
                     case null when co.yieldFrame == Time.frameCount: return;
                     case WaitForSeconds w when Time.time + 1e-4f < co.resumeAt: return;
-                    case WaitForSecondsRealtime w when Time.time + 1e-4f < co.resumeAt: return;
                     case YieldInstruction y when y is WaitForEndOfFrame || y is WaitForFixedUpdate: if (co.yieldFrame == Time.frameCount) return; break;
                     case Coroutine c when !c.done: return;
                     case CustomYieldInstruction c when c.keepWaiting: return;
@@ -210,7 +195,6 @@ namespace UnityEngine
                 co.waiting = cur;
                 co.yieldFrame = Time.frameCount;
                 if (cur is WaitForSeconds ws) co.resumeAt = Time.time + ws.seconds;
-                if (cur is WaitForSecondsRealtime wr) co.resumeAt = Time.time + wr.seconds;
                 return;
             }
         }
@@ -239,8 +223,5 @@ namespace UnityEngine
             Physics.gravity = new Vector3(0, -9.81f, 0);
             Screen.SetResolution(1080, 1920, true);
         }
-
-        /// <summary>Runs n frames.</summary>
-        public static void Run(int n) { for (int i = 0; i < n; i++) Step(); }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         public byte[] data { get; internal set; }
-        public string text => data == null ? null : System.Text.Encoding.UTF8.GetString(data);
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
@@ -87,11 +86,9 @@ namespace UnityEngine
             req.SendWebRequest();
         }
         public override bool keepWaiting => !req.isDone;
-        public bool isDone => req.isDone;
         public string url => req.url;
         public string error => req.isDone ? req.error : null;
         public byte[] bytes => req.downloadHandler.data;
-        public string text => req.downloadHandler.text;
         public Texture2D texture { get { var t = new Texture2D(2, 2); return bytes != null && t.LoadImage(bytes) ? t : null; } }
         public void LoadImageIntoTexture(Texture2D t) { if (bytes != null) t.LoadImage(bytes); }
         public void Dispose() { }

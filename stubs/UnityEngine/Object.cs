@@ -45,9 +45,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, (position, rotation));
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type t) => Engine.LiveComponents().FirstOrDefault(c => t.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
@@ -56,7 +53,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
     public sealed class GameObject : Object
@@ -69,7 +65,6 @@ namespace UnityEngine
         internal bool persistent;
         Transform tr;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -90,10 +85,8 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => !destroyed && activeSelf_ && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
-        public GameObject scene => null;
 
         public void SetActive(bool value)
         {
@@ -120,8 +113,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(t, true);
             Attach(c);
             foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             if (!Engine.BuildingAsset && !isAsset) Engine.ComponentAdded(c);
             return c;
         }
@@ -137,13 +129,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
-        public Component GetComponent(string typeName) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == typeName);
-        public bool TryGetComponent<T>(out T c) { c = GetComponent<T>(); return c != null; }
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type t) => tr.SelfAndDescendants().Where(x => x.gameObject.activeInHierarchy || x.gameObject.isAsset)
-            .Select(x => x.gameObject.GetComponent(t)).FirstOrDefault(c => c != null);
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => tr.SelfAndDescendants()
             .Where(x => includeInactive || x.gameObject.activeInHierarchy || x.gameObject.isAsset).SelectMany(x => x.gameObject.GetComponents<T>()).ToArray();
@@ -152,21 +140,7 @@ namespace UnityEngine
             for (Transform t = tr; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
             return default;
         }
-        public T[] GetComponentsInParent<T>()
-        {
-            var l = new List<T>();
-            for (Transform t = tr; t != null; t = t.parent) l.AddRange(t.gameObject.GetComponents<T>());
-            return l.ToArray();
-        }
-
-        public void SendMessage(string method, object value = null) { foreach (var c in components.OfType<MonoBehaviour>().ToList()) Engine.Message(c, method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions o) => SendMessage(method, value);
-        public void BroadcastMessage(string method, object value = null) { foreach (var t in tr.SelfAndDescendants().ToList()) t.gameObject.SendMessage(method, value); }
-
-        public static GameObject Find(string path) => Engine.FindByPath(path);
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Component : Object
     {
@@ -174,21 +148,13 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-        public string tag { get => go.tag; set => go.tag = value; }
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type t) => go.GetComponent(t);
-        public Component GetComponent(string t) => go.GetComponent(t);
-        public bool TryGetComponent<T>(out T c) => go.TryGetComponent(out c);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>() => go.GetComponentsInParent<T>();
-        public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
-        public void BroadcastMessage(string method, object value = null) => go.BroadcastMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -235,23 +201,10 @@ namespace UnityEngine
             Engine.StepCoroutine(co);
             return co;
         }
-        public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), method, 0).Invoke(this, null));
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in coroutines.Where(c => c.stack.Contains(routine)).ToList()) StopCoroutine(co);
-        }
-        public void StopCoroutine(string method)
-        {
-            foreach (var co in coroutines.Where(c => c.stack.Count > 0 && c.stack.Last().GetType().Name.Contains("<" + method + ">")).ToList()) StopCoroutine(co);
-        }
         public void StopAllCoroutines() { foreach (var co in coroutines) co.done = true; coroutines.Clear(); }
 
         public void Invoke(string method, float time) => invokes.Add((method, Time.time + time, -1f));
-        public void CancelInvoke() => invokes.Clear();
         public void CancelInvoke(string method) => invokes.RemoveAll(i => i.method == method);
-        public bool IsInvoking() => invokes.Count > 0;
-        public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
 
     }
 }

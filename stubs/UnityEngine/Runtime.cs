@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static void Reset() { frameCount = 0; timeScale = 1f; }
     }
 
-    public enum KeyCode { None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space, Escape, Return, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0, Mouse1 }
+    public enum KeyCode { A, D, E, Q, U, Space, Escape, Mouse0, Mouse1 }
 
     /// <summary>Input as the host sets it: a pressed key is down for one frame and then up.</summary>
     public static class Input
@@ -93,38 +93,27 @@ namespace UnityEngine
         public static bool HasKey(string k) => Data.ContainsKey(k);
     }
 
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsEditor }
-
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
         /// <summary>Setting PERSISTENT_DATA_PATH moves it; by default PersistentData in the working folder.</summary>
         public static string persistentDataPath => Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/') + "/Assets";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static string version => "1.0";
         public static void Quit() => Engine.Quit();
     }
 
     public static class Debug
     {
         public static void Log(object m) => Console.WriteLine(m);
-        public static void LogFormat(string f, params object[] a) => Console.WriteLine(f, a);
         public static void LogError(object m) => Console.Error.WriteLine("Error: " + m);
-        public static void LogErrorFormat(string f, params object[] a) => LogError(string.Format(f, a));
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
-        public static void Assert(bool c, object m = null) { if (!c) LogError("Assertion failed: " + m); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float d = 0) { }
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
     }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
@@ -134,30 +123,12 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-        public override bool keepWaiting => false;
-    }
     public abstract class CustomYieldInstruction : System.Collections.IEnumerator
     {
         public abstract bool keepWaiting { get; }
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-    public class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> p;
-        public WaitUntil(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting => !p();
-    }
-    public class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> p;
-        public WaitWhile(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting => p();
     }
     public class AsyncOperation : YieldInstruction
     {
@@ -168,27 +139,19 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class HideInInspector : Attribute { }
     public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
+    public class SpaceAttribute : Attribute { public SpaceAttribute(float h) { } }
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    public class MultilineAttribute : Attribute { }
     public class ContextMenu : Attribute { public ContextMenu(string n) { } }
     public class AddComponentMenu : Attribute { public AddComponentMenu(string n) { } }
     public class HelpURLAttribute : Attribute { public HelpURLAttribute(string u) { } }
-    public class DisallowMultipleComponent : Attribute { }
-    public class ExecuteInEditMode : Attribute { }
-    public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
     }
 }
 
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string n) { } }
-}
+// ADBase names this namespace in a using directive; nothing in it is called.
+namespace UnityEngine.Serialization { }

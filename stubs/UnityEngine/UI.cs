@@ -11,7 +11,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 a);
-    public delegate void UnityAction<T0, T1>(T0 a, T1 b);
 
     public abstract class UnityEventBase { }
 
@@ -34,16 +33,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 v) { foreach (var c in calls.ToList()) c(v); }
     }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        readonly List<UnityAction<T0, T1>> calls = new List<UnityAction<T0, T1>>();
-        public void AddListener(UnityAction<T0, T1> a) => calls.Add(a);
-        public void RemoveListener(UnityAction<T0, T1> a) => calls.Remove(a);
-        public void RemoveAllListeners() => calls.Clear();
-        public void Invoke(T0 a, T1 b) { foreach (var c in calls.ToList()) c(a, b); }
-    }
 }
 
 namespace UnityEngine.EventSystems
@@ -63,43 +52,32 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject g) => currentSelectedGameObject = g;
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int id) => false;
     }
 
     public class BaseEventData
     {
         public BaseEventData(EventSystem es) { }
-        public bool used { get; private set; }
-        public void Use() => used = true;
     }
 
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem es) : base(es) { }
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
         public Vector2 delta { get; set; }
-        public InputButton button { get; set; }
         public GameObject pointerPress { get; set; }
-        public bool dragging { get; set; }
     }
 
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+    public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Drag, BeginDrag, EndDrag }
 
     public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
@@ -139,14 +117,10 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder { get; set; }
-    }
-    public class CanvasRenderer : Component { public void SetAlpha(float a) { } }
-    public class CanvasGroup : Component { public float alpha { get; set; } = 1f; public bool interactable { get; set; } = true; public bool blocksRaycasts { get; set; } = true; }
+    public class Canvas : Behaviour { }
+    public class CanvasRenderer : Component { }
 
-    public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
+    public interface ICanvasRaycastFilter { }
 
     public static class RectTransformUtility
     {
@@ -157,7 +131,6 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(p);
             return true;
         }
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 p) => cam != null ? (Vector2)cam.WorldToScreenPoint(p) : (Vector2)p;
     }
 }
 
@@ -179,7 +152,7 @@ namespace UnityEngine.UI
 {
     public struct UIVertex
     {
-        public Vector3 position, normal;
+        public Vector3 position;
         public Color32 color;
         public Vector2 uv0;
     }
@@ -188,8 +161,6 @@ namespace UnityEngine.UI
     {
         internal readonly List<UIVertex> verts = new List<UIVertex>();
         internal readonly List<int> indices = new List<int>();
-        public int currentVertCount => verts.Count;
-        public int currentIndexCount => indices.Count;
         public void Clear() { verts.Clear(); indices.Clear(); }
         public void AddVert(UIVertex v) => verts.Add(v);
         public void AddVert(Vector3 p, Color32 c, Vector2 uv) => verts.Add(new UIVertex { position = p, color = c, uv0 = uv });
@@ -211,14 +182,9 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         [SerializeField] protected Color m_Color = Color.white;
-        [SerializeField] protected Material m_Material;
-        [SerializeField] bool m_RaycastTarget = true;
         protected bool useLegacyMeshGeneration { get; set; } = true;
         public virtual Color color { get => m_Color; set { m_Color = value; SetVerticesDirty(); } }
-        public virtual Material material { get => m_Material; set => m_Material = value; }
         public RectTransform rectTransform => transform as RectTransform ?? (RectTransform)gameObject.AddComponent<RectTransform>();
-        public Canvas canvas => GetComponentInParent<Canvas>();
-        public virtual Texture mainTexture => null;
         /// <summary>The vertices of the last rebuild.</summary>
         public VertexHelper mesh { get; } = new VertexHelper();
         public virtual void SetVerticesDirty()
@@ -241,40 +207,29 @@ namespace UnityEngine.UI
         }
     }
 
-    public class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
+    public class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Sprite m_OverrideSprite;
         [SerializeField] float m_FillAmount = 1f;
-        [SerializeField] Type m_Type;
         public Sprite sprite { get => m_Sprite; set { m_Sprite = value; SetVerticesDirty(); } }
         public Sprite overrideSprite { get => m_OverrideSprite ?? m_Sprite; set => m_OverrideSprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-        public Type type { get => m_Type; set => m_Type = value; }
-        public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        [SerializeField] Texture m_Texture;
-        public Texture texture { get => m_Texture; set => m_Texture = value; }
-        public override Texture mainTexture => m_Texture;
-    }
+    public class RawImage : MaskableGraphic { }
 
-    public class Font : Object { }
     public class Text : MaskableGraphic
     {
         [SerializeField] protected string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public Font font { get; set; }
     }
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { None }
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public Graphic targetGraphic { get; set; }
@@ -282,7 +237,6 @@ namespace UnityEngine.UI
         public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
         public virtual void OnPointerDown(PointerEventData e) { }
         public virtual void OnPointerUp(PointerEventData e) { }
-        public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -313,7 +267,7 @@ namespace UnityEngine.UI
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        public enum ToggleTransition { None, Fade }
+        public enum ToggleTransition { None }
         public ToggleTransition toggleTransition { get; set; }
         readonly ToggleEvent m_OnValueChanged = new ToggleEvent();
         [SerializeField] bool m_IsOn;
@@ -342,21 +296,12 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        readonly SliderEvent m_OnValueChanged = new SliderEvent();
         [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1f;
         [SerializeField] bool m_WholeNumbers;
-        public Direction direction { get; set; }
-        public SliderEvent onValueChanged => m_OnValueChanged;
-        public float value { get => m_Value; set => Set(value, true); }
-        void Set(float v, bool notify)
+        public float value
         {
-            v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers) v = Mathf.Round(v);
-            if (m_Value == v) return;
-            m_Value = v;
-            if (notify) m_OnValueChanged.Invoke(v);
+            get => m_Value;
+            set { float v = Mathf.Clamp(value, m_MinValue, m_MaxValue); m_Value = m_WholeNumbers ? Mathf.Round(v) : v; }
         }
     }
 
@@ -369,7 +314,6 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
         [SerializeField] int m_CharacterLimit;
         public Text textComponent;
-        public Graphic placeholder;
         public OnChangeEvent onValueChanged => m_OnValueChanged;
         public bool isFocused { get; private set; }
         public bool readOnly { get; set; }
@@ -392,7 +336,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
         public bool horizontal = true, vertical = true;
     }
 
@@ -409,10 +352,4 @@ namespace UnityEngine.UI
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
     }
-    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class ContentSizeFitter : UIBehaviour { }
-    public class Mask : UIBehaviour { }
-    public class Outline : BaseMeshEffect { public override void ModifyMesh(VertexHelper vh) { } }
 }

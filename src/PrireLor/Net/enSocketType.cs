@@ -6,6 +6,5 @@ namespace PrireLor.Net
     public enum enSocketType
     {
         Login,
-        Game,
     }
 }

@@ -5,7 +5,6 @@ namespace PrireLor.Protocol
     public enum GatewayErrorType
     {
         GatewayErrorType_Success = 0,
-        GatewayErrorType_Failed = 1,
         GatewayErrorType_IPUnsame = 2,
     }
 
