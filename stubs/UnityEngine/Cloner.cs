@@ -31,7 +31,7 @@ namespace UnityEngine
                     if (Serialized(f)) yield return f;
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? place)
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcRoot = original is GameObject g ? g : (original as Component)?.gameObject;
@@ -54,7 +54,6 @@ namespace UnityEngine
                 root.SetParentRaw(parent);
                 if (worldStays) { root.position = wp; root.rotation = wr; }
             }
-            if (place.HasValue) { root.position = place.Value.pos; root.rotation = place.Value.rot; }
             Engine.WakeHierarchy(root);
             return map[original];
         }

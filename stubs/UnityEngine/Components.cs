@@ -131,10 +131,9 @@ namespace UnityEngine
         [SerializeField] float clipLength;
         string state;
         float playedAt;
-        public string lastPlayed { get; private set; }
         public void SetBool(string n, bool v) => parameters[n] = v;
         public void SetFloat(string n, float v) => parameters[n] = v;
-        public void Play(string s, int layer = -1, float normalizedTime = 0f) { state = lastPlayed = s; playedAt = Time.time; }
+        public void Play(string s, int layer = -1, float normalizedTime = 0f) { state = s; playedAt = Time.time; }
         string Current
         {
             get
@@ -185,8 +184,8 @@ namespace UnityEngine
     /// <summary>Silent: nothing ever plays.</summary>
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public void Stop() => isPlaying = false;
+        public bool isPlaying => false;
+        public void Stop() { }
     }
     public class AudioClip : Object { }
 
