@@ -58,7 +58,7 @@ public class FiireSphere : MonoBehaviour
         temp = null;
         fireRidesGameMgr.lr.gameObject.SetActive(true);
         transform.localPosition = initPos;
-        fllowSphere.transform.position = initPos;
+        fllowSphere.transform.position = transform.position;
         SetStart();
         StartCoroutine(AgainGame());
     }

@@ -31,6 +31,12 @@ public class JoystickParent : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         CrossPlatformInputManager.RegisterVirtualAxis(m_VerticalVirtualAxis);
     }
 
+    private void OnDestroy()
+    {
+        CrossPlatformInputManager.UnRegisterVirtualAxis(horizontalAxisName);
+        CrossPlatformInputManager.UnRegisterVirtualAxis(verticalAxisName);
+    }
+
     public void OnPointerDown(PointerEventData eventData)
     {
         CheckPress(true);
@@ -42,6 +48,8 @@ public class JoystickParent : MonoBehaviour, IPointerDownHandler, IPointerUpHand
     public void OnPointerUp(PointerEventData eventData)
     {
         CheckPress(false);
+        m_HorizontalVirtualAxis.Update(0);
+        m_VerticalVirtualAxis.Update(0);
         if (onRelease != null)
             onRelease.Invoke(Vector2.zero, joytype);
     }

@@ -74,6 +74,7 @@ public class MapControl : MonoBehaviour
         downPos[1] = -21f;
 
         index = 0;
+        acount = 0;
 
         for (int i = 0; i < spawnCount; i++)
         {

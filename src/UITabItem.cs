@@ -86,7 +86,10 @@ public class UITabItem : MonoBehaviour
         //关闭上一次打开的ui
         for (int i = 0; i < lastGameObjectList.Count; i++)
         {
-            lastGameObjectList[i].gameObject.SetActive(false);
+            if (lastGameObjectList[i] != null)
+            {
+                lastGameObjectList[i].SetActive(false);
+            }
         }
         for (int i = 0; i < uiSteps.Count; i++)
         {
@@ -109,7 +112,10 @@ public class UITabItem : MonoBehaviour
         //关闭上一次打开的ui
         for (int i = 0; i < lastGameObjectList.Count; i++)
         {
-            lastGameObjectList[i].gameObject.SetActive(false);
+            if (lastGameObjectList[i] != null)
+            {
+                lastGameObjectList[i].SetActive(false);
+            }
         }
         for (int i = 0; i < uiSteps.Count; i++)
         {
@@ -129,8 +135,8 @@ public class UITabItem : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only the steps tracked by the UpdateUIStepIndex calls are hidden there, so this hides every
-    /// step first; index must be below uiSteps.Count.
+    /// Hides every step first and tracks the start step's own list, so objects added to it after
+    /// Awake are hidden by the next UpdateUIStepIndex call too; index must be below uiSteps.Count.
     /// </summary>
     public void StartIndex()
     {
@@ -140,5 +146,6 @@ public class UITabItem : MonoBehaviour
         }
         CloseAllItem();
         uiSteps[index].SetThisStepObjActive(true);
+        lastGameObjectList = uiSteps[index].uiObjs;
     }
 }

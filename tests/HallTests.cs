@@ -64,6 +64,7 @@ public class HallTests : IDisposable
         Assert.NotNull(hall.NetMgr.GetSession(enSocketType.Login));
 
         Finger.Tap("Games/Tabs/Portrait");
+        Assert.Equal(new[] { "BallColliderBall", "GouFei", "FireRides" }, Names());
         Finger.Tap("Games/Tabs/Landscape");
         Assert.Equal(new[] { "Shuttlecock" }, Names());
         Finger.Tap("MainTab/Me");

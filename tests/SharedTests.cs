@@ -191,7 +191,14 @@ public class SharedTests : IDisposable
         move.startValue = new Vector3(0, 0, 0);
         move.endValue = new Vector3(10, 0, 0);
         move.time = 1f;
+        var w = new GameObject("World");
+        w.SetActive(false);
+        w.AddComponent<RectTransform>();
+        var world = w.AddComponent<DoMove>();
+        world.space = GameTweenBase.Space.World;
+        world.endValue = new Vector3(0, 10, 0);
         g.SetActive(true);
+        w.SetActive(true);
         Assert.Equal(2f, g.transform.localScale.x);
         Player.Run(13);
         Assert.InRange(g.transform.localScale.x, 2.1f, 2.99f);
@@ -201,8 +208,11 @@ public class SharedTests : IDisposable
         Assert.Equal(10f, g.transform.localPosition.x, 3);
         g.SetActive(false);
         g.SetActive(true);
+        w.SetActive(false);
+        w.SetActive(true);
         Player.Run(13);
         Assert.InRange(g.transform.localScale.x, 2.1f, 2.99f);
+        Assert.InRange(w.transform.position.y, 1f, 5f);
         Player.Run(40);
         Assert.Equal(10f, g.transform.localPosition.x, 3);
         Assert.Same(scale, g.transform.GetTween());

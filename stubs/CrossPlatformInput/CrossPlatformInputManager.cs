@@ -1,5 +1,5 @@
-// Stand-in for Unity Standard Assets' CrossPlatformInput: the game registers and feeds its virtual axes,
-// and nothing in it reads them back, so they hold nothing.
+// Stand-in for Unity Standard Assets' CrossPlatformInput: the game registers, feeds and unregisters its
+// virtual axes, and nothing in it reads them back, so they hold nothing.
 namespace UnityStandardAssets.CrossPlatformInput
 {
     public static class CrossPlatformInputManager
@@ -11,5 +11,6 @@ namespace UnityStandardAssets.CrossPlatformInput
         }
 
         public static void RegisterVirtualAxis(VirtualAxis axis) { }
+        public static void UnRegisterVirtualAxis(string name) { }
     }
 }

@@ -107,7 +107,7 @@ namespace Pelvevan.Hall {
                 public void OnEnable() {
                         for (int i = 0; i < toggleEX.Length; i++) {
                                 int index = i;
-                                toggleEX[i].onValueChanged.AddListener((x) => { OnToggleIndeChanged(index); });
+                                toggleEX[i].onValueChanged.AddListener((x) => { if (x) OnToggleIndeChanged(index); });
                         }
                 }
 
