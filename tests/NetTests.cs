@@ -35,7 +35,10 @@ public class NetTests
         return s;
     }
 
-    /// <summary>A peer that answers the first message with replies numbered 1 then 0.</summary>
+    /// <summary>
+    /// A peer that answers the first message with replies numbered 1 then 0, and each user
+    /// heartbeat with a reply numbered 0, as a server echoing the heartbeat's index does.
+    /// </summary>
     static int OutOfOrderPeer()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
@@ -45,18 +48,25 @@ public class NetTests
             using var c = l.AcceptTcpClient();
             var s = c.GetStream();
             var head = new byte[16];
-            s.ReadExactly(head);
-            s.ReadExactly(new byte[BitConverter.ToUInt16(head, 2) - 16]);
-            foreach (uint index in new uint[] { 1, 0 })
+            try
             {
-                var ms = new MemoryStream();
-                var w = new BinaryWriter(ms);
-                w.Write((byte)0); w.Write((byte)0); w.Write((ushort)17);
-                w.Write((ushort)600); w.Write((ushort)1); w.Write(0u); w.Write(index); w.Write((byte)index);
-                s.Write(ms.ToArray());
-                Thread.Sleep(100);
+                while (true)
+                {
+                    s.ReadExactly(head);
+                    s.ReadExactly(new byte[BitConverter.ToUInt16(head, 2) - 16]);
+                    bool heart = BitConverter.ToUInt16(head, 4) == C2G_Setting.SCMID_USERSOCKE;
+                    foreach (uint index in heart ? new uint[] { 0 } : new uint[] { 1, 0 })
+                    {
+                        var ms = new MemoryStream();
+                        var w = new BinaryWriter(ms);
+                        w.Write((byte)0); w.Write((byte)0); w.Write((ushort)17);
+                        w.Write((ushort)(heart ? 2 : 600)); w.Write((ushort)(heart ? 2 : 1)); w.Write(0u); w.Write(index); w.Write((byte)index);
+                        s.Write(ms.ToArray());
+                        Thread.Sleep(100);
+                    }
+                }
             }
-            Thread.Sleep(500);
+            catch (Exception) { }
             l.Stop();
         }) { IsBackground = true }.Start();
         return ((IPEndPoint)l.LocalEndpoint).Port;
@@ -74,6 +84,24 @@ public class NetTests
         net.SendPacket(new byte[] { 9 }, 600, 1, enSocketType.Login);
         Pump(() => got.Count == 2, net);
         Assert.Equal(new byte[] { 0, 1 }, got);
+        net.ClearAll();
+    }
+
+    [Fact]
+    public void ALongSessionDeliversPastAFailingHandlerAndTakesHeartbeatRepliesOfAnyIndex()
+    {
+        using var player = new Player();
+        var net = new NetMgr();
+        var errors = new List<(enSocketType, int)>();
+        net.AddSocketErrorCallBack((t, e) => errors.Add((t, e)));
+        net.AddSession(enSocketType.Login, new SingleSession(enSocketType.Login, net.m_service, net.m_messageDispatch, 0.5f));
+        net.SetSessionAddress(enSocketType.Login, new IPEndPoint(IPAddress.Loopback, OutOfOrderPeer()));
+        var got = new List<byte>();
+        net.RegisterRequest(600, 1, enSocketType.Login, d => { got.Add(d[0]); if (d[0] == 0) throw new InvalidOperationException("handler"); });
+        net.SendPacket(new byte[] { 9 }, 600, 1, enSocketType.Login);
+        Pump(() => got.Count == 2 && UnityEngine.Time.realtimeSinceStartup > 2.5f, net);
+        Assert.Equal(new byte[] { 0, 1 }, got);
+        Assert.Empty(errors);
         net.ClearAll();
     }
 
@@ -125,6 +153,7 @@ public class NetTests
         Assert.Equal((int)MessageError.GatewayClose_ServerClose3, errors[0]);
         Assert.False(session.IsConnect);
         service.Dispose();
+        Assert.True(service.IsDisposed);
     }
 
     class Sample : VPacketBase
@@ -149,5 +178,7 @@ public class NetTests
         Assert.Equal((8u, 9u, (ushort)10), (q.key.nIDSocketGateway3, q.key.nIDSocketClient, q.key.nIDGateway3));
         var bind = Packet.Deserialize<CMD_GW_S_ResultBind3>(new CMD_GW_S_ResultBind3 { eError = GatewayErrorType.GatewayErrorType_IPUnsame, nIDSocketClient = 5 }.ByteArray());
         Assert.Equal((GatewayErrorType.GatewayErrorType_IPUnsame, 5u), (bind.eError, bind.nIDSocketClient));
+        Assert.Empty(new PBPacket<PBF_GP_ModifyPersonalInfo>().ByteArray());
+        Assert.Null(new Sample { slots = null }.ByteArray());
     }
 }

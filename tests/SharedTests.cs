@@ -29,6 +29,9 @@ public class SharedTests : IDisposable
         Assert.Same(provinces, configs.Get<UILBCity.ProvincesData>("ProvincesConfig"));
         Assert.Equal("33", configs.Get<UILBCity.CityData>("CityConfig").citysCFGs[0].provinceCode);
         Assert.Throws<KeyNotFoundException>(() => configs.Get<UILBCity.CityData>("Missing"));
+        var capital = new UILBCity.ProvincesCFG();
+        ConfigTool.Safe2Value(JsonMapper.ToObject("{\"capital\":{\"code\":\"11\",\"name\":\"北京\"}}"), "capital", ref capital);
+        Assert.Equal(("11", "北京"), (capital.code, capital.name));
     }
 
     [Fact]

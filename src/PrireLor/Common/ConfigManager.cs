@@ -126,8 +126,7 @@ namespace PrireLor.Common
             if (data.ContainsKey(key))
             {
                 val = new T();
-                // The whole data object is passed on, not data[key].
-                val.ToConfig(data);
+                val.ToConfig(data[key]);
             }
         }
 

@@ -35,11 +35,12 @@ namespace PrireLor.Common
             if (callback==null)
             {
                 // PUT builds the upload body, then the method is switched to POST. Requests sent
-                // without a callback get a 30-second timeout and are not tracked.
+                // without a callback get a 30-second timeout and are only disposed once done.
                 UnityWebRequest request = UnityWebRequest.Put(url, data);                
                 request.method = "POST";
                 request.timeout = 30;
                 request.SendWebRequest();
+                ssPool.Add(new SendStruct { request = request });
                 return;
             }
            
@@ -68,11 +69,11 @@ namespace PrireLor.Common
                     {
                         // On failure the callback gets the error text and null data; on success it
                         // gets null error and the body.
-                        pack.callback(pack.request.error, null);
+                        pack.callback?.Invoke(pack.request.error, null);
                     }
                     else
                     {
-                        pack.callback(null, pack.request.downloadHandler.data);
+                        pack.callback?.Invoke(null, pack.request.downloadHandler.data);
                     }
 
                     pack.Dispose();

@@ -49,6 +49,7 @@ namespace PrireLor.Net
             {
                 return;
             }
+            this.IsDisposed = true;
         }
     }
 }

@@ -166,6 +166,8 @@ namespace PrireLor.Net
                     channel = null;
                 }
                 this.registered = false;
+                // A heartbeat reply still awaited on the old link is not awaited on the next one.
+                heartTimer_rc = float.MaxValue;
                 // Queued messages are dropped, not moved to another connection.
                 infoQueue.Clear();
                 if (e != -1 && e != (int)MessageError.ConnectTimeOut_long && e != (int)MessageError.ConnectTimeOut_short)
@@ -462,10 +464,9 @@ namespace PrireLor.Net
         {
             if (UnityEngine.Time.realtimeSinceStartup < __sortTimer && !force) { return; }
             __sortTimer = UnityEngine.Time.realtimeSinceStartup + 60;
-            // Drops all but the two best recent senders, though Remove inside the rising loop
-            // skips every other element.
+            // Drops all but the two best recent senders.
             sendRecordList.Sort(SortFun);
-            for (int i = 2; i < sendRecordList.Count; i++)
+            for (int i = sendRecordList.Count - 1; i >= 2; i--)
             {
                 sendRecordList.Remove(sendRecordList[i]);
             }
@@ -851,10 +852,9 @@ namespace PrireLor.Net
                         }
                         catch (Exception e)
                         {
+                            // A failing handler is logged and the cached successors are still
+                            // delivered.
                             XDebug.LogError(e);
-                            // After a dispatch exception, the remaining cached successors stay
-                            // cached until another packet arrives.
-                            return;
                         }
                         if (!mpInfoCache.ContainsKey(m_nIndexReceive))
                         {
@@ -895,7 +895,11 @@ namespace PrireLor.Net
                 }
 
             }
-            CloseConnect(c, reason);
+            // An unregistered c was already closed by the loop.
+            if (c.IsConnect)
+            {
+                CloseConnect(c, reason);
+            }
         }
 
         private void SendMessageFun(Connect c, MPInfo info)

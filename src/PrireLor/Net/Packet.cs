@@ -4,7 +4,7 @@ namespace PrireLor.Net
 {
     /// <summary>
     /// Base of wire messages. ToData and FromData return the number of bytes processed, and a
-    /// result of 0 or less means failure.
+    /// negative result means failure.
     /// </summary>
     public abstract class Packet {
         
@@ -46,8 +46,8 @@ namespace PrireLor.Net
             byte[] _arrcData = new byte[Define.SOCKET_TCP_PACKET];
             long nSize = 0;
 
-            // A packet that writes no bytes also counts as failure and gives null.
-            if (this.ToData(_arrcData, out nSize) <= 0) {
+            // A failed write gives null; a packet that writes no bytes gives an empty array.
+            if (this.ToData(_arrcData, out nSize) < 0) {
                 XDebug.LogError("data erro", 2147483648u);
                 return null;
             }
@@ -61,7 +61,7 @@ namespace PrireLor.Net
         public byte[] ByteArray(out long size) {
             byte[] _arrcData = new byte[Define.SOCKET_TCP_PACKET];
 
-            if (this.ToData(_arrcData, out size) <= 0) {
+            if (this.ToData(_arrcData, out size) < 0) {
                 XDebug.LogError("data erro", 2147483648u);
                 return null;
             }

@@ -75,6 +75,12 @@ namespace PrireLor.Net
         private void OnReadCallback(MemoryStream m)
         {
             MPInfo info = messagePacker.DeserializeFrom(m);
+            // Any user heartbeat reply, whatever its index, cancels the heartbeat deadline before
+            // it is ordered or dispatched.
+            if (info.mainId == C2G_Setting.SCMID_USERSOCKE && info.subId == C2G_Setting.SCSID_US_HEARTUSER2)
+            {
+                heartTimer_rc = float.MaxValue;
+            }
             if (info.nIndex < m_nIndexReceive) //拒绝过期数据包
             {
                 return;
@@ -89,18 +95,13 @@ namespace PrireLor.Net
                         m_nIndexReceive++;
                         try
                         {
-                            // Any user heartbeat reply, whatever its index, cancels the heartbeat
-                            // deadline before it is dispatched.
-                            if (ml.mainId == C2G_Setting.SCMID_USERSOCKE && ml.subId == C2G_Setting.SCSID_US_HEARTUSER2)
-                            {
-                                heartTimer_rc = float.MaxValue;
-                            }
                             messageDispatch.MessageDispatch(ml, ScocketType);
                         }
                         catch (Exception e)
                         {
+                            // A failing handler is logged and the cached successors are still
+                            // delivered.
                             XDebug.LogError(e);
-                            return;
                         }
                         if (!mpInfoCache.ContainsKey(m_nIndexReceive))
                         {

@@ -185,12 +185,12 @@ namespace PrireLor.Net
                     Type type = d.GetType();
                     // A nested packet writes itself into the same buffer from the current
                     // position, and its byte count is then added to Offset. If it fails it returns
-                    // 0, nothing is added, and the error is only logged.
+                    // -1, nothing is added, and the error is only logged.
                     if (type.IsSubclassOf(typeof(VPacketBase))){
                         var si = d as VPacketBase;
                         Int64 tmp = 0;
                         si.start = this.GOffset;
-                        if (si.ToData(arrcData, out tmp) <= 0){
+                        if (si.ToData(arrcData, out tmp) < 0){
                             XDebug.LogError("DataPacket Error", 65536u);
                         };
                         Offset += tmp ;
@@ -470,7 +470,7 @@ namespace PrireLor.Net
                 t_len1 = array.GetLength(1);
             }
             if (t_len0 < size) {
-                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len0, nSize);
+                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len0, size);
                 return;
             }
             if (t_len1 < size1) {
@@ -646,10 +646,10 @@ namespace PrireLor.Net
             foreach (FieldInfo item in ff) {
                 Type type = item.FieldType;
                 object value = item.GetValue(this);
-                // A null field aborts with 0, which ByteArray treats as failure.
+                // A null field aborts with -1, which ByteArray treats as failure.
                 if (value == null) {
                     XDebug.LogError(string.Format("fieldValue == null:{0},{1}", this, item), 65536u);
-                    return 0;
+                    return -1;
                 }
                 // Array lengths come from the array itself and are not written, so the reader must
                 // allocate matching lengths. Only rank 2 gets a second length.

@@ -117,6 +117,7 @@ namespace PrireLor.UI
         {
             base.OnClose();
             ObjectPools.ClearPools();
+            simpleMsgDic.Clear();
         }
     }
 }
