@@ -10,6 +10,8 @@ public class MintegralNativeWindow  : MonoBehaviour
     public Text txt_name;
     public Text txt_des;
     public Text txt_btn;
+    Texture2D iconTexture;
+    Texture2D coverTexture;
 
     /// <summary>
     /// Both downloads run as coroutines on this component, so the texts show at once and each image
@@ -34,11 +36,16 @@ public class MintegralNativeWindow  : MonoBehaviour
             var texture = new Texture2D(4, 4, TextureFormat.RGBA32, false);
             WWW www = new WWW(url);
             yield return www;
-            www.LoadImageIntoTexture(texture);
-            if (texture)
+            // A failed download keeps the current sprite; the texture shown before is destroyed
+            // once a new one replaces it.
+            if (string.IsNullOrEmpty(www.error))
             {
+                www.LoadImageIntoTexture(texture);
+                Destroy(iconTexture);
+                iconTexture = texture;
                 img_icon.sprite = Sprite.Create(texture, new Rect(0, 0,texture.width,texture.height), new Vector2(0.5f,0.5f));
             }
+            www.Dispose();
         }
     }
 
@@ -50,11 +57,16 @@ public class MintegralNativeWindow  : MonoBehaviour
             var texture = new Texture2D(4, 4, TextureFormat.RGB24, false);
             WWW www = new WWW(url);
             yield return www;
-            www.LoadImageIntoTexture(texture);
-            if (texture)
+            // A failed download keeps the current sprite; the texture shown before is destroyed
+            // once a new one replaces it.
+            if (string.IsNullOrEmpty(www.error))
             {
+                www.LoadImageIntoTexture(texture);
+                Destroy(coverTexture);
+                coverTexture = texture;
                 img_cover.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             }
+            www.Dispose();
         }
     }
 }

@@ -44,6 +44,25 @@ public class AdTests
     }
 
     [Fact]
+    public void FailedLoadsRetryAfterTheirDelayAndOnlyTheUnitThatLoadedIsReady()
+    {
+        using var player = new Player();
+        var (ads, _) = Start(player);
+        var units = new ADBase[] { ads.CreatRewardedVideo(), ads.CreatInterstitialVideo(), ads.CreatInterstitial(), ads.CreatNative() };
+        Frames(ads, 3);
+        Mintegral.TestFill(true);
+        var other = ads.CreatRewardedVideo();
+        Frames(ads, 10);
+        Assert.True(other.CanPlay);
+        Assert.All(units, u => Assert.False(u.CanPlay));
+        Frames(ads, 150);
+        Assert.All(units[1..], u => Assert.True(u.CanPlay));
+        Assert.False(units[0].CanPlay);
+        Frames(ads, 100);
+        Assert.True(units[0].CanPlay);
+    }
+
+    [Fact]
     public void FilledRewardedVideoPlaysOnceLoadedAndReportsWatchedOrSkipped()
     {
         using var player = new Player();

@@ -44,6 +44,9 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
 
     private void onInterstitialVideoLoadedEvent(string obj)
     {
+        // The event is shared by every unit; obj names the one that loaded.
+        if (obj != adUnitId)
+            return;
         loadstate = 2;
         // A Play that came in while loading is carried out now.
         if (playstate == 1)
@@ -94,10 +97,10 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
 
     public override void OnUpdate()
     {
-        if (loadstate == 0)
+        if (loadstate == 0 && Time.realtimeSinceStartup >= loadTimer)
         {
-            // The request goes out on the first update in state 0; loadTimer is only checked for
-            // the 50-second timeout below.
+            // The request goes out on the first update once the delay set by DalayLoad has passed;
+            // loadTimer then holds the 50-second timeout below.
             Mintegral.requestInterstitialVideoAd(adUnitId);
             loadstate = 1;
             loadTimer = Time.realtimeSinceStartup + LoadTimeOut;

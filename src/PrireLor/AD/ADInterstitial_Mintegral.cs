@@ -95,10 +95,10 @@ public class ADInterstitial_Mintegral : ADInterstitial
 
     public override void OnUpdate()
     {
-        if (loadstate == 0)
+        if (loadstate == 0 && Time.realtimeSinceStartup >= loadTimer)
         {
-            // The request goes out on the first update in state 0; loadTimer is only checked for
-            // the 50-second timeout below.
+            // The request goes out on the first update once the delay set by DalayLoad has passed;
+            // loadTimer then holds the 50-second timeout below.
             Mintegral.requestInterstitialAd(adUnitId);
             loadstate = 1;
             loadTimer = Time.realtimeSinceStartup + LoadTimeOut;

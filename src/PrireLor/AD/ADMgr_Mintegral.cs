@@ -102,7 +102,7 @@ namespace PrireLor.AD
 
         protected override ADRewardedVideo OnCreatRewardedVideo()
         {
-            if (m_config.RewardedVideoInfo == null || m_config.RewardedVideoInfo.Count == 0)
+            if (m_config == null || m_config.RewardedVideoInfo == null || m_config.RewardedVideoInfo.Count == 0)
                 return null;
             MintegralConfig.RewardedVideo temp = m_config.RewardedVideoInfo.Find(a => { return !a.used; });
             if (temp == null)
@@ -118,7 +118,7 @@ namespace PrireLor.AD
 
         protected override ADInterstitialVideo OnCreatInterstitialVideo()
         {
-            if (m_config.InterstitialVideoInfo == null || m_config.InterstitialVideoInfo.Count == 0)
+            if (m_config == null || m_config.InterstitialVideoInfo == null || m_config.InterstitialVideoInfo.Count == 0)
                 return null;
             MintegralConfig.ADStruct temp = m_config.InterstitialVideoInfo.Find(a => { return !a.used; });
             if (temp == null)
@@ -133,7 +133,7 @@ namespace PrireLor.AD
 
         protected override ADInterstitial OnCreatInterstitial()
         {
-            if (m_config.InterstitialInfo == null || m_config.InterstitialInfo.Count == 0)
+            if (m_config == null || m_config.InterstitialInfo == null || m_config.InterstitialInfo.Count == 0)
                 return null;
             MintegralConfig.ADStruct temp = m_config.InterstitialInfo.Find(a => { return !a.used; });
             if (temp == null)
@@ -148,7 +148,7 @@ namespace PrireLor.AD
 
         protected override ADAppWall OnCreatAppWall()
         {
-            if (m_config.AppWallInfo == null || m_config.AppWallInfo.Count == 0)
+            if (m_config == null || m_config.AppWallInfo == null || m_config.AppWallInfo.Count == 0)
                 return null;
             MintegralConfig.ADStruct temp = m_config.AppWallInfo.Find(a => { return !a.used; });
             if (temp == null)
@@ -163,7 +163,7 @@ namespace PrireLor.AD
 
         protected override ADNative OnCreatNative()
         {
-            if (m_config.NativeInfo == null || m_config.NativeInfo.Count == 0)
+            if (m_config == null || m_config.NativeInfo == null || m_config.NativeInfo.Count == 0)
                 return null;
             MintegralConfig.Native temp = m_config.NativeInfo.Find(a => { return !a.used; });
             if (temp == null)

@@ -15,6 +15,10 @@ public class ADNative_Mintegral : ADNative
     float playTimer;
     private const float LoadTimeOut = 50f;
     private MTGCampaign campaign;
+    /// <summary>
+    /// The campaign whose view is registered, which a newer loaded campaign may have replaced.
+    /// </summary>
+    private MTGCampaign shownCampaign;
     MTGCoverView.MTGButton coverViewButtonForiOS;
     MintegralNativeWindow window;
     public override bool CanPlay
@@ -88,7 +92,7 @@ public class ADNative_Mintegral : ADNative
 
     public override void OnUpdate()
     {
-        if (loadstate == 0)
+        if (loadstate == 0 && Time.realtimeSinceStartup >= loadTimer)
         {
             LoadAd();
             loadstate = 1;
@@ -139,8 +143,9 @@ public class ADNative_Mintegral : ADNative
     public override void Close()
     {
         // Hiding the window and resetting play state stops the swapping in OnUpdate.
-        if (campaign != null)
-            Mintegral.unRegisterViewNativeAd(adUnitId, campaign.index);
+        if (shownCampaign != null)
+            Mintegral.unRegisterViewNativeAd(adUnitId, shownCampaign.index);
+        shownCampaign = null;
         window.transform.SetParent(null);
         window.gameObject.SetActive(false);
         playstate = 0;
@@ -166,7 +171,9 @@ public class ADNative_Mintegral : ADNative
         }
         // The previous view is unregistered first, so showing the same campaign again does not
         // register it twice.
-        Mintegral.unRegisterViewNativeAd(adUnitId, campaign.index);
+        if (shownCampaign != null)
+            Mintegral.unRegisterViewNativeAd(adUnitId, shownCampaign.index);
+        shownCampaign = campaign;
         window.transform.SetParent(windowParent);
         window.transform.localScale = Vector3.one;
         window.transform.localPosition = Vector3.zero;

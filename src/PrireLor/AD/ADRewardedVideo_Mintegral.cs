@@ -76,6 +76,9 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
 
     private void onRewardedVideoLoadedEvent(string obj)
     {
+        // The event is shared by every unit; obj names the one that loaded.
+        if (obj != adUnitId)
+            return;
         loadstate = 2;
         // A Play that arrived while loading is carried out now.
         if (playstate == 1)
