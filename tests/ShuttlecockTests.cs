@@ -103,6 +103,34 @@ public class ShuttlecockTests : System.IDisposable
     }
 
     [Fact]
+    public void AreasCellsPathPointsAndGradesHoldAtTheirEdges()
+    {
+        StartMatch();
+        var back = Ai.AreaToolDic["HarmArea_BackFoot"];
+        var at = back.transform.position + back.posOffse;
+        Assert.NotNull(back.Intersect(at + new Vector3(1, 1, 0)));
+        Assert.Null(back.Intersect(at + new Vector3(-1, 1, 0)));
+        var front = Me.AreaToolDic["HarmArea_FrontFoot"];
+        front.minAngle = 300;
+        front.maxAngle = 30;
+        var from = front.transform.position + front.posOffse;
+        Assert.NotNull(front.Intersect(from + new Vector3(0.2f, 1, 0)));
+        Assert.NotNull(front.Intersect(from + new Vector3(-0.5f, 1, 0)));
+        Assert.Null(front.Intersect(from + new Vector3(1, 0, 0)));
+
+        Assert.Equal((0, 9), (Mgr.GridData.GetHorizontalIndex(new Vector3(-4.5f, 0, 0)), Mgr.GridData.GetHorizontalIndex(new Vector3(4.5f, 0, 0))));
+
+        var shuttle = (MiniShuttlecockBehaviour)Data.Shuttlecock;
+        Assert.Equal((Vector2)shuttle.transform.position, shuttle.AIPerfectAttackTime(1));
+        Player.Run(20);
+        Kick(Me, KeyCode.Q);
+        shuttle.AIPerfectAttackTime(1000);
+
+        Assert.Equal(("Bronze", 1, 2), (Data.GetLocalGameData(8).Level_Name, Data.GetLocalGameData(8).GradingCount, Data.GetLocalGameData(8).StarsCount));
+        Assert.Equal(("Silver", 3, 0), (Data.GetLocalGameData(9).Level_Name, Data.GetLocalGameData(9).GradingCount, Data.GetLocalGameData(9).StarsCount));
+    }
+
+    [Fact]
     public void StaminaDrainsOnAKickRecoversAtRestAndTheBarFollows()
     {
         StartMatch();
@@ -177,6 +205,12 @@ public class ShuttlecockTests : System.IDisposable
         Assert.Equal(200, Data.GetMyGold);
         Assert.Equal(1, Data.GetGradingLevel());
         Assert.Equal("200", Text("UI/Main/Gold"));
+
+        PlayerPrefs.SetInt("ShuttlecockGradingLevel", 0);
+        StartMatch();
+        PlayMatch(false, true);
+        Player.Run(260);
+        Assert.Equal("+0", Text("UI/Settle/Score/Grading"));
     }
 
     [Fact]
@@ -211,6 +245,7 @@ public class ShuttlecockTests : System.IDisposable
         var moved = attack.GetComponent<RectTransform>().anchoredPosition;
         Finger.Tap("UI/Layout/Save");
         Assert.Equal(moved, UIViewLocalData.GetAttackBTPos);
+        Assert.Equal(new Vector2(-385, -188), UIViewLocalData.GetMoveTouchPos);
         Assert.Equal(moved, Finger.Find("UI/Skill/Attack", true).GetComponent<RectTransform>().anchoredPosition);
         Finger.Tap("UI/Layout/Reset");
         Assert.NotEqual(moved, UIViewLocalData.GetAttackBTPos);

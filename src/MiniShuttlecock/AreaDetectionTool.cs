@@ -50,10 +50,11 @@ namespace MiniShuttlecock
                 float minangle = minAngle;
                 float maxangle = maxAngle;
                 // A wrapped range is unrolled. For example, min 10 and the default max 360 give
-                // max 0 after %360, which becomes 360 here.
+                // max 0 after %360, which becomes 360 here. A target angle past 0 is then tried
+                // unrolled too, so min 300 and max 30 take an angle of 10 as 370.
                 if (maxAngle < minAngle) { maxangle = maxAngle + 360; }
-                if ((IsMirror == false && angle >= minangle && angle <= maxangle)
-                    || (IsMirror == true && angle >= MirrorMinAngle && angle <= MirrorMaxAngle))
+                if ((IsMirror == false && (angle >= minangle && angle <= maxangle || angle + 360 <= maxangle))
+                    || (IsMirror == true && (angle >= MirrorMinAngle && angle <= MirrorMaxAngle || angle + 360 <= MirrorMaxAngle)))
                 {
                      data = new ShuttleColliderData();
                     data.Direction = MiniShuttleGameMgr.Instance.Utils.GetDirection(sourcepos, target);
@@ -69,9 +70,10 @@ namespace MiniShuttlecock
             minAngle %= 360;
             if (IsMirror)
             {
-                // The mirror reflects the bounds. Min 30 and max 90 give 270..330, while min 300
-                // and max 30 give 330..60, which then becomes 330..420.
-                MirrorMinAngle =360f- maxAngle;
+                // The mirror reflects the bounds. Min 30 and max 90 give 270..330, min 180 and the
+                // default max 360 (0 after %360) give 0..180, while min 300 and max 30 give
+                // 330..60, which then becomes 330..420.
+                MirrorMinAngle = (360f - maxAngle) % 360;
                 MirrorMaxAngle = 360f-minAngle;
                 if (MirrorMinAngle > MirrorMaxAngle)
                 {

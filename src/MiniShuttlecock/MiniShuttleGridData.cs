@@ -124,6 +124,14 @@ namespace MiniShuttlecock
 
             // Example: length 20 and height 6 give cells 2 by 1.
             offseSize = new Vector2(length / 10f, heigth / 6f);
+            for (int i = 0; i < xSize; i++)
+            {
+                HorizontalPoints.Add(offset.x + i * offseSize.x);
+            }
+            for (int i = 0; i < ySize; i++)
+            {
+                VerticalPoints.Add(offset.y + i * offseSize.y);
+            }
         }
 
         /// <summary>

@@ -395,7 +395,13 @@ namespace MiniShuttlecock
         /// <returns></returns>
         public Vector2 AIPerfectAttackTime(float time)
         {
-            int pathFrame = (int)(time / Time.fixedDeltaTime);
+            // With no path the shuttlecock stays where it is; a time past the path's start gives
+            // that start.
+            if (path == null || path.Length == 0)
+            {
+                return transform.position;
+            }
+            int pathFrame = Mathf.Min((int)(time / Time.fixedDeltaTime), path.Length - 1);
             return path[path.Length - pathFrame - 1];
         }
         #endregion

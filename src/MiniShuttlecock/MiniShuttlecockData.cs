@@ -252,7 +252,7 @@ namespace MiniShuttlecock
                     IPlayerBehaviour winPlayer = curLeftWinGame == 2 ? my : enemy;
                     if (winPlayer == my)
                     {
-                        curAddGold = (curLeftWinGame - curRightWinGame) * ShuttleConfigMgr.GameData.winMaxReward + (allLeftScore - allRightScore) * ShuttleConfigMgr.GameData.winMinReward;
+                        curAddGold = (curLeftWinGame - curRightWinGame) * ShuttleConfigMgr.GameData.winMaxReward + Math.Max(0, allLeftScore - allRightScore) * ShuttleConfigMgr.GameData.winMinReward;
                         curAddGrading = 1;
                         CurWinGamePlayer = my;
                     }
@@ -363,8 +363,7 @@ namespace MiniShuttlecock
             {
                 if (CurWinGamePlayer == my)
                 {
-                    // A win adds one rank and the coins; a loss lowers rank again on top of the
-                    // drop in OnMinGameOver.
+                    // A win adds one rank and the coins; a loss lowers it by one.
                     AddGradingLevel();
 
                     GetMyGold += curAddGold;
@@ -375,6 +374,7 @@ namespace MiniShuttlecock
                 }
             }
             this.curAddGold = 0;
+            this.curAddGrading = 0;
             this.curLeftWinGame = this.curRightWinGame = 0;
             this.allLeftScore = this.allRightScore = 0;
             this.curMaxGameIndex = 1;
@@ -411,7 +411,9 @@ namespace MiniShuttlecock
             {
                 int temp = list[i].GradingCount * list[i].StarsCount;
                 storageLevel += temp;
-                if (level <= storageLevel)
+                // A level at a tier's total starts the next tier; the last tier also takes the
+                // top level.
+                if (level < storageLevel || i == list.Count - 1)
                 {
                     curData = new GradingData();
                     level -= storageLevel - temp;

@@ -136,7 +136,7 @@ namespace MiniShuttlecock
             }
             else if (type == 1)
             {
-                if (!IsStandby)
+                if (IsStandby)
                     powerValue += value;
             }
             powerValue = Mathf.Clamp(powerValue, 0, RoleConfig.role.power);

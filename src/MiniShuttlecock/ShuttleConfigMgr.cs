@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -24,8 +25,8 @@ namespace MiniShuttlecock
         /// </summary>
         private static AllRoleConfigData AllRoleData;
         /// <summary>
-        /// Per-kind cache filled lazily by GetRoleConfig. LoadConfig never clears it, so entries
-        /// built before a reload keep the old data.
+        /// Per-kind cache filled lazily by GetRoleConfig and cleared by LoadConfig, so a reload is
+        /// not hidden by entries built from the old data.
         /// </summary>
         private static Dictionary<int, RoleConfigData> RoleDataDic = new Dictionary<int, RoleConfigData>();
         /// <summary>
@@ -183,17 +184,20 @@ namespace MiniShuttlecock
             // or zero rather than keeping earlier values.
             AllRoleData = new AllRoleConfigData();
             GameData = new GameConfigData();
+            RoleDataDic.Clear();
             System.Xml.XmlDocument _document = new System.Xml.XmlDocument();
             // With a null resolver, external DTDs and entities are never fetched while parsing.
             _document.XmlResolver = null;
             string path = "Assets/Games/Shuttlecock/GameConfig/KungFuShuttlecock.xml";
             XAsset.Asset asset = MiniShuttleGameMgr.Instance.GameMain.Assets.Load(path, typeof(object));
-            _document.LoadXml(asset.asset.ToString());
+            // Comments are dropped while reading, so one between sections or entries is skipped.
+            _document.Load(System.Xml.XmlReader.Create(new System.IO.StringReader(asset.asset.ToString()),
+                new System.Xml.XmlReaderSettings { IgnoreComments = true, DtdProcessing = System.Xml.DtdProcessing.Parse, XmlResolver = null }));
             // Throws NullReferenceException if the document has no top-level Config element.
             System.Xml.XmlNodeList root = _document.SelectSingleNode("Config").ChildNodes;
 
-            // Casting each child to XmlElement means a comment or text node directly under a
-            // section throws InvalidCastException.
+            // Casting each child to XmlElement means a text node directly under a section throws
+            // InvalidCastException.
             foreach (System.Xml.XmlElement element in root)
             {
                 if (element.Name == "RoleConfig")
@@ -212,31 +216,31 @@ namespace MiniShuttlecock
                                     // GameConfig sections use "kind".
                                     role.kind = int.Parse(Tags.GetAttribute("Kind"));
                                     role.name = Tags.GetAttribute("name");
-                                    role.width = float.Parse(Tags.GetAttribute("width"));
-                                    role.speed = float.Parse(Tags.GetAttribute("speed"));
-                                    role.power = float.Parse(Tags.GetAttribute("power"));
-                                    role.powerConsume = float.Parse(Tags.GetAttribute("powerConsume"));
-                                    role.powerRecovery = float.Parse(Tags.GetAttribute("powerRecovery"));
+                                    role.width = float.Parse(Tags.GetAttribute("width"), CultureInfo.InvariantCulture);
+                                    role.speed = float.Parse(Tags.GetAttribute("speed"), CultureInfo.InvariantCulture);
+                                    role.power = float.Parse(Tags.GetAttribute("power"), CultureInfo.InvariantCulture);
+                                    role.powerConsume = float.Parse(Tags.GetAttribute("powerConsume"), CultureInfo.InvariantCulture);
+                                    role.powerRecovery = float.Parse(Tags.GetAttribute("powerRecovery"), CultureInfo.InvariantCulture);
                                     // The format is "maxPower/moveBuff/skillBuff"; a value with
                                     // fewer than three parts throws IndexOutOfRangeException.
                                     string[] P = Tags.GetAttribute("attenuation0").Split('/');
                                     role.attenuation0.maxPower = int.Parse(P[0]);
-                                    role.attenuation0.moveBuff = float.Parse(P[1]);
-                                    role.attenuation0.skillBuff = float.Parse(P[2]);
+                                    role.attenuation0.moveBuff = float.Parse(P[1], CultureInfo.InvariantCulture);
+                                    role.attenuation0.skillBuff = float.Parse(P[2], CultureInfo.InvariantCulture);
 
                                     P = Tags.GetAttribute("attenuation1").Split('/');
                                     role.attenuation1.maxPower = int.Parse(P[0]);
-                                    role.attenuation1.moveBuff = float.Parse(P[1]);
-                                    role.attenuation1.skillBuff = float.Parse(P[2]);
+                                    role.attenuation1.moveBuff = float.Parse(P[1], CultureInfo.InvariantCulture);
+                                    role.attenuation1.skillBuff = float.Parse(P[2], CultureInfo.InvariantCulture);
 
                                     P = Tags.GetAttribute("attenuation2").Split('/');
                                     role.attenuation2.maxPower = int.Parse(P[0]);
-                                    role.attenuation2.moveBuff = float.Parse(P[1]);
-                                    role.attenuation2.skillBuff = float.Parse(P[2]);
+                                    role.attenuation2.moveBuff = float.Parse(P[1], CultureInfo.InvariantCulture);
+                                    role.attenuation2.skillBuff = float.Parse(P[2], CultureInfo.InvariantCulture);
 
                                     // The format is "x/y".
                                     P = Tags.GetAttribute("ServeBallPos").Split('/');
-                                    role.ServeBallPos = new Vector2(float.Parse(P[0]), float.Parse(P[1]));
+                                    role.ServeBallPos = new Vector2(float.Parse(P[0], CultureInfo.InvariantCulture), float.Parse(P[1], CultureInfo.InvariantCulture));
 
                                     AllRoleData.role.Add(role);
                                 }
@@ -255,14 +259,12 @@ namespace MiniShuttlecock
                                     skill.HarmAreaKey = Tags.GetAttribute("hurtID");
                                     // The format is "x/y", giving horizontal and vertical force.
                                     string[] S = Tags.GetAttribute("minPower").Split('/');
-                                    skill.MinForce = new Vector2(float.Parse(S[0]), float.Parse(S[1]));
+                                    skill.MinForce = new Vector2(float.Parse(S[0], CultureInfo.InvariantCulture), float.Parse(S[1], CultureInfo.InvariantCulture));
                                     S = Tags.GetAttribute("maxPower").Split('/');
-                                    skill.MaxForce = new Vector2(float.Parse(S[0]), float.Parse(S[1]));
-                                    // Parsed with int.Parse, so a fractional value such as "1.5"
-                                    // throws even though timeScale is a float.
-                                    skill.timeScale = int.Parse(Tags.GetAttribute("shuttlecockScale"));
+                                    skill.MaxForce = new Vector2(float.Parse(S[0], CultureInfo.InvariantCulture), float.Parse(S[1], CultureInfo.InvariantCulture));
+                                    skill.timeScale = float.Parse(Tags.GetAttribute("shuttlecockScale"), CultureInfo.InvariantCulture);
                                     skill.mountPointPath = Tags.GetAttribute("shuttlecockPoint");
-                                    skill.reducePower = float.Parse(Tags.GetAttribute("reducePower"));
+                                    skill.reducePower = float.Parse(Tags.GetAttribute("reducePower"), CultureInfo.InvariantCulture);
                                     AllRoleData.skillDataList.Add(skill);
                                 }
                             }
@@ -277,12 +279,12 @@ namespace MiniShuttlecock
                                     AareToolXml skill = new AareToolXml();
                                     skill.kind = int.Parse(Tags.GetAttribute("Kind"));
                                     skill.name = Tags.GetAttribute("name");
-                                    skill.outsideRadius = float.Parse(Tags.GetAttribute("outsideRadius"));
-                                    skill.insideRadius = float.Parse(Tags.GetAttribute("insideRadius"));
-                                    skill.startAngle = float.Parse(Tags.GetAttribute("startAngle"));
-                                    skill.endAngle = float.Parse(Tags.GetAttribute("endAngle"));
+                                    skill.outsideRadius = float.Parse(Tags.GetAttribute("outsideRadius"), CultureInfo.InvariantCulture);
+                                    skill.insideRadius = float.Parse(Tags.GetAttribute("insideRadius"), CultureInfo.InvariantCulture);
+                                    skill.startAngle = float.Parse(Tags.GetAttribute("startAngle"), CultureInfo.InvariantCulture);
+                                    skill.endAngle = float.Parse(Tags.GetAttribute("endAngle"), CultureInfo.InvariantCulture);
                                     string[] S = Tags.GetAttribute("offset").Split('/');
-                                    skill.offset = new Vector2(float.Parse(S[0]), float.Parse(S[1]));
+                                    skill.offset = new Vector2(float.Parse(S[0], CultureInfo.InvariantCulture), float.Parse(S[1], CultureInfo.InvariantCulture));
                                     AllRoleData.hurDataList.Add(skill);
                                 }
                             }
@@ -297,12 +299,12 @@ namespace MiniShuttlecock
                                     AareToolXml skill = new AareToolXml();
                                     skill.kind = int.Parse(Tags.GetAttribute("Kind"));
                                     skill.name = Tags.GetAttribute("name");
-                                    skill.outsideRadius = float.Parse(Tags.GetAttribute("outsideRadius"));
-                                    skill.insideRadius = float.Parse(Tags.GetAttribute("insideRadius"));
-                                    skill.startAngle = float.Parse(Tags.GetAttribute("startAngle"));
-                                    skill.endAngle = float.Parse(Tags.GetAttribute("endAngle"));
+                                    skill.outsideRadius = float.Parse(Tags.GetAttribute("outsideRadius"), CultureInfo.InvariantCulture);
+                                    skill.insideRadius = float.Parse(Tags.GetAttribute("insideRadius"), CultureInfo.InvariantCulture);
+                                    skill.startAngle = float.Parse(Tags.GetAttribute("startAngle"), CultureInfo.InvariantCulture);
+                                    skill.endAngle = float.Parse(Tags.GetAttribute("endAngle"), CultureInfo.InvariantCulture);
                                     string[] S = Tags.GetAttribute("offset").Split('/');
-                                    skill.offset = new Vector2(float.Parse(S[0]), float.Parse(S[1]));
+                                    skill.offset = new Vector2(float.Parse(S[0], CultureInfo.InvariantCulture), float.Parse(S[1], CultureInfo.InvariantCulture));
                                     AllRoleData.AnimationDataList.Add(skill);
                                 }
                             }
@@ -317,7 +319,7 @@ namespace MiniShuttlecock
                                     AnimationClipData clip = new AnimationClipData();
                                     clip.kind = int.Parse(Tags.GetAttribute("Kind"));
                                     clip.name = Tags.GetAttribute("name");
-                                    clip.animTimeScale = float.Parse(Tags.GetAttribute("animTimeScale"));
+                                    clip.animTimeScale = float.Parse(Tags.GetAttribute("animTimeScale"), CultureInfo.InvariantCulture);
                                     AllRoleData.AnimationClipDataList.Add(clip);
                                 }
                             }
@@ -334,10 +336,10 @@ namespace MiniShuttlecock
                         if (item.Name == "Area")
                         {
                             // The file sets no height, so GameData.height stays 0.
-                            GameData.length = float.Parse(item.GetAttribute("length"));
-                            GameData.width = float.Parse(item.GetAttribute("width"));
-                            GameData.netWidth = float.Parse(item.GetAttribute("netWidth"));
-                            GameData.netHeight = float.Parse(item.GetAttribute("netHeight"));
+                            GameData.length = float.Parse(item.GetAttribute("length"), CultureInfo.InvariantCulture);
+                            GameData.width = float.Parse(item.GetAttribute("width"), CultureInfo.InvariantCulture);
+                            GameData.netWidth = float.Parse(item.GetAttribute("netWidth"), CultureInfo.InvariantCulture);
+                            GameData.netHeight = float.Parse(item.GetAttribute("netHeight"), CultureInfo.InvariantCulture);
                         }
 
                         if (item.Name == "Coin")

@@ -20,10 +20,9 @@ namespace MiniShuttlecock
         {
             get
             {
-                // The first tier is checked against the raw powerValue, while the later tiers
-                // compare GetPowerPercent. Tiers are tried in order, so their maxPower values must
-                // rise. If no tier matches, movement is unscaled (1).
-                if(powerValue <= RoleConfig.role.attenuation0.maxPower)
+                // Every tier compares GetPowerPercent. Tiers are tried in order, so their maxPower
+                // values must rise. If no tier matches, movement is unscaled (1).
+                if(GetPowerPercent <= RoleConfig.role.attenuation0.maxPower)
                 {
                         return RoleConfig.role.attenuation0.moveBuff;
                 }else if(GetPowerPercent < RoleConfig.role.attenuation1.maxPower)
@@ -653,8 +652,8 @@ namespace MiniShuttlecock
                 return;
             EnterCollider = false;
             IsMeetAttack = false;
-            // The AI variant skips the stamina and wait checks and does not set curSkillState, so
-            // the force depends on the previous state.
+            // The AI variant skips the stamina and wait checks.
+            curSkillState = ESkillState.AttackFoot;
             if (key != null)
             {
                 SetAnimatorPlay(key);

@@ -197,9 +197,8 @@ namespace MiniShuttlecock
             if (FSM.StateName == "AIMode0")
             {
                 CurAnimData = GetRandom();
-                if (CurAnimData == null) { Debug.Log("CurAnimData is null"); }
-                // Throws when GetRandom returns null, which happens when the probabilities total
-                // less than 100.
+                // Only an empty animation list gives null; no return is planned then.
+                if (CurAnimData == null) { Debug.Log("CurAnimData is null"); return; }
                 PathAttribute pathData = ((MiniShuttleGameMgr.Instance.GameData.Shuttlecock) as MiniShuttlecockBehaviour).GetPathAttribute(CurAnimData.FootHight, CurAnimData.ColliderEnterTime);
                 //球网球外运算 设置随机误差限定球网等错误原因
                 if (pathData != null)
@@ -328,8 +327,14 @@ namespace MiniShuttlecock
         AIAnimAttribute GetRandom()
         {
             // Inclusive bounds: a roll that lands on a boundary goes to the earlier entry. Entries
-            // with probability 0 still catch a roll equal to their start value.
-            int time = Random.Range(0, 101);
+            // with probability 0 still catch a roll equal to their start value. The roll stays
+            // within the probabilities' total, so a total below 100 still picks an entry.
+            int total = 0;
+            for (int i = 0; i < AIAnimData.Count; i++)
+            {
+                total += AIAnimData[i].probability;
+            }
+            int time = Random.Range(0, Mathf.Min(total, 100) + 1);
             List<Vector2Int> indexs = new List<Vector2Int>();
             int currenPro = 0;
             for (int i = 0; i < AIAnimData.Count; i++)

@@ -92,7 +92,7 @@ namespace MiniShuttlecock
         public void SavaData()
         {
             UIViewLocalData.SaveData(attackRect.rectTransform.anchoredPosition,
-                addAttackRect.rectTransform.anchoredPosition, skillRect.rectTransform.anchoredPosition, Vector2.zero);
+                addAttackRect.rectTransform.anchoredPosition, skillRect.rectTransform.anchoredPosition, UIViewLocalData.GetMoveTouchPos);
             // Listeners are notified only after all three positions are stored.
             if (OnViewLayoutUP != null)
                 OnViewLayoutUP();
