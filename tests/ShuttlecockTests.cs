@@ -49,6 +49,12 @@ public class ShuttlecockTests : System.IDisposable
         Assert.Equal("0 : 0", Finger.Find("UI/Score/Time", true).GetComponent<Text>().text);
         Assert.Equal("0", Text("UI/Main/Gold"));
         Assert.Equal("Bronze", Text("UI/Main/Grading/Name"));
+
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { ShuttleConfigMgr.LoadConfig(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(0.5f, ShuttleConfigMgr.GetRoleConfig(10000).role.width);
     }
 
     [Fact]
