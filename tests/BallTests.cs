@@ -43,6 +43,8 @@ public class BallTests : System.IDisposable
     public void TheHallShowsTheWornSkinsAndTheFirstRunDefaultsAreKept()
     {
         Assert.Equal(new[] { "xiongMao(Clone)", "Car(Clone)", "Pre-QZQ-TW-1(Clone)" }, Preview());
+        int shadow = LayerMask.NameToLayer("Player");
+        Assert.Equal(new[] { shadow, shadow, 0 }, Finger.Find("ShowModelObj").transform.Cast<Transform>().Select(t => t.gameObject.layer).ToArray());
         Assert.True(prefs.isStartOver);
         Assert.Equal(("xiongMao", "CarLevel1", "TwLevel1"), (prefs.GetNowObj(SkinSelectEnum.Person), prefs.GetNowObj(SkinSelectEnum.Car), prefs.GetNowObj(SkinSelectEnum.Tail)));
         Assert.Equal("xiongMao|", prefs.GetOwnObj(SkinSelectEnum.Person));

@@ -71,6 +71,9 @@ public class GouFeiTests : System.IDisposable
         Assert.Equal(10, Object.FindObjectsOfType<GF_UI_PlayerTitle>().Length);
         Assert.Equal(10, Ranking().Length);
         Assert.Equal("1:59", Finger.Find("GF_UIGame/GameTime").GetComponent<Text>().text);
+        gouFei.GameTime = 65.5f;
+        Engine.Step();
+        Assert.Equal("1:05", Finger.Find("GF_UIGame/GameTime").GetComponent<Text>().text);
         Me.transform.Find("GF_Target").position = new Vector3(3, 0, 4);
         Player.Run(60);
         Assert.True(Vector3.Distance(game.m_playerController.f_camera.position, new Vector3(3, 0, 4)) < 0.5f);

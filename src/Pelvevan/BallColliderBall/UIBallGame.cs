@@ -173,11 +173,11 @@ namespace Pelvevan.BallColliderBall
 
         public void UpdataUiNamePos(int key, Vector3 pos)
         {
-            // Points behind the camera also map to screen coordinates, so the screen-rect check
-            // alone decides visibility.
+            // Points behind the camera also map to screen coordinates, so a label is shown only
+            // for a point in front of the camera (positive depth) that lands on the screen.
             Vector3 screenPos = Camera.main.WorldToScreenPoint(pos);
             RectTransform rect = uiNameDict[key];
-            if (screenRect.Contains(screenPos))
+            if (screenPos.z > 0 && screenRect.Contains(screenPos))
             {
                 // Uses pixel coordinates as an anchored position, which matches only when the
                 // label's anchors and canvas scale line up with the screen.

@@ -146,9 +146,9 @@ namespace Pelvevan.BallColliderBall
         GameObject CreateTailModel(GameObject newModelObj)
         {
             nowTailObj = Instantiate(newModelObj, showModelObj.transform);
-            newModelObj.transform.localPosition = Vector3.zero;
-            newModelObj.transform.localEulerAngles = Vector3.zero;
-            return newModelObj;
+            nowTailObj.transform.localPosition = Vector3.zero;
+            nowTailObj.transform.localEulerAngles = Vector3.zero;
+            return nowTailObj;
         }
         /// <summary>
         /// 制作汽车
@@ -157,10 +157,10 @@ namespace Pelvevan.BallColliderBall
         GameObject CreateCarModel(GameObject newModelObj)
         {
             nowCarObj = Instantiate(newModelObj, showModelObj.transform);
-            PrepareShadow(newModelObj);
-            newModelObj.transform.localPosition = Vector3.zero;
-            newModelObj.transform.localEulerAngles = Vector3.zero;
-            return newModelObj;
+            PrepareShadow(nowCarObj);
+            nowCarObj.transform.localPosition = Vector3.zero;
+            nowCarObj.transform.localEulerAngles = Vector3.zero;
+            return nowCarObj;
         }
         /// <summary>
         /// 制作人物
@@ -169,10 +169,10 @@ namespace Pelvevan.BallColliderBall
         GameObject CreatePersonModel(GameObject newModelObj)
         {
             nowPersonObj = Instantiate(newModelObj, showModelObj.transform);
-            PrepareShadow(newModelObj);
-            newModelObj.transform.localPosition = Vector3.zero;
-            newModelObj.transform.localEulerAngles = Vector3.zero;
-            return newModelObj;
+            PrepareShadow(nowPersonObj);
+            nowPersonObj.transform.localPosition = Vector3.zero;
+            nowPersonObj.transform.localEulerAngles = Vector3.zero;
+            return nowPersonObj;
         }
 
         void PrepareShadow(GameObject obj)

@@ -276,8 +276,9 @@ namespace Pelvevan.GouFei {
             chain.SetPosition(target.position);
             chain.SetActive(true);
             // Inserting always makes a new link object, so item_chains can end up longer than
-            // data_chain between throws.
+            // data_chain between throws; Chain_Limit trims the hidden links past 41.
             item_chains.Insert(index, chain);
+            Chain_Limit();
         }
 
         /// <summary>

@@ -127,11 +127,11 @@ namespace Pelvevan.GouFei
                 if (gameMain.GameTime >= 0)
                 {
                     // The cast binds before the division, so 130.8 seconds becomes 130 and shows
-                    // as 2:10.
+                    // as 2:10; seconds take two digits, so 125 shows as 2:05.
                     int m = (int)gameMain.GameTime / 60;
                     int s = (int)gameMain.GameTime % 60;
 
-                    GameTime.text = string.Format("{0}:{1}", m, s);
+                    GameTime.text = string.Format("{0}:{1:00}", m, s);
                 }
             }
 
@@ -256,6 +256,11 @@ namespace Pelvevan.GouFei
         /// </summary>
         void ShowResult()
         {
+            // A match that ended before any grade change is ranked now.
+            if (bank.Count == 0)
+            {
+                UpdateList(null);
+            }
             //在Bank中的下标
             int n = bank.IndexOf(gameMain.PlayersIDDic[0]);
 

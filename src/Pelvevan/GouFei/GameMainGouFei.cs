@@ -95,6 +95,7 @@ namespace Pelvevan.GouFei
             base.OnClearData();
             WinMgr.CloseAll();
             NetMgr.ClearAll();
+            EventManager.UnregisterEvent(EventKey.GF_GAMESTAR, GameStart);
         }
 
 

@@ -109,6 +109,7 @@ namespace Pelvevan.Hall
             base.OnClearData();
             UIMgr.CloseAll(true);
             NetMgr.ClearAll();
+            PersonalData.Release();
             PersonalData = null;
             HallSettingData = null;
             ConfigManager = null;

@@ -36,10 +36,10 @@ namespace Pelvevan.Hall
 
 
         /// <summary>
-        /// Runs only when the garbage collector finalizes this object. It removes both
-        /// registrations made in the constructor.
+        /// Removes both registrations made in the constructor; the owner calls it when it drops
+        /// this object, since they keep it reachable.
         /// </summary>
-        ~PersonalData()
+        public void Release()
         {
             if(FenraTra.Instance != null)
             {

@@ -29,7 +29,7 @@ namespace Pelvevan.Hall
             // An empty path shows the not-open notice instead of opening a panel.
             if (string.IsNullOrEmpty(path))
             {
-                mainHall.UISimpleMsg.ShowSimpleMsg("暂未开放");
+                mainHall?.UISimpleMsg.ShowSimpleMsg("暂未开放");
                 return;
             }
             if (mainHall != null)

@@ -153,7 +153,11 @@ namespace Pelvevan.Hall
         public void SendData()
         {
             // The city is sent as a StrCity modification; cityStr is null until a city or a
-            // city-less province has been picked.
+            // city-less province has been picked, and nothing is sent before then.
+            if (cityStr == null)
+            {
+                return;
+            }
             var packet = mainHall.PersonalData.GetPBFModifyPersonalInfo();
             packet.Value.Type = ProtobufLogin.ModifyPersonalType.StrCity;
             packet.Value.StrCity = cityStr;
