@@ -11,7 +11,7 @@ public class CanvasScalerAdaptive : MonoBehaviour
     void Awake()
     {
         CanvasScaler scaler = GetComponent<CanvasScaler>();
-        if ((float)Screen.width / (float)Screen.height > 1.7777778f)
+        if ((float)Screen.width / Screen.height > 1.7777778f)
             scaler.matchWidthOrHeight = 1;
     }
 }

@@ -7,7 +7,7 @@ public class FiireSphere : MonoBehaviour
 {
     [System.NonSerialized]
     public bool isDie;
-    Transform temp;
+    Transform hold;
     public Transform lineEndPos;
     Rigidbody thisRig;
     public Light _light;
@@ -55,7 +55,7 @@ public class FiireSphere : MonoBehaviour
     public void ResetFireSphere()
     {
         lineEndPos.localPosition = Vector3.zero;
-        temp = null;
+        hold = null;
         fireRidesGameMgr.lr.gameObject.SetActive(true);
         transform.localPosition = initPos;
         fllowSphere.transform.position = transform.position;
@@ -71,9 +71,9 @@ public class FiireSphere : MonoBehaviour
 
     public void SetStart()
     {
-        if (fllowSphere.go!=null)
+        if (fllowSphere.skin!=null)
         {
-            fllowSphere.go.gameObject.SetActive(true);
+            fllowSphere.skin.gameObject.SetActive(true);
         }
 
         dieEffect.SetActive(false);
@@ -82,11 +82,11 @@ public class FiireSphere : MonoBehaviour
         thisRig.drag = fireRidesGameMgr.sphereDrag;
         thisRig.useGravity = true;
 
-        temp = fireRidesGameMgr.mapCon.GetCenterPos();
+        hold = fireRidesGameMgr.mapCon.GetCenterPos();
         // The hinge pivots about local z, and the ball moves along transform.right. Pointing local
         // up at the anchor makes the start velocity tangent to the swing circle.
-        transform.up = temp.position - transform.position;
-        ChangeCircleDot(temp);
+        transform.up = hold.position - transform.position;
+        ChangeCircleDot(hold);
         thisRig.velocity = transform.right * fireRidesGameMgr.addforce *0.5f;
 
         isCnt = true;
@@ -108,8 +108,8 @@ public class FiireSphere : MonoBehaviour
         dieEffect.SetActive(true);
         // ShowEffect is given the reset count of 1. The visual is then hidden, and SetStart shows
         // it again.
-        fllowSphere.go.ShowEffect(conCount);
-        fllowSphere.go.gameObject.SetActive(false);
+        fllowSphere.skin.ShowEffect(conCount);
+        fllowSphere.skin.gameObject.SetActive(false);
         thisRig.velocity = Vector3.zero;
         isDie = true;
         isWait = false;
@@ -142,7 +142,7 @@ public class FiireSphere : MonoBehaviour
             // The streak grows before clamping, so ShowEffect can get maxGetScore + 1, while the
             // points added are capped. With maxGetScore 5, a sixth perfect in a row still adds 5.
             conCount++;
-            fllowSphere.go.ShowEffect(conCount);
+            fllowSphere.skin.ShowEffect(conCount);
             conCount = Mathf.Clamp(conCount, 1, fireRidesGameMgr.maxGetScore);
             fireRidesGameMgr.AddScore(conCount);
             // ColliderMidGo turns off every score collider, so the same gate cannot pay twice.
@@ -153,7 +153,7 @@ public class FiireSphere : MonoBehaviour
         else if (other.gameObject.name == "Good")
         {
             conCount = 1;
-            fllowSphere.go.ShowEffect(conCount);
+            fllowSphere.skin.ShowEffect(conCount);
             fireRidesGameMgr.AddScore(conCount);
             other.GetComponentInParent<PillarItem>().ColliderMidGo();
         }
@@ -194,26 +194,26 @@ public class FiireSphere : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the hinge, which frees the ball. temp may be null after a release, hence the check.
+    /// Removes the hinge, which frees the ball. hold may be null after a release, hence the check.
     /// </summary>
     public void CancelGrab()
     {
         lineEndPos.localPosition = Vector3.zero;
-        if (temp != null)
+        if (hold != null)
         {
-            temp.gameObject.SetActive(false);
+            hold.gameObject.SetActive(false);
         }
 
         Destroy(gameObject.GetComponent<HingeJoint>());
     }
 
     /// <summary>
-    /// Hooks the ball to pos through a HingeJoint. This uses temp, not pos, to find the pillar, so
-    /// temp must already point at the same hold.
+    /// Hooks the ball to pos through a HingeJoint. This uses hold, not pos, to find the pillar, so
+    /// hold must already point at the same one.
     /// </summary>
     public void ChangeCircleDot(Transform pos)
     {
-        PillarItem pillarItem = temp.parent.parent.GetComponent<PillarItem>();
+        PillarItem pillarItem = hold.parent.parent.GetComponent<PillarItem>();
 
         dragPoint.transform.SetParent(pillarItem.linePos);
 
@@ -233,13 +233,11 @@ public class FiireSphere : MonoBehaviour
 
         HingeJoint hingeJoint = gameObject.GetComponent<HingeJoint>();
 
-        // The anchor is in the ball's local space, so it is the hold's position as seen from the
-        // ball now.
-        Vector3 pos1 = transform.InverseTransformPoint(pos.position);
-
         hingeJoint.connectedBody = pos.transform.GetComponent<Rigidbody>();
 
-        hingeJoint.anchor = pos1;
+        // The anchor is in the ball's local space, so it is the hold's position as seen from the
+        // ball now.
+        hingeJoint.anchor = transform.InverseTransformPoint(pos.position);
 
         hingeJoint.axis = new Vector3(0, 0, 1);
     }
@@ -260,10 +258,10 @@ public class FiireSphere : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 fireRidesGameMgr.ChangeView(3);
-                if (temp == null)
+                if (hold == null)
                 {
 
-                    temp = fireRidesGameMgr.mapCon.GetCenterPos();
+                    hold = fireRidesGameMgr.mapCon.GetCenterPos();
 
                 }
 
@@ -286,7 +284,7 @@ public class FiireSphere : MonoBehaviour
 
                 isCnt = false;
                 CancelGrab();
-                temp =null;
+                hold =null;
 
             } 
 
@@ -296,7 +294,7 @@ public class FiireSphere : MonoBehaviour
             if (Input.GetMouseButton(0)&&isCnt)
             {
      
-                float dis = Vector3.Distance(transform.position, temp.transform.position);
+                float dis = Vector3.Distance(transform.position, hold.transform.position);
 
                 if (dis <= 4)
                 {
@@ -315,9 +313,9 @@ public class FiireSphere : MonoBehaviour
         {
             //转身体  
             transform.right = thisRig.velocity;
-            if (temp != null && isShoot)
+            if (hold != null && isShoot)
             {
-                DrawLine(temp);
+                DrawLine(hold);
             }
            
         }
@@ -325,7 +323,7 @@ public class FiireSphere : MonoBehaviour
         {
             // Attached: the rope runs from the visible ball to the pillar's linePos. The hold is
             // pulled down once per pillar.
-            PillarItem pillarItem = temp.parent.parent.GetComponent<PillarItem>();
+            PillarItem pillarItem = hold.parent.parent.GetComponent<PillarItem>();
 
             pillarItem.ShrinkLine();
 
@@ -343,9 +341,9 @@ public class FiireSphere : MonoBehaviour
             // the new pivot. Gravity and drag are then turned off for a clean swing.
             if (time <= 0)
             {
-                transform.up = temp.position - transform.position;
+                transform.up = hold.position - transform.position;
                 thisRig.velocity = thisRig.velocity.magnitude * transform.right;
-                ChangeCircleDot(temp);
+                ChangeCircleDot(hold);
                 isCnt = true;
                 isWait = false;
                 thisRig.useGravity = false;
@@ -366,7 +364,7 @@ public class FiireSphere : MonoBehaviour
 
     void WaitLine()
     {
-        float dis = Vector3.Distance(transform.position, temp.transform.position);
+        float dis = Vector3.Distance(transform.position, hold.transform.position);
 
         // The delay grows with distance. With lineSpeed 0.1 and a pillar 8 units away, the wait is
         // 0.2 s.

@@ -149,7 +149,7 @@ public class FireRidesGameMgr : MonoBehaviour
     {
         if (Pelvevan.Main.FenraTra.Instance != null && Pelvevan.Main.FenraTra.Instance.JustSmallGame)
         {
-            back.gameObject.SetActive(Pelvevan.Main.FenraTra.Instance.JustSmallGame ? false : true);
+            back.gameObject.SetActive(!Pelvevan.Main.FenraTra.Instance.JustSmallGame);
             
         }
 

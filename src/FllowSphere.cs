@@ -15,7 +15,7 @@ public class FllowSphere : MonoBehaviour
     [System.NonSerialized]
     public FireRidesGameMgr fireRidesGameMgr;
     [System.NonSerialized]
-    public EffectSphere go;
+    public EffectSphere skin;
     void Start()
     {
         fireRidesGameMgr = FindObjectOfType<FireRidesGameMgr>();
@@ -49,33 +49,33 @@ public class FllowSphere : MonoBehaviour
     /// </summary>
     public void CreateSphere(int sphereID)
     {
-        EffectSphere[] _sphere = transform.GetComponentsInChildren<EffectSphere>();
+        EffectSphere[] skins = transform.GetComponentsInChildren<EffectSphere>();
 
-        if(_sphere.Length >0&& _sphere[0].indexId == sphereID)
+        if(skins.Length >0&& skins[0].indexId == sphereID)
         {
             return;
         }
 
         PlayerPrefs.SetInt(fireRidesGameMgr.SELECTSPHERE, sphereID);
         //销毁原来的
-        for (int i = 0; i < _sphere.Length; i++)
+        for (int i = 0; i < skins.Length; i++)
         {
-            Destroy(_sphere[i].gameObject);
+            Destroy(skins[i].gameObject);
         }
 
-        go = Instantiate(fireRidesGameMgr.sphereGo[sphereID], transform);
+        skin = Instantiate(fireRidesGameMgr.sphereGo[sphereID], transform);
 
-        go.transform.localPosition = new Vector3(0, 0, -0.1f);
+        skin.transform.localPosition = new Vector3(0, 0, -0.1f);
 
-        go.transform.localScale = Vector3.one;
+        skin.transform.localScale = Vector3.one;
 
         for (int i = 0;i< fireRidesGameMgr.lrs.Length;i++)
         {
-            fireRidesGameMgr.lrs[i].gameObject.SetActive(i == go.lineId);
+            fireRidesGameMgr.lrs[i].gameObject.SetActive(i == skin.lineId);
         }
 
         //设置绳子颜色
-        fireRidesGameMgr.lr = fireRidesGameMgr.lrs[go.lineId];
+        fireRidesGameMgr.lr = fireRidesGameMgr.lrs[skin.lineId];
 
     }
 

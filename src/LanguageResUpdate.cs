@@ -19,11 +19,11 @@ public class LanguageResUpdate : MonoBehaviour
         // Expects the hall to be stored in the data center under "Hall" before this component
         // wakes.
         mainHall = Pelvevan.Main.FenraTra.Instance.DataCenter.Get<GameMainHall>("Hall");
-        var mLanguageIndex = mainHall.languageScriptObject.GetLanguage(index);
+        var language = mainHall.languageScriptObject.GetLanguage(index);
 
-        if (mLanguageIndex != null)
+        if (language != null)
         {
-            tex_Language.text = mLanguageIndex.GetCurrentLanguage();
+            tex_Language.text = language.GetCurrentLanguage();
         }
     }
 

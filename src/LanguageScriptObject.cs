@@ -60,9 +60,7 @@ public class LanguageScriptObject : ScriptableObject
             return null;
         }
 
-        var mLanguage = languages[index];
-
-        return mLanguage;
+        return languages[index];
     }
 
     /// <summary>
@@ -70,12 +68,10 @@ public class LanguageScriptObject : ScriptableObject
     /// </summary>
     public LanguageScriptObject.Language GetLanguage(string chineseValue)
     {
-        var mLanguage = languages.Find(delegate (Language x)
+        return languages.Find(delegate (Language x)
         {
             return x.chineseValue == chineseValue;
         });
-
-        return mLanguage;
     }
 
     /// <summary>

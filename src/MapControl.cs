@@ -201,9 +201,9 @@ public class MapControl : MonoBehaviour
 
         Transform last = transform.GetChild(transform.childCount - 1);
 
-        Transform rere = transform.GetChild(0);
-        rere.transform.position = new Vector3(last.position.x + jiange, rere.position.y, rere.position.z);
-        rere.SetSiblingIndex(transform.childCount - 1);
+        Transform recycled = transform.GetChild(0);
+        recycled.transform.position = new Vector3(last.position.x + jiange, recycled.position.y, recycled.position.z);
+        recycled.SetSiblingIndex(transform.childCount - 1);
         index++;
 
         // With levelCount 200 and 45 spawned, difficulty goes up every 155 recycles. PillarItem
@@ -225,13 +225,13 @@ public class MapControl : MonoBehaviour
                 ChangeBorde(-interval);
                 // Top, bottom and later random bounds shift together, so the tunnel tilts without
                 // closing.
-                rere.GetComponent<PillarItem>().SetProperty(index, new Vector3(0, beginUp -= interval, 0), new Vector3(0, beginDown -= interval, 0));
+                recycled.GetComponent<PillarItem>().SetProperty(index, new Vector3(0, beginUp -= interval, 0), new Vector3(0, beginDown -= interval, 0));
                 acount--;
             }
             else
             {
                 ChangeBorde(interval);
-                rere.GetComponent<PillarItem>().SetProperty(index, new Vector3(0, beginUp += interval, 0), new Vector3(0, beginDown += interval, 0));
+                recycled.GetComponent<PillarItem>().SetProperty(index, new Vector3(0, beginUp += interval, 0), new Vector3(0, beginDown += interval, 0));
                 acount--;
             }
 
@@ -239,7 +239,7 @@ public class MapControl : MonoBehaviour
         else
         {
            //最后一个变换
-           SetWallPos(rere.gameObject);
+           SetWallPos(recycled.gameObject);
         }
 
       

@@ -24,7 +24,7 @@ public class PillarItem : MonoBehaviour
     bool hasScore;
 
 
-    Vector3 scoreInitPos;
+    Vector3 scoreInitScale;
 
 
     public void SetProperty(int indexId ,Vector3 upPos,Vector3 downPos)
@@ -62,7 +62,7 @@ public class PillarItem : MonoBehaviour
 
         score.gameObject.SetActive(hasScore);
 
-        score.transform.localScale = scoreInitPos;
+        score.transform.localScale = scoreInitScale;
 
         for (int i = 0;i< score.childCount;i++)
         {
@@ -84,7 +84,7 @@ public class PillarItem : MonoBehaviour
     {
         fireRidesGameMgr = FindObjectOfType<FireRidesGameMgr>();
 
-        scoreInitPos = score.localScale;
+        scoreInitScale = score.localScale;
     }
 
 
@@ -112,7 +112,7 @@ public class PillarItem : MonoBehaviour
             if (hasScore&&!isGetScore)
             {
                 fireRidesGameMgr.fireSphere.conCount = 1;
-                fireRidesGameMgr.fireSphere.fllowSphere.go.ShowEffect(fireRidesGameMgr.fireSphere.conCount);
+                fireRidesGameMgr.fireSphere.fllowSphere.skin.ShowEffect(fireRidesGameMgr.fireSphere.conCount);
             }
         }
     }

@@ -78,7 +78,7 @@ public class FireRidesTests : System.IDisposable
         Touch(Gate("Perfect"));
         Assert.Equal(3, mgr.fireSphere.conCount);
         Assert.Equal("+3", mgr.txt_addScore.text);
-        Assert.True(mgr.fireSphere.fllowSphere.go.transform.GetChild(2).gameObject.activeSelf);
+        Assert.True(mgr.fireSphere.fllowSphere.skin.transform.GetChild(2).gameObject.activeSelf);
         Assert.False(Gate("Good").enabled);
 
         Finger.Tap("UIBeginFRView/playerGame");
@@ -131,7 +131,7 @@ public class FireRidesTests : System.IDisposable
         Finger.Tap(items[1].gameObject);
         Finger.Tap("UIFRSkin/back");
         Engine.Step();
-        Assert.Equal(1, mgr.fireSphere.fllowSphere.go.indexId);
+        Assert.Equal(1, mgr.fireSphere.fllowSphere.skin.indexId);
         Assert.Same(mgr.lrs[1], mgr.lr);
         Assert.Equal(1, PlayerPrefs.GetInt(mgr.SELECTSPHERE));
 
