@@ -25,10 +25,10 @@ public class ADAppWall_Mintegral : ADAppWall
 
     public override void OnUnLoad()
     {
-        MintegralConfig.ADStruct temp = mgr.m_config.AppWallInfo.Find(a => { return a.adUnitId == adUnitId; });
-        if (temp != null)
+        MintegralConfig.ADStruct entry = mgr.m_config.AppWallInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (entry != null)
         {
-            temp.used = false;
+            entry.used = false;
         }
     }
 

@@ -33,7 +33,7 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
         MintegralManager.onInterstitialVideoFailedEvent += onInterstitialVideoFailedEvent;
         MintegralManager.onInterstitialVideoShownEvent += onInterstitialVideoShownEvent;
         MintegralManager.onInterstitialVideoShownFailedEvent += onInterstitialVideoShownFailedEvent;
-        MintegralManager.onInterstitialVideoDismissedEvent += onInterstitialVideoDismissedEvent; ;
+        MintegralManager.onInterstitialVideoDismissedEvent += onInterstitialVideoDismissedEvent;
     }
 
     void DalayLoad(float time)
@@ -42,10 +42,10 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
         loadTimer = Time.realtimeSinceStartup + time;
     }
 
-    private void onInterstitialVideoLoadedEvent(string obj)
+    private void onInterstitialVideoLoadedEvent(string loadedUnitId)
     {
-        // The event is shared by every unit; obj names the one that loaded.
-        if (obj != adUnitId)
+        // The event is shared by every unit; loadedUnitId names the one that loaded.
+        if (loadedUnitId != adUnitId)
             return;
         loadstate = 2;
         // A Play that came in while loading is carried out now.
@@ -83,16 +83,16 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
 
     public override void OnUnLoad()
     {
-        MintegralConfig.ADStruct temp = mgr.m_config.InterstitialVideoInfo.Find(a => { return a.adUnitId == adUnitId; });
-        if (temp != null)
+        MintegralConfig.ADStruct entry = mgr.m_config.InterstitialVideoInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (entry != null)
         {
-            temp.used = false;
+            entry.used = false;
         }
         MintegralManager.onInterstitialVideoLoadedEvent -= onInterstitialVideoLoadedEvent;
         MintegralManager.onInterstitialVideoFailedEvent -= onInterstitialVideoFailedEvent;
         MintegralManager.onInterstitialVideoShownEvent -= onInterstitialVideoShownEvent;
         MintegralManager.onInterstitialVideoShownFailedEvent -= onInterstitialVideoShownFailedEvent;
-        MintegralManager.onInterstitialVideoDismissedEvent -= onInterstitialVideoDismissedEvent; ;
+        MintegralManager.onInterstitialVideoDismissedEvent -= onInterstitialVideoDismissedEvent;
     }
 
     public override void OnUpdate()

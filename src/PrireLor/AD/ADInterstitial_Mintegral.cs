@@ -34,7 +34,7 @@ public class ADInterstitial_Mintegral : ADInterstitial
         MintegralManager.onInterstitialFailedEvent += onInterstitialFailedEvent;
         MintegralManager.onInterstitialShownEvent += onInterstitialShownEvent;
         MintegralManager.onInterstitialShownFailedEvent += onInterstitialShownFailedEvent;
-        MintegralManager.onInterstitialDismissedEvent += onInterstitialDismissedEvent; ;
+        MintegralManager.onInterstitialDismissedEvent += onInterstitialDismissedEvent;
     }
 
     void DalayLoad(float time)
@@ -81,16 +81,16 @@ public class ADInterstitial_Mintegral : ADInterstitial
 
     public override void OnUnLoad()
     {
-        MintegralConfig.ADStruct temp = mgr.m_config.InterstitialInfo.Find(a => { return a.adUnitId == adUnitId; });
-        if (temp != null)
+        MintegralConfig.ADStruct entry = mgr.m_config.InterstitialInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (entry != null)
         {
-            temp.used = false;
+            entry.used = false;
         }
         MintegralManager.onInterstitialLoadedEvent -= onInterstitialLoadedEvent;
         MintegralManager.onInterstitialFailedEvent -= onInterstitialFailedEvent;
         MintegralManager.onInterstitialShownEvent -= onInterstitialShownEvent;
         MintegralManager.onInterstitialShownFailedEvent -= onInterstitialShownFailedEvent;
-        MintegralManager.onInterstitialDismissedEvent -= onInterstitialDismissedEvent; ;
+        MintegralManager.onInterstitialDismissedEvent -= onInterstitialDismissedEvent;
     }
 
     public override void OnUpdate()

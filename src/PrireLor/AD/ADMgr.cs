@@ -45,19 +45,19 @@ namespace PrireLor.AD
         {
             for (int i = 0; i < adItems.Count; i++)
             {
-                var tmp = adItems[i];
+                var item = adItems[i];
                 // Release is deferred: Unload only sets the flag and OnUnLoad runs here. A unit
                 // may therefore ask for release even from inside its own OnUpdate.
-                if (tmp.__clear) //释放
+                if (item.__clear) //释放
                 {
-                    tmp.OnUnLoad();
+                    item.OnUnLoad();
                     adItems.RemoveAt(i);
                     // After RemoveAt the next unit shifts into index i, so stepping back makes the
                     // loop visit it instead of skipping it.
                     i--;
                     continue;
                 }
-                tmp.OnUpdate();
+                item.OnUpdate();
             }
         }
 

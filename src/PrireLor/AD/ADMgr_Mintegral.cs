@@ -69,12 +69,12 @@ namespace PrireLor.AD
             List<MintegralConfig.ADStruct> appWall = m_config.AppWallInfo;
             if (appWall != null && appWall.Count > 0)
             {
-                string[] a_interstitial = new string[appWall.Count];
+                string[] a_appWall = new string[appWall.Count];
                 for (int i = 0; i < appWall.Count; i++)
                 {
-                    a_interstitial[i] = appWall[i].adUnitId;
+                    a_appWall[i] = appWall[i].adUnitId;
                 }
-                Mintegral.loadAppWallPluginsForAdUnits(a_interstitial);
+                Mintegral.loadAppWallPluginsForAdUnits(a_appWall);
             }
 
             List<MintegralConfig.Native> native = m_config.NativeInfo;
@@ -83,11 +83,9 @@ namespace PrireLor.AD
                 MTGNativeInfo[] a_native = new MTGNativeInfo[native.Count];
                 for (int i = 0; i < native.Count; i++)
                 {
-                    string adUnitId = native[i].adUnitId;
-                    string fb_placement_id = native[i].fbId;
                     MTGNativeInfo nativeInfo = new MTGNativeInfo();
-                    nativeInfo.adUnitId = adUnitId;
-                    nativeInfo.fb_placement_id = fb_placement_id;
+                    nativeInfo.adUnitId = native[i].adUnitId;
+                    nativeInfo.fb_placement_id = native[i].fbId;
                     nativeInfo.autoCacheImage = false;
                     nativeInfo.adCategory = MTGAdCategory.MTGAD_CATEGORY_ALL;
                     MTGTemplate[] template = new MTGTemplate[1];
@@ -104,14 +102,14 @@ namespace PrireLor.AD
         {
             if (m_config == null || m_config.RewardedVideoInfo == null || m_config.RewardedVideoInfo.Count == 0)
                 return null;
-            MintegralConfig.RewardedVideo temp = m_config.RewardedVideoInfo.Find(a => { return !a.used; });
-            if (temp == null)
+            MintegralConfig.RewardedVideo entry = m_config.RewardedVideoInfo.Find(a => { return !a.used; });
+            if (entry == null)
                 return null;
-            temp.used = true;
+            entry.used = true;
             ADRewardedVideo_Mintegral rewardedVideo = new ADRewardedVideo_Mintegral();
             rewardedVideo.mgr = this;
-            rewardedVideo.adUnitId = temp.adUnitId;
-            rewardedVideo.rewardId = temp.awardId;
+            rewardedVideo.adUnitId = entry.adUnitId;
+            rewardedVideo.rewardId = entry.awardId;
             rewardedVideo.userId = CommonTool.GetMachineID();
             return rewardedVideo;
         }
@@ -120,13 +118,13 @@ namespace PrireLor.AD
         {
             if (m_config == null || m_config.InterstitialVideoInfo == null || m_config.InterstitialVideoInfo.Count == 0)
                 return null;
-            MintegralConfig.ADStruct temp = m_config.InterstitialVideoInfo.Find(a => { return !a.used; });
-            if (temp == null)
+            MintegralConfig.ADStruct entry = m_config.InterstitialVideoInfo.Find(a => { return !a.used; });
+            if (entry == null)
                 return null;
-            temp.used = true;
+            entry.used = true;
             ADInterstitialVideo_Mintegral interstitialVideo = new ADInterstitialVideo_Mintegral();
             interstitialVideo.mgr = this;
-            interstitialVideo.adUnitId = temp.adUnitId;
+            interstitialVideo.adUnitId = entry.adUnitId;
 
             return interstitialVideo;
         }
@@ -135,13 +133,13 @@ namespace PrireLor.AD
         {
             if (m_config == null || m_config.InterstitialInfo == null || m_config.InterstitialInfo.Count == 0)
                 return null;
-            MintegralConfig.ADStruct temp = m_config.InterstitialInfo.Find(a => { return !a.used; });
-            if (temp == null)
+            MintegralConfig.ADStruct entry = m_config.InterstitialInfo.Find(a => { return !a.used; });
+            if (entry == null)
                 return null;
-            temp.used = true;
+            entry.used = true;
             ADInterstitial_Mintegral interstitial = new ADInterstitial_Mintegral();
             interstitial.mgr = this;
-            interstitial.adUnitId = temp.adUnitId;
+            interstitial.adUnitId = entry.adUnitId;
 
             return interstitial;
         }
@@ -150,13 +148,13 @@ namespace PrireLor.AD
         {
             if (m_config == null || m_config.AppWallInfo == null || m_config.AppWallInfo.Count == 0)
                 return null;
-            MintegralConfig.ADStruct temp = m_config.AppWallInfo.Find(a => { return !a.used; });
-            if (temp == null)
+            MintegralConfig.ADStruct entry = m_config.AppWallInfo.Find(a => { return !a.used; });
+            if (entry == null)
                 return null;
-            temp.used = true;
+            entry.used = true;
             ADAppWall_Mintegral appWall = new ADAppWall_Mintegral();
             appWall.mgr = this;
-            appWall.adUnitId = temp.adUnitId;
+            appWall.adUnitId = entry.adUnitId;
 
             return appWall;
         }
@@ -165,14 +163,14 @@ namespace PrireLor.AD
         {
             if (m_config == null || m_config.NativeInfo == null || m_config.NativeInfo.Count == 0)
                 return null;
-            MintegralConfig.Native temp = m_config.NativeInfo.Find(a => { return !a.used; });
-            if (temp == null)
+            MintegralConfig.Native entry = m_config.NativeInfo.Find(a => { return !a.used; });
+            if (entry == null)
                 return null;
-            temp.used = true;
+            entry.used = true;
             ADNative_Mintegral native = new ADNative_Mintegral();
             native.mgr = this;
-            native.adUnitId = temp.adUnitId;
-            native.fbId = temp.fbId;
+            native.adUnitId = entry.adUnitId;
+            native.fbId = entry.fbId;
 
             return native;
         }

@@ -54,9 +54,9 @@ public class ADNative_Mintegral : ADNative
     }
 
 
-    private void onNativeLoadedEvent(string obj)
+    private void onNativeLoadedEvent(string campaignsJson)
     {
-        MTGCampaignArrayWrapper wrapper = JsonUtility.FromJson<MTGCampaignArrayWrapper>(obj);
+        MTGCampaignArrayWrapper wrapper = JsonUtility.FromJson<MTGCampaignArrayWrapper>(campaignsJson);
         // A load that returns no campaigns counts as a failure and is retried after 3 seconds.
         if (wrapper == null || wrapper.objects == null || wrapper.objects.Length == 0)
         {
@@ -75,10 +75,10 @@ public class ADNative_Mintegral : ADNative
 
     public override void OnUnLoad()
     {
-        MintegralConfig.Native temp = mgr.m_config.NativeInfo.Find(a => { return a.adUnitId == adUnitId; });
-        if (temp != null)
+        MintegralConfig.Native entry = mgr.m_config.NativeInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (entry != null)
         {
-            temp.used = false;
+            entry.used = false;
         }
         MintegralManager.onNativeLoadedEvent -= onNativeLoadedEvent;
         MintegralManager.onNativeFailedEvent -= onNativeFailedEvent;
@@ -185,7 +185,7 @@ public class ADNative_Mintegral : ADNative
         playTimer = Time.realtimeSinceStartup + minSwithDur;
     }
 
-    void DrwaMVButtonJustForiOS()
+    void DrawMVButtonJustForiOS()
     {
         float coverViewX = 0;
         float coverViewY = 0;

@@ -44,11 +44,11 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
         MintegralManager.onRewardedVideoClosedEvent += onRewardedVideoClosedEvent;
     }
 
-    private void onRewardedVideoClosedEvent(MintegralManager.MTGRewardData obj)
+    private void onRewardedVideoClosedEvent(MintegralManager.MTGRewardData rewardData)
     {
         playstate = 0;
         // Only a converted close reports Success; closing before the reward reports Fail.
-        if (obj.converted)
+        if (rewardData.converted)
             SendResult(ADBase.Result.Success);
         else
             SendResult(ADBase.Result.Fail);
@@ -74,10 +74,10 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
         DalayLoad(5f);
     }
 
-    private void onRewardedVideoLoadedEvent(string obj)
+    private void onRewardedVideoLoadedEvent(string loadedUnitId)
     {
-        // The event is shared by every unit; obj names the one that loaded.
-        if (obj != adUnitId)
+        // The event is shared by every unit; loadedUnitId names the one that loaded.
+        if (loadedUnitId != adUnitId)
             return;
         loadstate = 2;
         // A Play that arrived while loading is carried out now.
@@ -96,10 +96,10 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
 
     public override void OnUnLoad()
     {
-        MintegralConfig.RewardedVideo temp = mgr.m_config.RewardedVideoInfo.Find(a => { return a.adUnitId == adUnitId; });
-        if (temp != null)
+        MintegralConfig.RewardedVideo entry = mgr.m_config.RewardedVideoInfo.Find(a => { return a.adUnitId == adUnitId; });
+        if (entry != null)
         {
-            temp.used = false;
+            entry.used = false;
         }
 
         MintegralManager.onRewardedVideoLoadedEvent -= onRewardedVideoLoadedEvent;
