@@ -140,9 +140,7 @@ namespace MiniShuttlecock
             yield return new WaitForSeconds(time);
             if (action != null)
             {
-                {
-                    action();
-                }
+                action();
             }
         }
 
@@ -237,8 +235,8 @@ namespace MiniShuttlecock
             // hall. Left is the human at x -4, right the AI at x 4.
             if (GameData.LeftPlayer == null && GameData.RightPlayer == null)
             {
-                string PathStr = $"Assets/Games/Shuttlecock/Prefabs/Player/Player10000.prefab";
-                string PathStrAI = $"Assets/Games/Shuttlecock/Prefabs/PlayerAI/Player-01-AI.prefab";
+                string PathStr = "Assets/Games/Shuttlecock/Prefabs/Player/Player10000.prefab";
+                string PathStrAI = "Assets/Games/Shuttlecock/Prefabs/PlayerAI/Player-01-AI.prefab";
                 GameData.LeftPlayer = GameMain.Assets.Load<GameObject>(PathStr).asset as GameObject;
                 GameData.LeftPlayer = GameObject.Instantiate(GameData.LeftPlayer);
                 GameData.LeftPlayer.transform.SetParent(GameData.ModelRoot.transform);
@@ -302,11 +300,11 @@ namespace MiniShuttlecock
             ADRewardedVideo.Play();
         }
 
-        private void OnResult(ADBase.Result obj)
+        private void OnResult(ADBase.Result result)
         {
             if (OnAdvertisingType == 0)
             {
-                if (obj == ADBase.Result.Success)
+                if (result == ADBase.Result.Success)
                 {
                     // Tripled only on Success; any result still returns to the hall.
                     GameData.curAddGold = GameData.curAddGold * 3;
@@ -315,16 +313,16 @@ namespace MiniShuttlecock
             }
             else if (OnAdvertisingType == 1)
             {
-                if (obj == ADBase.Result.Success)
+                if (result == ADBase.Result.Success)
                 {
                     OnRevive();
                 }
             }
-            if (obj == ADBase.Result.Success)
+            if (result == ADBase.Result.Success)
             {
                 SuccessOnPlayOver?.Invoke();
             }
-            if (obj == ADBase.Result.Fail)
+            if (result == ADBase.Result.Fail)
             {
                 FailOnPlayOver?.Invoke();
             }

@@ -14,7 +14,7 @@ namespace MiniShuttlecock
         private const int ySize = 6;
 
         //方块的长宽
-        Vector2 offseSize;
+        Vector2 cellSize;
 
 
         List<Vector3[]> GridList = new List<Vector3[]>();
@@ -45,7 +45,7 @@ namespace MiniShuttlecock
         {
             for (int i = 0; i < HorizontalPoints.Count; i++)
             {
-                if (position.x > HorizontalPoints[i] && position.x < HorizontalPoints[i] + offseSize.x)
+                if (position.x > HorizontalPoints[i] && position.x < HorizontalPoints[i] + cellSize.x)
                 {
                     return i;
                 }
@@ -57,7 +57,7 @@ namespace MiniShuttlecock
         {
             for (int i = 0; i < VerticalPoints.Count; i++)
             {
-                if (position.y > VerticalPoints[i] && position.y < VerticalPoints[i] + offseSize.y)
+                if (position.y > VerticalPoints[i] && position.y < VerticalPoints[i] + cellSize.y)
                 {
                     return i;
                 }
@@ -69,15 +69,15 @@ namespace MiniShuttlecock
         //判断两个坐标下标是否处在一个象限
         public bool Intersect(Vector3 position, Vector3 position1)
         {
-            int wazeIndex0 = GetHorizontalIndex(position);
-            int wazeIndex1 = GetHorizontalIndex(position1);
-            int TimeIndex0 = GetVerticalIndex(position);
-            int TimeIndex1 = GetVerticalIndex(position1);
+            int hIndex0 = GetHorizontalIndex(position);
+            int hIndex1 = GetHorizontalIndex(position1);
+            int vIndex0 = GetVerticalIndex(position);
+            int vIndex1 = GetVerticalIndex(position1);
 
 
-            if (wazeIndex0 != -1 && TimeIndex0 != -1 && wazeIndex0 == wazeIndex1 && TimeIndex0 == TimeIndex1)
+            if (hIndex0 != -1 && vIndex0 != -1 && hIndex0 == hIndex1 && vIndex0 == vIndex1)
             {
-                Debug.Log("hIndex0:" + wazeIndex0 + "vIndex0" + TimeIndex0);
+                Debug.Log("hIndex0:" + hIndex0 + "vIndex0" + vIndex0);
                 return true;
             }
             return false;
@@ -123,14 +123,14 @@ namespace MiniShuttlecock
             Vector2 offset = new Vector2(-length / 2, 0);
 
             // Example: length 20 and height 6 give cells 2 by 1.
-            offseSize = new Vector2(length / 10f, heigth / 6f);
+            cellSize = new Vector2(length / xSize, heigth / ySize);
             for (int i = 0; i < xSize; i++)
             {
-                HorizontalPoints.Add(offset.x + i * offseSize.x);
+                HorizontalPoints.Add(offset.x + i * cellSize.x);
             }
             for (int i = 0; i < ySize; i++)
             {
-                VerticalPoints.Add(offset.y + i * offseSize.y);
+                VerticalPoints.Add(offset.y + i * cellSize.y);
             }
         }
 

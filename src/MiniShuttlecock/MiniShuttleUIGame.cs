@@ -88,17 +88,17 @@ namespace MiniShuttlecock
             Skill1BT.GetComponent<RectTransform>().anchoredPosition= UIViewLocalData.GetSkillBTPos;
         }
 
-        private void OnUIMoveControl(EDirection obj)
+        private void OnUIMoveControl(EDirection direction)
         {
-            if (obj == EDirection.Left)
+            if (direction == EDirection.Left)
             {
                 curHorizontal = -0.1f;
             }
-            else if (obj == EDirection.Right)
+            else if (direction == EDirection.Right)
             {
                 curHorizontal = 0.1f;
             }
-            else if (obj == EDirection.None)
+            else if (direction == EDirection.None)
             {
                 curHorizontal = 0;    
             }
@@ -168,26 +168,22 @@ namespace MiniShuttlecock
         }
         public void OnExitGame()
         {
+            if (Pelvevan.Main.FenraTra.Instance)
             {
-                if (Pelvevan.Main.FenraTra.Instance)
-                {
-                    Pelvevan.Main.FenraTra.Instance.GameCenter.SwitchGame("Hall");
-
-                }
-
+                Pelvevan.Main.FenraTra.Instance.GameCenter.SwitchGame("Hall");
             }
         }
         public void LeftControl(float value)
         {
             if (IsRightControl) return;
             curHorizontal = value;
-            IsLeftControl = curHorizontal == 0 ? false : true;
+            IsLeftControl = curHorizontal != 0;
         }
         public void RightControl(float value)
         {
             if (IsLeftControl) return;
             curHorizontal = value;
-            IsRightControl = curHorizontal == 0 ? false : true;
+            IsRightControl = curHorizontal != 0;
         }
         public void MoveControl()
         {
@@ -298,12 +294,12 @@ namespace MiniShuttlecock
         {
 
 
-            int mimute = time / 60;
+            int minute = time / 60;
             int seconds = time % 60;
-            mimute = Mathf.Clamp(mimute, 0, int.MaxValue);
+            minute = Mathf.Clamp(minute, 0, int.MaxValue);
             seconds = Mathf.Clamp(seconds, 0, int.MaxValue);
-            TimeText.text = string.Format("{0}:{1}", mimute, seconds >= 10 ? seconds.ToString() : "0" + seconds.ToString());
-            if(mimute == 0 && seconds == 0)
+            TimeText.text = string.Format("{0}:{1}", minute, seconds >= 10 ? seconds.ToString() : "0" + seconds.ToString());
+            if(minute == 0 && seconds == 0)
             {
                 MiniShuttleGameMgr.Instance.OnTimeOver();
             }
@@ -560,7 +556,6 @@ namespace MiniShuttlecock
         private void OnEndDrag(GameObject go, UnityEngine.EventSystems.BaseEventData eventData)
         {
             isDrag = false;
-            PointerEventData pointer = (PointerEventData)eventData;
             hangBJ.anchoredPosition = initPos;
             handRect.localPosition = Vector2.zero;
             if (OnUIMoveControl != null) {

@@ -102,7 +102,7 @@ namespace MiniShuttlecock
             // frame.
             if (GO != null)
             {
-                T[] ts = GO.gameObject.GetComponents<T>();
+                T[] ts = GO.GetComponents<T>();
                 for (int i = 0; i < ts.Length; i++)
                 {
                     if (ts[i] != null)
@@ -111,7 +111,7 @@ namespace MiniShuttlecock
                     }
                 }
             }
-            return GO.gameObject.AddComponent<T>();
+            return GO.AddComponent<T>();
         }
 
         /// <summary>
@@ -135,9 +135,9 @@ namespace MiniShuttlecock
             // Returns the angle clockwise from world up, in degrees. For example, a target to the
             // right gives 90 and one to the left gives 270. Straight up gives 360, not 0, and
             // straight down gives 180.
-            Vector3 vector3 = Target - Self;
-            float angle = Vector3.Angle(vector3, Vector3.up);
-            float dot = Vector3.Dot(Vector3.right, vector3);
+            Vector3 offset = Target - Self;
+            float angle = Vector3.Angle(offset, Vector3.up);
+            float dot = Vector3.Dot(Vector3.right, offset);
             return dot > 0 ? angle : 360 - angle;
         }
         public Vector2 ScreenToCanvas(Vector2 screen, RectTransform canvas)

@@ -217,7 +217,7 @@ namespace MiniShuttlecock
 
                 // Earlier tweens are killed so only one motion drives the transform.
                 transform.DOKill();
-                var tweenx = transform.DOMoveX(pos.x, 1);
+                transform.DOMoveX(pos.x, 1);
                 var tweeny = transform.DOMoveY(pos.y, 0.25f);
                 tweeny.SetEase(fallToPlane);
             }

@@ -96,7 +96,7 @@ namespace MiniShuttlecock
             {
                 if (shuttle == null)
                 {
-                    string PathStr = $"Assets/Games/Shuttlecock/Prefabs/Shuttle.prefab";
+                    string PathStr = "Assets/Games/Shuttlecock/Prefabs/Shuttle.prefab";
 
                     // Loaded and instantiated once on first access, then parented under ModelRoot,
                     // so reading this also creates ModelRoot.

@@ -86,7 +86,7 @@ namespace MiniShuttlecock
         public abstract void AggravateAttack(string key);
         public abstract void Skill_1();
         #endregion
-        public abstract void MoveControl(float Horizonta);
+        public abstract void MoveControl(float horizontal);
         #region
         public abstract void MoveControl(bool isMove, Vector3 pos);
         public abstract void OnUpdate();

@@ -16,8 +16,8 @@ namespace MiniShuttlecock
         {
             public List<RoleXml> role = new List<RoleXml>();
             public List<SkillAttribute> skillDataList = new List<SkillAttribute>();
-            public List<AareToolXml> hurDataList = new List<AareToolXml>();
-            public List<AareToolXml> AnimationDataList = new List<AareToolXml>();
+            public List<AreaToolXml> hurDataList = new List<AreaToolXml>();
+            public List<AreaToolXml> AnimationDataList = new List<AreaToolXml>();
             public List<AnimationClipData> AnimationClipDataList = new List<AnimationClipData>();
         }
         /// <summary>
@@ -47,23 +47,20 @@ namespace MiniShuttlecock
                 return RoleDataDic[kind];
 
             RoleConfigData Roledata = new RoleConfigData();
-            var role = AllRoleData.role.Where(a => a.kind == kind).Select(a => a).ToArray();
-            if (Roledata != null)
-                Roledata = null;
-            Roledata = new RoleConfigData();
+            var role = AllRoleData.role.Where(a => a.kind == kind).ToArray();
             // Throws IndexOutOfRangeException when no RoleData has this kind; nothing gets cached
             // in that case. With duplicate kinds, the first one read wins.
             Roledata.role = role[0];
             // Upper bound of the role's kind range. Kinds close to int.MaxValue overflow here and
             // the range becomes empty.
             int maxKind = kind + 10000;
-            var power = AllRoleData.skillDataList.Where(a => a.kind >= kind && a.kind < maxKind).Select(a => a);
+            var power = AllRoleData.skillDataList.Where(a => a.kind >= kind && a.kind < maxKind);
             Roledata.skillDataList = new List<SkillAttribute>(power.ToArray());
-            var Harm = AllRoleData.hurDataList.Where(a => a.kind >= kind && a.kind < maxKind).Select(a => a);
-            Roledata.hurDataList = new List<AareToolXml>(Harm.ToArray());
-            var Anime = AllRoleData.AnimationDataList.Where(a => a.kind >= kind && a.kind < maxKind).Select(a => a);
-            Roledata.AnimationDataList = new List<AareToolXml>(Anime.ToArray());
-            var AnimeClip = AllRoleData.AnimationClipDataList.Where(a => a.kind >= kind && a.kind < maxKind).Select(a => a);
+            var Harm = AllRoleData.hurDataList.Where(a => a.kind >= kind && a.kind < maxKind);
+            Roledata.hurDataList = new List<AreaToolXml>(Harm.ToArray());
+            var Anime = AllRoleData.AnimationDataList.Where(a => a.kind >= kind && a.kind < maxKind);
+            Roledata.AnimationDataList = new List<AreaToolXml>(Anime.ToArray());
+            var AnimeClip = AllRoleData.AnimationClipDataList.Where(a => a.kind >= kind && a.kind < maxKind);
             Roledata.AnimationClipDataList = new List<AnimationClipData>(AnimeClip.ToArray());
 
             // Add is reached only after the ContainsKey check above.
@@ -127,7 +124,7 @@ namespace MiniShuttlecock
             public Vector2 offset;              //偏移
         }
 
-        public class AareToolXml        //攻击范围
+        public class AreaToolXml        //攻击范围
         {
             public int kind;                    //技能Kind
             public string name;                 //名称
@@ -276,7 +273,7 @@ namespace MiniShuttlecock
                             {
                                 if (Tags.Name == "HurtData")
                                 {
-                                    AareToolXml skill = new AareToolXml();
+                                    AreaToolXml skill = new AreaToolXml();
                                     skill.kind = int.Parse(Tags.GetAttribute("Kind"));
                                     skill.name = Tags.GetAttribute("name");
                                     skill.outsideRadius = float.Parse(Tags.GetAttribute("outsideRadius"), CultureInfo.InvariantCulture);
@@ -296,7 +293,7 @@ namespace MiniShuttlecock
                             {
                                 if (Tags.Name == "AnimationData")
                                 {
-                                    AareToolXml skill = new AareToolXml();
+                                    AreaToolXml skill = new AreaToolXml();
                                     skill.kind = int.Parse(Tags.GetAttribute("Kind"));
                                     skill.name = Tags.GetAttribute("name");
                                     skill.outsideRadius = float.Parse(Tags.GetAttribute("outsideRadius"), CultureInfo.InvariantCulture);
@@ -369,13 +366,13 @@ namespace MiniShuttlecock
                             // element with other content throws on its missing attributes.
                             foreach (System.Xml.XmlElement Tags in FatherTags)
                             {
-                                GradingData dada = new GradingData();
-                                dada.kind = int.Parse(Tags.GetAttribute("kind"));
-                                dada.Level_Name = Tags.GetAttribute("name");
-                                dada.GradingCount = int.Parse(Tags.GetAttribute("grade"));
-                                dada.StarsCount = int.Parse(Tags.GetAttribute("starNum"));
-                                allLevel += dada.GradingCount * dada.StarsCount;
-                                GameData.LevelDataList.Add(dada);
+                                GradingData data = new GradingData();
+                                data.kind = int.Parse(Tags.GetAttribute("kind"));
+                                data.Level_Name = Tags.GetAttribute("name");
+                                data.GradingCount = int.Parse(Tags.GetAttribute("grade"));
+                                data.StarsCount = int.Parse(Tags.GetAttribute("starNum"));
+                                allLevel += data.GradingCount * data.StarsCount;
+                                GameData.LevelDataList.Add(data);
                             }
 
                             GameData.allLevel = allLevel;
@@ -387,12 +384,12 @@ namespace MiniShuttlecock
                             foreach (System.Xml.XmlElement Tags in FatherTags)
                             {
                                 // cost is never read, so it stays 0.
-                                SkinData dada = new SkinData();
-                                dada.kind = int.Parse(Tags.GetAttribute("kind"));
-                                dada.name = Tags.GetAttribute("name");
-                                dada.type = int.Parse(Tags.GetAttribute("type"));
+                                SkinData data = new SkinData();
+                                data.kind = int.Parse(Tags.GetAttribute("kind"));
+                                data.name = Tags.GetAttribute("name");
+                                data.type = int.Parse(Tags.GetAttribute("type"));
 
-                                GameData.SkinDataList.Add(dada);
+                                GameData.SkinDataList.Add(data);
                             }
                         }
 
@@ -402,18 +399,18 @@ namespace MiniShuttlecock
                             var FatherTags = item;
                             foreach (System.Xml.XmlElement Tags in FatherTags)
                             {
-                                MusicData dada = new MusicData();
-                                dada.kind = int.Parse(Tags.GetAttribute("kind"));
-                                dada.name = Tags.GetAttribute("name");
-                                dada.path = Tags.GetAttribute("path");
+                                MusicData data = new MusicData();
+                                data.kind = int.Parse(Tags.GetAttribute("kind"));
+                                data.name = Tags.GetAttribute("name");
+                                data.path = Tags.GetAttribute("path");
                                 // Only the exact lowercase text "true" enables looping; "True" or
                                 // "1" read as false.
-                                dada.loop = Tags.GetAttribute("loop") == "true" ? true : false;
+                                data.loop = Tags.GetAttribute("loop") == "true";
                                 // For a duplicate kind the first entry is kept and later ones are
                                 // ignored.
-                                if (!GameData.musicConfig.ContainsKey(dada.kind))
+                                if (!GameData.musicConfig.ContainsKey(data.kind))
                                 {
-                                    GameData.musicConfig.Add(dada.kind, dada);
+                                    GameData.musicConfig.Add(data.kind, data);
                                 }
                             }
                         }
@@ -424,14 +421,14 @@ namespace MiniShuttlecock
                             var FatherTags = item;
                             foreach (System.Xml.XmlElement Tags in FatherTags)
                             {
-                                OtherConfig dada = new OtherConfig();
-                                dada.kind = int.Parse(Tags.GetAttribute("kind"));
-                                dada.name = Tags.GetAttribute("name");
-                                dada.content = Tags.GetAttribute("content");
+                                OtherConfig data = new OtherConfig();
+                                data.kind = int.Parse(Tags.GetAttribute("kind"));
+                                data.name = Tags.GetAttribute("name");
+                                data.content = Tags.GetAttribute("content");
                                 // For a duplicate kind the first entry is kept.
-                                if (!GameData.otherConfig.ContainsKey(dada.kind))
+                                if (!GameData.otherConfig.ContainsKey(data.kind))
                                 {
-                                    GameData.otherConfig.Add(dada.kind, dada);
+                                    GameData.otherConfig.Add(data.kind, data);
                                 }
                             }
                         }

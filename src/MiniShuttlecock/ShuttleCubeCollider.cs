@@ -48,9 +48,9 @@ namespace MiniShuttlecock
         /// <summary>
         /// 球型碰撞体在方形碰撞体中
         /// </summary>
-        /// <param name="Colliders"></param>
+        /// <param name="sphere"></param>
         /// <returns></returns>
-        ShuttleColliderData ContainsPoint(ShuttleSphereCollider Colliders)
+        ShuttleColliderData ContainsPoint(ShuttleSphereCollider sphere)
         {
             // Cleared on every call; OnUpdate reads this field to pass the hit to the shuttlecock.
             ColliderData = null;
@@ -58,12 +58,12 @@ namespace MiniShuttlecock
             // edge. It also needs the horizontal gap between centres under the sum of the scaled
             // radius and the half width. There is no lower bound on y, so a sphere anywhere below
             // the top edge within that horizontal band counts as a hit.
-            if (Colliders.transform.position.y - Colliders.Radius * Colliders.transform.localScale.y < points[1].y && Mathf.Abs(Colliders.transform.position.x - transform.position.x) < Colliders.Radius * Colliders.transform.localScale.x + size.x / 2)
+            if (sphere.transform.position.y - sphere.Radius * sphere.transform.localScale.y < points[1].y && Mathf.Abs(sphere.transform.position.x - transform.position.x) < sphere.Radius * sphere.transform.localScale.x + size.x / 2)
             {
                 ColliderData = new ShuttleColliderData();
                 ColliderData.Collider = this;
                 // Direction is measured from the top-left corner to the sphere centre.
-                ColliderData.Direction = MiniShuttleGameMgr.Instance.Utils.GetDirection(points[1], Colliders.transform.position);
+                ColliderData.Direction = MiniShuttleGameMgr.Instance.Utils.GetDirection(points[1], sphere.transform.position);
             }
             return ColliderData;
         }

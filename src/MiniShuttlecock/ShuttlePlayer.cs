@@ -125,7 +125,7 @@ namespace MiniShuttlecock
             // Throws if the child object is missing. The hit and harm tools are added as separate
             // components on their own child objects.
             GameObject hitParentObj = transform.Find(hitParent).gameObject;
-            ShuttleConfigMgr.AareToolXml[] animDatas = RoleConfig.AnimationDataList.ToArray();
+            ShuttleConfigMgr.AreaToolXml[] animDatas = RoleConfig.AnimationDataList.ToArray();
             for (int i = 0; i < animDatas.Length; i++)
             {
                 AddAreaDetectionTool(hitParentObj, animDatas[i]);
@@ -140,7 +140,7 @@ namespace MiniShuttlecock
             }
         }
 
-        private AreaDetectionTool AddAreaDetectionTool(GameObject target, ShuttleConfigMgr.AareToolXml animData)
+        private AreaDetectionTool AddAreaDetectionTool(GameObject target, ShuttleConfigMgr.AreaToolXml animData)
         {
             AreaDetectionTool AreaTool = target.AddComponent<AreaDetectionTool>();
             AreaTool.Key = animData.name;
@@ -148,7 +148,7 @@ namespace MiniShuttlecock
             AreaTool.innerRadius = animData.insideRadius;
             AreaTool.minAngle = animData.startAngle;
             AreaTool.maxAngle = animData.endAngle;
-            AreaTool.posOffse = (Vector3)animData.offset;
+            AreaTool.posOffse = animData.offset;
             // Right-side tools are mirrored so that config angles written for the left side still
             // face the opponent.
             if (type == EPlayerChair.Right)
@@ -166,7 +166,7 @@ namespace MiniShuttlecock
         /// <summary>
         /// 初始化技能数据
         /// </summary>
-        Dictionary<string, ShuttleConfigMgr.SkillAttribute> InitSillAttribute()
+        Dictionary<string, ShuttleConfigMgr.SkillAttribute> InitSkillAttribute()
         {
             Dictionary<string, ShuttleConfigMgr.SkillAttribute> skillDic = new Dictionary<string, ShuttleConfigMgr.SkillAttribute>();
 
@@ -186,7 +186,7 @@ namespace MiniShuttlecock
         {
             base.InitData();
             InitAreaDetectionTool();
-            SkillDic = InitSillAttribute();
+            SkillDic = InitSkillAttribute();
             if (m_MiniAnimEventFind != null)
                 m_MiniAnimEventFind.OnAnimKey += OnAnimKey;
         }
@@ -270,7 +270,7 @@ namespace MiniShuttlecock
             if ((IsMeetAttack || EnterCollider) || !SkillDic.ContainsKey(skillKey)) return;
             if (!AreaToolDic.ContainsKey(SkillDic[skillKey].HarmAreaKey)) return;
             AreaDetectionTool AreaTool = AreaToolDic[SkillDic[skillKey].HarmAreaKey];
-            Vector3 p = (GameData.Shuttlecock.GetShuttleCollider()).transform.position;
+            Vector3 p = GameData.Shuttlecock.GetShuttleCollider().transform.position;
             ShuttleColliderData ballPlayerCollider = AreaTool.Intersect(p);
             if (ballPlayerCollider == null) { return; }
             EnterCollider = true;
@@ -290,14 +290,14 @@ namespace MiniShuttlecock
                 Dir = skillAttribute.MaxForce;
             }
             Transform mountPoint =transform.Find(skillAttribute.mountPointPath);
-            Vector3 mountPointPos=(Vector3)Vector2.zero;
+            Vector3 mountPointPos=Vector3.zero;
             if (mountPoint)
             {
                 mountPointPos = mountPoint.position;
             }
             else
             {
-                mountPointPos = (Vector3)Vector2.zero;
+                mountPointPos = Vector3.zero;
             }
             if (type == EPlayerChair.Right)
             {
@@ -357,7 +357,7 @@ namespace MiniShuttlecock
         {
             // The Move flag is set before the IsMeetMove check, so input pressed during a kick
             // still queues the Move transition.
-            isMoveIng = Horizontal == 0 ? false : true;
+            isMoveIng = Horizontal != 0;
             m_Animator.SetBool("Move", isMoveIng);
             if (!IsMeetMove) return;
             float m_Horizontal = Horizontal * Time.deltaTime * (moveSpeed) * GetMoveAffectValue;
@@ -432,10 +432,9 @@ namespace MiniShuttlecock
 
             }
             Vector3 pos = transform.position;
-            Vector3 posTemp = transform.position;
             // Hitting a bound stops the walk animation and re-centres the blend, so the player
             // does not run in place.
-            if (posTemp.x < leftMoveRange)
+            if (pos.x < leftMoveRange)
             {
                 pos.x = leftMoveRange;
                 transform.position = pos;

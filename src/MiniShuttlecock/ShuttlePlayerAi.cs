@@ -31,7 +31,7 @@ namespace MiniShuttlecock
         {
             // CurErrorProbability is rolled from 0 to 100 on each opponent hit. Errors happen when
             // the roll falls below ErrorProbability.
-            get { if (CurErrorProbability < ErrorProbability) { return true; } else { return false; } }
+            get { return CurErrorProbability < ErrorProbability; }
         }
 
         /// <summary>
@@ -131,9 +131,9 @@ namespace MiniShuttlecock
             // Only one state exists now, but a random pick lets added states share the same entry
             // point.
             IState state = mach.AllStates[Random.Range(0, mach.AllStates.Count)];
-            mach.SwitchState((new Transition(mach.Current,
+            mach.SwitchState(new Transition(mach.Current,
               state,
-              null)));
+              null));
             curState = state;
         }
         /// <summary>
@@ -199,7 +199,7 @@ namespace MiniShuttlecock
                 CurAnimData = GetRandom();
                 // Only an empty animation list gives null; no return is planned then.
                 if (CurAnimData == null) { Debug.Log("CurAnimData is null"); return; }
-                PathAttribute pathData = ((MiniShuttleGameMgr.Instance.GameData.Shuttlecock) as MiniShuttlecockBehaviour).GetPathAttribute(CurAnimData.FootHight, CurAnimData.ColliderEnterTime);
+                PathAttribute pathData = (MiniShuttleGameMgr.Instance.GameData.Shuttlecock as MiniShuttlecockBehaviour).GetPathAttribute(CurAnimData.FootHight, CurAnimData.ColliderEnterTime);
                 //球网球外运算 设置随机误差限定球网等错误原因
                 if (pathData != null)
                 {
@@ -268,8 +268,8 @@ namespace MiniShuttlecock
                 float pointDis = Vector3.Distance(pos, PerfectAnimPoint);
                 // An erring AI swings from farther off. For example, level 1 with a roll of 50
                 // gives 0.1+1.8+0.5 = 2.4 units, against 0.1 when it is not erring.
-                float data = 0.1f + (ErrorProbability * 0.02f) + (CurErrorProbability * 0.01f);
-                if (pointDis < data)
+                float hitRange = 0.1f + (ErrorProbability * 0.02f) + (CurErrorProbability * 0.01f);
+                if (pointDis < hitRange)
                 {
                     if (CurAnimData.AnimKey == "HangUpsideDown")
                     {
@@ -334,7 +334,7 @@ namespace MiniShuttlecock
             {
                 total += AIAnimData[i].probability;
             }
-            int time = Random.Range(0, Mathf.Min(total, 100) + 1);
+            int roll = Random.Range(0, Mathf.Min(total, 100) + 1);
             List<Vector2Int> indexs = new List<Vector2Int>();
             int currenPro = 0;
             for (int i = 0; i < AIAnimData.Count; i++)
@@ -342,7 +342,7 @@ namespace MiniShuttlecock
                 Vector2Int vector = new Vector2Int(currenPro, currenPro + AIAnimData[i].probability);
                 indexs.Add(vector);
                 currenPro = currenPro + AIAnimData[i].probability;
-                if (time >= vector.x && time <= vector.y)
+                if (roll >= vector.x && roll <= vector.y)
                 {
                     return AIAnimData[indexs.IndexOf(vector)];
                 }

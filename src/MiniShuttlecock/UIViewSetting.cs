@@ -1,4 +1,3 @@
-using Google.Protobuf.WellKnownTypes;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -32,10 +31,10 @@ namespace MiniShuttlecock
             _atk.onPointerDown = OnPointerDown;
             _atk.onBeginDrag = OnBeginDrag;
 
-            UIEventListener _addAATK = addAttackRect.gameObject.AddComponent<UIEventListener>();
-            _addAATK.onDrag = OnDrag;
-            _addAATK.onPointerDown = OnPointerDown;
-            _addAATK.onBeginDrag = OnBeginDrag;
+            UIEventListener _addAtk = addAttackRect.gameObject.AddComponent<UIEventListener>();
+            _addAtk.onDrag = OnDrag;
+            _addAtk.onPointerDown = OnPointerDown;
+            _addAtk.onBeginDrag = OnBeginDrag;
 
             UIEventListener _skill = skillRect.gameObject.AddComponent<UIEventListener>();
             _skill.onDrag = OnDrag;
@@ -81,9 +80,9 @@ namespace MiniShuttlecock
             UIViewLocalData.ResetData();
             // Applies the freshly reset stored positions to the buttons, so this must come after
             // the reset.
-            UpDdataLayout();
+            UpdateLayout();
         }
-        private void UpDdataLayout()
+        private void UpdateLayout()
         {
             attackRect.rectTransform.anchoredPosition = UIViewLocalData.GetAttackBTPos;
             addAttackRect.rectTransform.anchoredPosition = UIViewLocalData.GetAggravateAttackBTPos;
@@ -105,7 +104,7 @@ namespace MiniShuttlecock
             if (active)
             {
                 hightImage.gameObject.SetActive(false);
-                UpDdataLayout();
+                UpdateLayout();
             }
             else
             {
