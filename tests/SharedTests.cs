@@ -65,8 +65,8 @@ public class SharedTests : IDisposable
 
         JsonData json = null;
         string text = null;
-        new WedCallBackJS((u, d) => json = d, null).Send("u", ok.data);
-        new WedCallBackSS((u, d) => text = d, null).Send("u", ok.data);
+        new WebCallBackJS((u, d) => json = d, null).Send("u", ok.data);
+        new WebCallBackSS((u, d) => text = d, null).Send("u", ok.data);
         Assert.Equal("hi", (string)json["echo"]);
         Assert.Equal("{\"echo\":\"hi\"}", text);
     }

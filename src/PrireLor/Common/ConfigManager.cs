@@ -59,10 +59,10 @@ namespace PrireLor.Common
                 XDebug.LogError(name + "convert fail!");
             }
             // A null JsonData is only logged and is still passed to ToConfig.
-            T confign = new T();
-            confign.ToConfig(jsonData);
+            T config = new T();
+            config.ToConfig(jsonData);
 
-            pool.Add(name, confign);
+            pool.Add(name, config);
         }
 
         public void Clear()

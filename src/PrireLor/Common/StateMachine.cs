@@ -7,7 +7,7 @@ namespace PrireLor.Common
     /// </summary>
     public class StateMachine<TKey>
     {
-        private const uint StateMachineLogType = 262144u;
+        private const uint StateMachineLogType = LogHelper.SYS;
 
         private StateBase<TKey> curState = null;
         private Dictionary<TKey, StateBase<TKey>> stateDic = new Dictionary<TKey, StateBase<TKey>>();
@@ -109,8 +109,7 @@ namespace PrireLor.Common
                 curState.OnEnd();
             }
 
-            StateBase<TKey> _state = stateDic[id];
-            curState = _state;
+            curState = stateDic[id];
             curState.OnEnter();
         }
 

@@ -53,9 +53,8 @@ namespace PrireLor.Common
             using (var reader = XmlReader.Create(new StringReader(xml), settings))
             {
                 //从XML文本中获取需要的信息，返回新的对象
-                var newObj = serializer.Deserialize(reader);
                 //返回对象
-                return newObj;
+                return serializer.Deserialize(reader);
             }
         }
     }

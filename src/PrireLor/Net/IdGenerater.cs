@@ -14,9 +14,8 @@ namespace PrireLor.Net
         /// </summary>
         public static long GenerateId()
         {
-            long time = TimeHelper.Now(10000000);
-            long result = (AppId << 48) + (time << 16) + ++value;
-            return result;
+            long time = TimeHelper.Now(TimeHelper.S2T);
+            return (AppId << 48) + (time << 16) + ++value;
         }
 
         public static int GetAppIdFromId(long id)

@@ -14,7 +14,7 @@ namespace PrireLor.Net
         public MPInfo DeserializeFrom(MemoryStream stream)
         {
             // Fewer than 12 bytes can't hold the header.
-            if (stream == null || stream.Length < 12)
+            if (stream == null || stream.Length < Define.PACKET_TCP_COMMAND)
             {
                 return null;
             }
@@ -29,14 +29,14 @@ namespace PrireLor.Net
             ret.nTime = BitConverter.ToUInt32(s, 4);
             ret.nIndex = BitConverter.ToUInt32(s, 8);
 
-            ret.dataSize = stream.Length - 12;
+            ret.dataSize = stream.Length - Define.PACKET_TCP_COMMAND;
 
             ret.data = new byte[ret.dataSize];
 
-            Array.Copy(s, 12, ret.data, 0, ret.data.Length);
+            Array.Copy(s, Define.PACKET_TCP_COMMAND, ret.data, 0, ret.data.Length);
 
             // Receive time, with 10000000 passed to TimeHelper.Now.
-            ret.nTimeReceive = (ulong)TimeHelper.Now(10000000L);
+            ret.nTimeReceive = (ulong)TimeHelper.Now(TimeHelper.S2T);
 
             return ret;
         }

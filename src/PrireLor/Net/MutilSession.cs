@@ -49,7 +49,7 @@ namespace PrireLor.Net
 
         /// <summary>
         /// Rolling mean of the last 10 round trips, measured from Record to End with
-        /// TimeHelper.Now(10000).
+        /// TimeHelper.Now(TimeHelper.MS2T).
         /// </summary>
         public class NetSpeed
         {
@@ -62,12 +62,12 @@ namespace PrireLor.Net
             public NetSpeed() { }
             public void Record()
             {
-                start = TimeHelper.Now(10000);
+                start = TimeHelper.Now(TimeHelper.MS2T);
             }
 
             public void End()
             {
-                long dTime = TimeHelper.Now(10000) - start;
+                long dTime = TimeHelper.Now(TimeHelper.MS2T) - start;
                 // Ring buffer: curIndex wraps at 10 while curCount saturates at 10, so the mean
                 // covers only filled slots. Example: samples 4, 6 and 8 give delay 6.
                 delayArr[curIndex] = dTime;
@@ -106,7 +106,7 @@ namespace PrireLor.Net
             private long allCloseCount = 0;
             private long allSendCount = 10;
             public NetLost() { }
-            public float Rate { get { return (float)allCloseCount / (float)allSendCount; } }
+            public float Rate { get { return (float)allCloseCount / allSendCount; } }
 
             public void AddSend()
             {
@@ -188,7 +188,7 @@ namespace PrireLor.Net
             {
                 get
                 {
-                    return !(this.channel == null);
+                    return this.channel != null;
                 }
             }
 
@@ -724,7 +724,7 @@ namespace PrireLor.Net
             }
             else
             {
-                XDebug.LogError(string.Format("OnSUB_GW_S_ResultBind3:{0},{1},{2}", ScocketType, c.id, cmd.eError));
+                XDebug.LogError(string.Format("OnSUB_GW_S_ResultBind3:{0},{1},{2}", SocketType, c.id, cmd.eError));
                 CloseConnect(c, (int)MessageError.GatewayBind3Faild);
             }
         }
@@ -737,7 +737,7 @@ namespace PrireLor.Net
             }
             else
             {
-                XDebug.LogError(string.Format("OnSUB_GW_S_ResultBind2:{0},{1},{2}", ScocketType, c.id, cmd.eError));
+                XDebug.LogError(string.Format("OnSUB_GW_S_ResultBind2:{0},{1},{2}", SocketType, c.id, cmd.eError));
                 // A Bind2 failure shuts down every connection, not only the one that received it.
                 CloseAll((int)MessageError.GatewayBind2Faild);
             }
@@ -748,7 +748,7 @@ namespace PrireLor.Net
             CMD_GW_S_ResultRegister3 cmd = Packet.Deserialize<CMD_GW_S_ResultRegister3>(data);
             if (cmd.eResult != GatewayErrorType.GatewayErrorType_Success)
             {
-                XDebug.LogError(string.Format("OnSUB_GW_S_ResultRegister3:{0},{1},{2}", ScocketType, c.id, cmd.eResult));
+                XDebug.LogError(string.Format("OnSUB_GW_S_ResultRegister3:{0},{1},{2}", SocketType, c.id, cmd.eResult));
                 CloseConnect(c, (int)MessageError.GatewayRegister3Faild);
             }
         }
@@ -786,7 +786,7 @@ namespace PrireLor.Net
                     e = MessageError.GatewayClose_OtherException;
                     break;
             }
-            XDebug.LogError(string.Format("OnSUB_GW_S_CloseConnect3:{0},{1},{2}", ScocketType, c.id, (int)e));
+            XDebug.LogError(string.Format("OnSUB_GW_S_CloseConnect3:{0},{1},{2}", SocketType, c.id, (int)e));
             CloseConnect(c, (int)e);
         }
 
@@ -848,7 +848,7 @@ namespace PrireLor.Net
                         m_nIndexReceive++;
                         try
                         {
-                            messageDispatch.MessageDispatch(ml, ScocketType);
+                            messageDispatch.MessageDispatch(ml, SocketType);
                         }
                         catch (Exception e)
                         {
@@ -906,9 +906,7 @@ namespace PrireLor.Net
         {
             uint index = info.nIndex;
             uint curC = 0;
-            if (indexCount.TryGetValue(index, out curC))
-            {
-            }
+            indexCount.TryGetValue(index, out curC);
             // Copies already queued on several connections are limited here, when they are
             // actually sent.
             if (curC >= curMaxCount)
@@ -919,7 +917,7 @@ namespace PrireLor.Net
             {
                 sendRecordList.Add(c);
             }
-            MemoryStream ms = messagePacker.SerializeTo(info); ;
+            MemoryStream ms = messagePacker.SerializeTo(info);
             c.channel.Send(ms);
             indexCount[index] = curC + 1;
             c.OnSendSucces();
@@ -955,8 +953,7 @@ namespace PrireLor.Net
                 _gatewHeartinfo = new MPInfo(null, 0, C2G_Setting.SCMID_GATEWAY, C2G_Setting.CSSID_GW_C_HEARTGATEWAY2, 0, C2G_Setting.CSSID_GW_C_HEARTGATEWAY2);
             }
             _gatewHeartinfo.nTime = (uint)TimeHelper.Now();
-            var ms = messagePacker.SerializeTo(_gatewHeartinfo);
-            return ms;
+            return messagePacker.SerializeTo(_gatewHeartinfo);
         }
 
         private MemoryStream GetCheckHeartStream()
@@ -965,8 +962,7 @@ namespace PrireLor.Net
             {
                 _checkHeartInfo = new MPInfo(null, 0, C2G_Setting.CMID_KN_REFLECT_SYS, C2G_Setting.CSSID_KN_REALLY_SOCKET);
             }
-            var ms = messagePacker.SerializeTo(_checkHeartInfo);
-            return ms;
+            return messagePacker.SerializeTo(_checkHeartInfo);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace PrireLor.Net
         /// </summary>
         private void OnErrorCallback(Session s, int e) {
             if (m_socketErrorCall != null)
-                m_socketErrorCall(s.ScocketType, e);
+                m_socketErrorCall(s.SocketType, e);
         }
 
         public bool IsSocketConnect(enSocketType socketType)
@@ -132,14 +132,14 @@ namespace PrireLor.Net
                 MPInfo mpi = new MPInfo(data, size, mainId, subId, 0, 0, 0);
                 // Checking the flag first skips building the log arguments when that XDebug flag
                 // is off.
-                if (XDebug.Active(65536u))
-                    XDebug.LogFormat(65536u, "SendPacket: {0}: mainID: {1} | subId:{2}", eSocketType, mpi.mainId, mpi.subId);
+                if (XDebug.Active(LogType.NetworkManager))
+                    XDebug.LogFormat(LogType.NetworkManager, "SendPacket: {0}: mainID: {1} | subId:{2}", eSocketType, mpi.mainId, mpi.subId);
                 session.Send(mpi);
             }
             else
             {
-                if (XDebug.Active(65536u))
-                    XDebug.LogFormat(65536u, "No Conncting:{0}", eSocketType);
+                if (XDebug.Active(LogType.NetworkManager))
+                    XDebug.LogFormat(LogType.NetworkManager, "No Conncting:{0}", eSocketType);
             }
         }
 

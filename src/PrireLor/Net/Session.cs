@@ -10,7 +10,7 @@ namespace PrireLor.Net
     /// </summary>
     public abstract class Session
     {
-        public enSocketType ScocketType { get; }
+        public enSocketType SocketType { get; }
         public AService Service { get; }
 
         private Action<Session, int> errorCallback;
@@ -33,7 +33,7 @@ namespace PrireLor.Net
 
         public Session(enSocketType type, AService service)
         {
-            ScocketType = type;
+            SocketType = type;
             this.Service = service;
         }
 

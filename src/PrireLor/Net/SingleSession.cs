@@ -95,7 +95,7 @@ namespace PrireLor.Net
                         m_nIndexReceive++;
                         try
                         {
-                            messageDispatch.MessageDispatch(ml, ScocketType);
+                            messageDispatch.MessageDispatch(ml, SocketType);
                         }
                         catch (Exception e)
                         {
@@ -203,8 +203,7 @@ namespace PrireLor.Net
                 _heartinfo = new MPInfo(null, 0, C2G_Setting.SCMID_USERSOCKE, C2G_Setting.CSSID_US_HEARTUSER, 0, 0);
             }
             _heartinfo.nTime = (uint)TimeHelper.Now();
-            var ms = messagePacker.SerializeTo(_heartinfo);
-            return ms;
+            return messagePacker.SerializeTo(_heartinfo);
         }
     }
 }

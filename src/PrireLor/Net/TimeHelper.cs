@@ -13,14 +13,14 @@ namespace PrireLor.Net
         public const long MS2T = 10000;
         public const long S2T = 10000000;
 
-        public static long ClientNow(long divisor = 10000)
+        public static long ClientNow(long divisor = MS2T)
         {
             // The default divisor gives milliseconds since the Unix epoch, and S2T gives whole
             // seconds. The division truncates.
             return (DateTime.UtcNow.Ticks - epoch) / divisor;
         }
 
-        public static long Now(long divisor = 10000)
+        public static long Now(long divisor = MS2T)
         {
             return ClientNow(divisor);
         }

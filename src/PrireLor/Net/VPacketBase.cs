@@ -158,19 +158,19 @@ namespace PrireLor.Net
                     DataPacket((Char)d);
                     break;
                 case TypeCode.DateTime:
-                    XDebug.LogError("DataPacket no type: DateTime", 65536u);
+                    XDebug.LogError("DataPacket no type: DateTime", LogType.NetworkManager);
                     break;
                 case TypeCode.DBNull:
-                    XDebug.LogError("DataPacket no type: DBNull", 65536u);
+                    XDebug.LogError("DataPacket no type: DBNull", LogType.NetworkManager);
                     break;
                 case TypeCode.Decimal:
-                    XDebug.LogError("DataPacket no type: Decimal", 65536u);
+                    XDebug.LogError("DataPacket no type: Decimal", LogType.NetworkManager);
                     break;
                 case TypeCode.Double:
                     DataPacket((Double)d);
                     break;
                 case TypeCode.Empty:
-                    XDebug.LogError("DataPacket no type: Empty", 65536u);
+                    XDebug.LogError("DataPacket no type: Empty", LogType.NetworkManager);
                     break;
                 case TypeCode.Int16:
                     DataPacket((Int16)d);
@@ -191,22 +191,22 @@ namespace PrireLor.Net
                         Int64 tmp = 0;
                         si.start = this.GOffset;
                         if (si.ToData(arrcData, out tmp) < 0){
-                            XDebug.LogError("DataPacket Error", 65536u);
+                            XDebug.LogError("DataPacket Error", LogType.NetworkManager);
                         };
                         Offset += tmp ;
                     }
                     else{ 
-                        XDebug.LogError("DataPacket no type: Object", 65536u);
+                        XDebug.LogError("DataPacket no type: Object", LogType.NetworkManager);
                     }
                     break;
                 case TypeCode.SByte:
-                    XDebug.LogError("DataPacket no type: SByte", 65536u);
+                    XDebug.LogError("DataPacket no type: SByte", LogType.NetworkManager);
                     break;
                 case TypeCode.Single:
                     DataPacket((Single)d);
                     break;
                 case TypeCode.String:
-                    XDebug.LogError("DataPacket no type: String", 65536u);
+                    XDebug.LogError("DataPacket no type: String", LogType.NetworkManager);
                     break;
                 case TypeCode.UInt16:
                     DataPacket((UInt16)d);
@@ -316,13 +316,13 @@ namespace PrireLor.Net
 					}
 				break;
 			case TypeCode.DateTime:
-				XDebug.LogError ("DataPacketed no type: DateTime", 65536u);
+				XDebug.LogError ("DataPacketed no type: DateTime", LogType.NetworkManager);
 				break;
 			case TypeCode.DBNull:
-				XDebug.LogError ("DataPacketed no type: DBNull", 65536u);
+				XDebug.LogError ("DataPacketed no type: DBNull", LogType.NetworkManager);
 				break;
 			case TypeCode.Decimal:
-				XDebug.LogError ("DataPacketed no type: Decimal", 65536u);
+				XDebug.LogError ("DataPacketed no type: Decimal", LogType.NetworkManager);
 				break;
 			case TypeCode.Double:
 					{
@@ -332,7 +332,7 @@ namespace PrireLor.Net
 					}
 				break;
 			case TypeCode.Empty:
-				XDebug.LogError ("DataPacketed no type: Empty", 65536u);
+				XDebug.LogError ("DataPacketed no type: Empty", LogType.NetworkManager);
 				break;
 			case TypeCode.Int16:
 					{
@@ -371,11 +371,11 @@ namespace PrireLor.Net
 						Int64 tmp = d1.FromData (this.arrcData, this.nSize - Offset);
 						Offset += tmp;
 				} else {
-					XDebug.LogError ("DataPacketed no type: Object", 65536u);
+					XDebug.LogError ("DataPacketed no type: Object", LogType.NetworkManager);
 				}
 				break;
 			case TypeCode.SByte:
-				XDebug.LogError ("DataPacketed no type: SByte", 65536u);
+				XDebug.LogError ("DataPacketed no type: SByte", LogType.NetworkManager);
 				break;
 			case TypeCode.Single:
 					{
@@ -385,7 +385,7 @@ namespace PrireLor.Net
 					}
 				break;
 			case TypeCode.String:
-				XDebug.LogError ("DataPacketed no type: String", 65536u);
+				XDebug.LogError ("DataPacketed no type: String", LogType.NetworkManager);
 				break;
 			case TypeCode.UInt16:
 					{
@@ -439,7 +439,7 @@ namespace PrireLor.Net
             // written.
             Int32 t_len = array == null ? 0 : array.Length;
             if (t_len < size) {
-                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len, size);
+                XDebug.LogErrorFormat(LogType.NetworkManager, "数组实际长度不够:{0},{1},{2}", array, t_len, size);
                 return;
             }
             
@@ -470,11 +470,11 @@ namespace PrireLor.Net
                 t_len1 = array.GetLength(1);
             }
             if (t_len0 < size) {
-                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len0, size);
+                XDebug.LogErrorFormat(LogType.NetworkManager, "数组实际长度不够:{0},{1},{2}", array, t_len0, size);
                 return;
             }
             if (t_len1 < size1) {
-                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len1, size1);
+                XDebug.LogErrorFormat(LogType.NetworkManager, "数组实际长度不够:{0},{1},{2}", array, t_len1, size1);
                 return;
             }
 			Type type = array.GetType().GetElementType();
@@ -490,7 +490,7 @@ namespace PrireLor.Net
             // least size elements.
             Int32 t_len = array == null ? 0 : array.Length;
             if (t_len < size) {
-                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len, size);
+                XDebug.LogErrorFormat(LogType.NetworkManager, "数组实际长度不够:{0},{1},{2}", array, t_len, size);
                 return;
             }
 			Type type = array.GetType().GetElementType();
@@ -520,11 +520,11 @@ namespace PrireLor.Net
                 t_len1 = array.GetLength(1);
             }
             if (t_len0 < size) {
-                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len0, size);
+                XDebug.LogErrorFormat(LogType.NetworkManager, "数组实际长度不够:{0},{1},{2}", array, t_len0, size);
                 return;
             }
             if (t_len1 < size1) {
-                XDebug.LogErrorFormat(65536u, "数组实际长度不够:{0},{1},{2}", array, t_len1, size1);
+                XDebug.LogErrorFormat(LogType.NetworkManager, "数组实际长度不够:{0},{1},{2}", array, t_len1, size1);
                 return;
             }
 			Type type = array.GetType().GetElementType();
@@ -599,7 +599,7 @@ namespace PrireLor.Net
                     return;
                 }
             }
-            XDebug.LogError("StringPacket发现字符串无结尾字符", 65536u);
+            XDebug.LogError("StringPacket发现字符串无结尾字符", LogType.NetworkManager);
         }
         protected void StringPacketed(char[] pcText) {
             // Reads into the existing array and stops after '\0'. Elements past it keep their old
@@ -610,7 +610,7 @@ namespace PrireLor.Net
                     return;
                 }
 			}
-            XDebug.LogError("StringPacketed发现字符串无结尾字符", 65536u);
+            XDebug.LogError("StringPacketed发现字符串无结尾字符", LogType.NetworkManager);
         }
         protected void AStringPacket(byte[] pcText) {
             // Same rule as StringPacket, with one byte per character.
@@ -620,7 +620,7 @@ namespace PrireLor.Net
                     return;
                 }
             }
-            XDebug.LogError("AStringPacketed发现字符串无结尾字符", 65536u);
+            XDebug.LogError("AStringPacketed发现字符串无结尾字符", LogType.NetworkManager);
         }
         protected void AStringPacketed(byte[] pcText) {
             for (int i = 0; i < pcText.Length; i++) {
@@ -629,7 +629,7 @@ namespace PrireLor.Net
                     return;
                 }
             }
-            XDebug.LogError("AStringPacketed发现字符串无结尾字符", 65536u);
+            XDebug.LogError("AStringPacketed发现字符串无结尾字符", LogType.NetworkManager);
         }
 		#endregion
 		#endregion
@@ -648,7 +648,7 @@ namespace PrireLor.Net
                 object value = item.GetValue(this);
                 // A null field aborts with -1, which ByteArray treats as failure.
                 if (value == null) {
-                    XDebug.LogError(string.Format("fieldValue == null:{0},{1}", this, item), 65536u);
+                    XDebug.LogError(string.Format("fieldValue == null:{0},{1}", this, item), LogType.NetworkManager);
                     return -1;
                 }
                 // Array lengths come from the array itself and are not written, so the reader must
@@ -681,7 +681,7 @@ namespace PrireLor.Net
                 Type type = item.FieldType;
                 object value = item.GetValue(this);
                 if (value == null) {
-                    XDebug.LogError(string.Format("fieldValue == null:{0},{1}", this, item), 65536u);
+                    XDebug.LogError(string.Format("fieldValue == null:{0},{1}", this, item), LogType.NetworkManager);
                     return 0;
                 }
                 if (type.BaseType == typeof(System.Array)) {
@@ -709,7 +709,7 @@ namespace PrireLor.Net
             // A mismatch between bytes consumed and length is only logged, and the packet is still
             // returned.
             if (Offset != length) {
-                XDebug.LogError(string.Format("解包出错:{0}（长度不对应）:{1}|{2}",this,length,Offset), 65536u);
+                XDebug.LogError(string.Format("解包出错:{0}（长度不对应）:{1}|{2}",this,length,Offset), LogType.NetworkManager);
             }
         }
     }

@@ -40,7 +40,7 @@ namespace PrireLor.UI
 
             if(scrollRect == null)
             {
-                XDebug.Log(" scrollRect is null", 262144u);
+                XDebug.Log(" scrollRect is null", LogHelper.SYS);
                 return;
             }
             RectTransform srt = scrollRect.GetComponent<RectTransform>();

@@ -67,14 +67,14 @@ namespace PrireLor.UI
                 // further down.
                 if (i >= numbers.Count)           // 这里数字用的是Image进行AddComponent, 多余的要新添加上
                 {
-                    numbers.Add(CreatImgae(i.ToString()));
+                    numbers.Add(CreateImage(i.ToString()));
                 }
                 else
                 {
                     img = numbers[i];
                     if (img == null)
                     {
-                        img = CreatImgae(i.ToString());
+                        img = CreateImage(i.ToString());
                         numbers[i] = img;
                     }
                 }
@@ -116,7 +116,7 @@ namespace PrireLor.UI
             }
         }
 
-        private Image CreatImgae(string name)
+        private Image CreateImage(string name)
         {
             GameObject go = new GameObject(name);
             go.layer = gameObject.layer;

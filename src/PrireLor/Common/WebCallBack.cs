@@ -6,10 +6,10 @@ namespace PrireLor.Common {
     /// Forwards converted data and errors to the two callbacks. Either callback may be null, in
     /// which case that result is dropped.
     /// </summary>
-    public class WedCallBackNS<T>:IWebCallBack {
+    public class WebCallBackNS<T>:IWebCallBack {
         protected Action<string, T> onDataBack;
         protected Action<string, string> onError;
-        public WedCallBackNS(Action<string, T> databack , Action<string , string> errorback) {
+        public WebCallBackNS(Action<string, T> databack , Action<string , string> errorback) {
             this.onDataBack = databack;
             this.onError = errorback;
         }
@@ -50,15 +50,14 @@ namespace PrireLor.Common {
         protected static JsonData ByteArr2Json(byte[] d) {
             string str = ByteArr2Str(d);
             // Malformed JSON throws here, out of Send, and onError is not called.
-            JsonData todata = JsonMapper.ToObject(str);
-            return todata;
+            return JsonMapper.ToObject(str);
         }
     }
 
     //数据被回调成不同的数据类型
-    public class WedCallBackBYS : WedCallBackNS<byte[]>
+    public class WebCallBackBYS : WebCallBackNS<byte[]>
     {
-        public WedCallBackBYS(Action<string, byte[]> databack, Action<string, string> errorback) : base(databack, errorback)
+        public WebCallBackBYS(Action<string, byte[]> databack, Action<string, string> errorback) : base(databack, errorback)
         {}
         public override byte[] ConvertData(byte[] d)
         {
@@ -66,25 +65,23 @@ namespace PrireLor.Common {
         }
     }
 
-    public class WedCallBackSS : WedCallBackNS<string>
+    public class WebCallBackSS : WebCallBackNS<string>
     {
-        public WedCallBackSS(Action<string, string> databack, Action<string, string> errorback) : base(databack, errorback)
+        public WebCallBackSS(Action<string, string> databack, Action<string, string> errorback) : base(databack, errorback)
         {}
         public override string ConvertData(byte[] d)
         {
-            var outstr = ByteArr2Str(d);
-            return outstr;
+            return ByteArr2Str(d);
         }
     }
 
-    public class WedCallBackJS : WedCallBackNS<JsonData>
+    public class WebCallBackJS : WebCallBackNS<JsonData>
     {
-        public WedCallBackJS(Action<string, JsonData> databack, Action<string, string> errorback) : base(databack, errorback)
+        public WebCallBackJS(Action<string, JsonData> databack, Action<string, string> errorback) : base(databack, errorback)
         {}
         public override JsonData ConvertData(byte[] d)
         {
-            var json = ByteArr2Json(d);
-            return json;
+            return ByteArr2Json(d);
         }
     }
 }
