@@ -17,7 +17,7 @@ namespace Pelvevan.BallColliderBall
         public void Init()
         {
             // The trail is parented under tailPos and hidden until it is needed.
-            smogTrailObj = ballGameManage.CerateGameObj(BallConst.EffectSmogTW, tailPos.gameObject);
+            smogTrailObj = ballGameManage.CreateGameObj(BallConst.EffectSmogTW, tailPos.gameObject);
             smogTrailObj.transform.localPosition = Vector3.zero;
             smogTrailObj.SetActive(false);
         }

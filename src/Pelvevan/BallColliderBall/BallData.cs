@@ -82,7 +82,7 @@ namespace Pelvevan.BallColliderBall
         {
             get
             {
-                BallGameManage ballGameManage = FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage;
+                BallGameManage ballGameManage = FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage;
                 int number = ballGameManage.gameScene.sceneObjs.Length;
                 if (isLockMap)
                 {

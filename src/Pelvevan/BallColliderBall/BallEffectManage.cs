@@ -159,24 +159,24 @@ namespace Pelvevan.BallColliderBall
             switch (effectEnum)
             {
                 case EffectEnum.Birth:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectBirth);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectBirth);
                     break;
                 case EffectEnum.Colloision:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectColloision);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectColloision);
                     break;
                 case EffectEnum.Kill:
                     break;
                 case EffectEnum.Water:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectWater);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectWater);
                     break;
                 case EffectEnum.Magma:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectMagma);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectMagma);
                     break;
                 case EffectEnum.Win:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectWin);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectWin);
                     break;
                 case EffectEnum.Quickness:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectQuickness);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectQuickness);
                     if (quickness == null)
                     {
                         quickness = new List<Vector3>();
@@ -188,10 +188,10 @@ namespace Pelvevan.BallColliderBall
                     }
                     break;
                 case EffectEnum.FallSmog:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectFallSmog);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectFallSmog);
                     break;
                 case EffectEnum.Fireworks:
-                    go = ballGameManage.CerateGameObj(BallConst.EffectFireworks);
+                    go = ballGameManage.CreateGameObj(BallConst.EffectFireworks);
                     break;
             }
 

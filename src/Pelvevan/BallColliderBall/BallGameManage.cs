@@ -26,7 +26,7 @@ namespace Pelvevan.BallColliderBall
 		public DateTime adCoolingTime;
         public GameMainBall gameMainBall;
         /// <summary>
-        /// Must run before ballData, audioSourceManage or CerateGameObj, because they load through
+        /// Must run before ballData, audioSourceManage or CreateGameObj, because they load through
         /// gameMainBall.Assets.
         /// </summary>
         public void Init(GameMainBall gameMainBall)
@@ -53,7 +53,7 @@ namespace Pelvevan.BallColliderBall
                 {
 					// Takes the first BallGameScene found in the loaded scenes. If there is none,
 					// this throws.
-					_gameScene = (FindObjectOfType<BallGameScene>()).GetComponent<BallGameScene>();
+					_gameScene = FindObjectOfType<BallGameScene>();
 				}
 				return _gameScene;
 			}
@@ -67,8 +67,7 @@ namespace Pelvevan.BallColliderBall
 				{
 					// Loaded once and cached. A null result is not cached, so the load is retried
 					// on the next access.
-					_ballData = gameMainBall.Assets.Load<BallData>
-                        ("Assets/Games/BallColliderBall/ScriptableObject/BallData.asset").asset as BallData;
+					_ballData = gameMainBall.Assets.Load<BallData>(BallConst.BallData).asset as BallData;
                     
                 }
 				return _ballData;
@@ -130,7 +129,7 @@ namespace Pelvevan.BallColliderBall
 			{
 				if (_audioSourceManage == null)
 				{
-					_audioSourceManage =CerateGameObj("Assets/Games/BallColliderBall/Prefabs/AudioSourceManage.prefab",transform.gameObject).GetComponent<BallAudioSourceManage>();
+					_audioSourceManage =CreateGameObj(BallConst.AudioSourceManage,transform.gameObject).GetComponent<BallAudioSourceManage>();
 				}
 				return _audioSourceManage;
 			}
@@ -162,7 +161,7 @@ namespace Pelvevan.BallColliderBall
 		/// <summary>
 		/// When parent is null, the instance goes to the scene root.
 		/// </summary>
-		public GameObject CerateGameObj(string path,GameObject parent=null)
+		public GameObject CreateGameObj(string path,GameObject parent=null)
         {
 			GameObject effectGameObj = gameMainBall.Assets.Load<GameObject>(path).asset as GameObject;
 			if(parent ==null)

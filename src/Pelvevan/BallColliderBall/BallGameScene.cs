@@ -21,7 +21,7 @@ namespace Pelvevan.BallColliderBall
         {
             get
             {
-                return FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage;
+                return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage;
             }
         }
 

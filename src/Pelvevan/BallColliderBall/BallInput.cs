@@ -50,7 +50,7 @@ namespace Pelvevan.BallColliderBall
                 {
                     // Looked up once and cached. A UIBallGame must exist before the first
                     // non-local ball initialises or any kill or death is reported.
-                    _uIBallGame = FindObjectOfType<UIBallGame>().GetComponent<UIBallGame>();
+                    _uIBallGame = FindObjectOfType<UIBallGame>();
                 }
                 return _uIBallGame;
             }
@@ -61,8 +61,7 @@ namespace Pelvevan.BallColliderBall
             get
             {
                 // Resolved through the data center on every access, not cached.
-                var gameMainBall = FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall");
-                return gameMainBall.ballGameManage;
+                return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage;
             }
         }
 
@@ -160,8 +159,8 @@ namespace Pelvevan.BallColliderBall
             else
             {
                 ballGameManage.effectManage.ShowEffect(EffectEnum.Birth, transform.position);       // 进场特效
-                var InitAI = gameObject.AddComponent<BallAI>();
-                InitAI.InitAI();  // 电脑玩家初始化
+                var ballAI = gameObject.AddComponent<BallAI>();
+                ballAI.InitAI();  // 电脑玩家初始化
             }
 
             // These run after dataSystem exists because InitUiName reads chairID and the name from
@@ -254,10 +253,10 @@ namespace Pelvevan.BallColliderBall
             // quickness.
             if (isCollidering) return;                                  // 避免碰撞之后弹开判断是疾速
 
-            var curForce = rigbody.velocity;
+            var velocity = rigbody.velocity;
             // On at 7 or more, off at 5 or less, unchanged in between, so a speed hovering near
             // one threshold does not flicker the effect.
-            if (curForce.magnitude >= 7)
+            if (velocity.magnitude >= 7)
             {
                 isQuickness = true;
             }
@@ -396,7 +395,7 @@ namespace Pelvevan.BallColliderBall
         bool Between(float num, float min, float max)
         {
             // Half-open: a value equal to max falls into the next band.
-            return (num >= min) && (num < max) ? true : false;
+            return (num >= min) && (num < max);
         }
 
         /// <summary>
@@ -434,9 +433,9 @@ namespace Pelvevan.BallColliderBall
             }
             // Height, quickness and the local-player handicap all add to the total. The first two
             // may also move the explosion point.
-            AddhighForce(clnInput, ref explosionForce, ref clnPos); // 加上高度的力
+            AddHighForce(clnInput, ref explosionForce, ref clnPos); // 加上高度的力
             AddQuicknessForce(clnInput, ref explosionForce, ref clnPos); // 加上疾速的力
-            AddPlayForec(clnInput, ref explosionForce);              // 照顾玩家的道具
+            AddPlayerForce(clnInput, ref explosionForce);              // 照顾玩家的道具
 
             AddExplosionForce(explosionForce, clnPos);
         }
@@ -467,7 +466,7 @@ namespace Pelvevan.BallColliderBall
         /// <param name="otherPlayer"></param>
         /// <param name="explosionForce"></param>
         /// <param name="clnPos"></param>
-        private void AddhighForce(BallInput enemyInput, ref float explosionForce, ref Vector3 clnPos)
+        private void AddHighForce(BallInput enemyInput, ref float explosionForce, ref Vector3 clnPos)
         {
             // If the other ball is at y of 0.3 or more, this adds 10 and moves the explosion point
             // down to ground height.
@@ -483,7 +482,7 @@ namespace Pelvevan.BallColliderBall
         /// </summary>
         /// <param name="otherPlayer"></param>
         /// <param name="explosionForce"></param>
-        private void AddPlayForec(BallInput enemyInput, ref float explosionForce)
+        private void AddPlayerForce(BallInput enemyInput, ref float explosionForce)
         {
             // An AI ball is thrown further when it hits the local player, and the local player is
             // thrown less. The handicap rises after losses and falls after wins.
@@ -513,9 +512,7 @@ namespace Pelvevan.BallColliderBall
             selfTrigDir.y = 0;
             var selfTrigBallDir = (clnPos - input.transform.position).normalized;
             selfTrigBallDir.y = 0;
-            var selfTrigAngle = Vector3.Angle(selfTrigDir, selfTrigBallDir);
-
-            return selfTrigAngle;
+            return Vector3.Angle(selfTrigDir, selfTrigBallDir);
         }
 
         /// <summary>
@@ -562,7 +559,7 @@ namespace Pelvevan.BallColliderBall
         {
             var angle = GetAngle(this, clnPos);
             // Left or right is decided by world x, not by the ball's facing.
-            var isRight = clnPos.x > transform.position.x ? true : false;
+            var isRight = clnPos.x > transform.position.x;
 
             if (Between(angle, 0, 20))
             {
@@ -618,7 +615,7 @@ namespace Pelvevan.BallColliderBall
             DieAction?.Invoke(dataSystem);                          // 死亡玩家调用回调
             var liveBallInputs = UpdateRanking();                   // 更新排行数据
 
-            uIBallGame.UpdateRanling();                             // 更新排行
+            uIBallGame.UpdateRanking();                             // 更新排行
             // This must follow UpdateRanking, because the end sequence reads the local player's
             // fresh ranking.
             DetectionGameOver(liveBallInputs);                      // 检测游戏结束
@@ -758,7 +755,7 @@ namespace Pelvevan.BallColliderBall
 
                 StartCoroutine(delayFunction(delayTime, () =>
                 {
-                    ballGameManage.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIBallFinish.prefab", true);     // 结算页面
+                    ballGameManage.gameMainBall.WinMgr.CreateUIByPath(BallConst.UIBallFinish, true);     // 结算页面
                 }));
 
 

@@ -16,19 +16,19 @@ namespace Pelvevan.BallColliderBall
         public UIMgr WinMgr;
         public override string Key
         {
-            get { return "BallColliderBall"; }
+            get { return BallConst.key; }
         }
 
         [HideInInspector]
         public BallGameManage ballGameManage;
 
-        protected override void OnInte()
+        protected override void OnInit()
         {
             Application.targetFrameRate = 60;
-            base.OnInte();
+            base.OnInit();
             Assets = FenraTra.Instance.GameCenter.Assets;
             WinMgr = new UIMgr(Assets);
-            WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIBallHall.prefab", true);
+            WinMgr.CreateUIByPath(BallConst.UIBallHall, true);
 
             var managerObj = new GameObject("BallGameManage");
             ballGameManage = managerObj.AddComponent<BallGameManage>();

@@ -32,7 +32,7 @@ namespace Pelvevan.BallColliderBall
         {
             get
             {
-                return FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage;
+                return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage;
             }
         }
         // Start is called before the first frame update
@@ -51,7 +51,7 @@ namespace Pelvevan.BallColliderBall
         /// <summary>
         /// 初始化
         /// </summary>
-        public void Init(SkinButtonEnum skinButtonEnum, SkinInterfaceManage skinInterfaceManage, int goid = 0, int videoNumber = 0, ShopInfo shopInfo = null)
+        public void Init(SkinButtonEnum skinButtonEnum, SkinInterfaceManage skinInterfaceManage, int gold = 0, int videoNumber = 0, ShopInfo shopInfo = null)
         {
             this.shopInfo = shopInfo;
             this.skinInterfaceManage = skinInterfaceManage;
@@ -80,7 +80,7 @@ namespace Pelvevan.BallColliderBall
                     goldButton.SetActive(true);
                     // The gold button label doubles as the price store: OnSkinButton parses it
                     // back with int.Parse, so it must hold only the plain number.
-                    goldButton.GetComponentInChildren<Text>().text = Convert.ToString(goid);
+                    goldButton.GetComponentInChildren<Text>().text = Convert.ToString(gold);
                     break;
                 case SkinButtonEnum.VideoButton:
                     shadowImage.gameObject.SetActive(true);
@@ -117,7 +117,7 @@ namespace Pelvevan.BallColliderBall
                     {
                         if (skinInfos[i].skinButtonEnum != SkinButtonEnum.Now) continue;
 
-                        if (ballGameManage.playerPrefsManage.GetExist(skinInfos[i].image.sprite.name.ToString()))
+                        if (ballGameManage.playerPrefsManage.GetExist(skinInfos[i].image.sprite.name))
                         {
                             skinInfos[i].skinButtonEnum = SkinButtonEnum.UseButton;
                         }
@@ -210,13 +210,13 @@ namespace Pelvevan.BallColliderBall
                     switch (levelID)
                     {
                         case 0:
-                            buttonID = !buyOfTry ? 111100 : 121100;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_111100 : BallConst.ButtonID_121100;
                             break;
                         case 1:
-                            buttonID = !buyOfTry ? 111200 : 121200;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_111200 : BallConst.ButtonID_121200;
                             break;
                         case 2:
-                            buttonID = !buyOfTry ? 111300 : 121300;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_111300 : BallConst.ButtonID_121300;
                             break;
                     }
 
@@ -226,16 +226,16 @@ namespace Pelvevan.BallColliderBall
                     switch (levelID)
                     {
                         case 0:
-                            buttonID = !buyOfTry ? 112100 : 122100;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_112100 : BallConst.ButtonID_122100;
                             break;
                         case 1:
-                            buttonID = !buyOfTry ? 112200 : 122200;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_112200 : BallConst.ButtonID_122200;
                             break;
                         case 2:
-                            buttonID = !buyOfTry ? 112300 : 122300;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_112300 : BallConst.ButtonID_122300;
                             break;
                         case 3:
-                            buttonID = !buyOfTry ? 112400 : 122400;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_112400 : BallConst.ButtonID_122400;
                             break;
                     }
 
@@ -245,22 +245,22 @@ namespace Pelvevan.BallColliderBall
                     switch (levelID)
                     {
                         case 0:
-                            buttonID = !buyOfTry ? 113100 : 123100;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_113100 : BallConst.ButtonID_123100;
                             break;
                         case 1:
-                            buttonID = !buyOfTry ? 113200 : 123200;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_113200 : BallConst.ButtonID_123200;
                             break;
                         case 2:
-                            buttonID = !buyOfTry ? 113300 : 123300;
+                            buttonID = !buyOfTry ? BallConst.ButtonID_113300 : BallConst.ButtonID_123300;
                             break;
                         case 3:
                             switch (sortID)
                             {
                                 case 0:
-                                    buttonID = !buyOfTry ? 113400 : 123400;
+                                    buttonID = !buyOfTry ? BallConst.ButtonID_113400 : BallConst.ButtonID_123400;
                                     break;
                                 case 1:
-                                    buttonID = !buyOfTry ? 113401 : 123401;
+                                    buttonID = !buyOfTry ? BallConst.ButtonID_113401 : BallConst.ButtonID_123401;
                                     break;
                             }
                             break;

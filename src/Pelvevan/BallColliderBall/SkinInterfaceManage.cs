@@ -27,7 +27,7 @@ namespace Pelvevan.BallColliderBall
         {
             get
             {
-                return FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage;
+                return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage;
             }
         }
 
@@ -39,17 +39,17 @@ namespace Pelvevan.BallColliderBall
             // Builds the Person list once at start, since the toggle callbacks only fire on a
             // change.
             ChangeSkinSelect(true, SkinSelectEnum.Person);
-            personToggle.onValueChanged.AddListener((bool inOn) =>
+            personToggle.onValueChanged.AddListener((bool isOn) =>
             {
-                ChangeSkinSelect(inOn, SkinSelectEnum.Person);
+                ChangeSkinSelect(isOn, SkinSelectEnum.Person);
             });
-            carToggle.onValueChanged.AddListener((bool inOn) =>
+            carToggle.onValueChanged.AddListener((bool isOn) =>
             {
-                ChangeSkinSelect(inOn, SkinSelectEnum.Car);
+                ChangeSkinSelect(isOn, SkinSelectEnum.Car);
             });
-            tailToggle.onValueChanged.AddListener((bool inOn) =>
+            tailToggle.onValueChanged.AddListener((bool isOn) =>
             {
-                ChangeSkinSelect(inOn, SkinSelectEnum.Tail);
+                ChangeSkinSelect(isOn, SkinSelectEnum.Tail);
             });
         }
 
@@ -88,9 +88,9 @@ namespace Pelvevan.BallColliderBall
                     break;
             }
 
-            foreach (ShopInfoLevel item1 in infoLevels)
+            foreach (ShopInfoLevel infoLevel in infoLevels)
             {
-                foreach (ShopInfo item in item1.shopInfos)
+                foreach (ShopInfo item in infoLevel.shopInfos)
                 {
                     int gold = 0;
                     int videoNumber = 0;

@@ -45,7 +45,7 @@ namespace Pelvevan.BallColliderBall
         {
             get
             {
-                return FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage;
+                return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage;
             }
         }
 
@@ -154,7 +154,7 @@ namespace Pelvevan.BallColliderBall
 
         private void OnTryAgainButton()
         {
-            GameObject gameObject = ballGameManage.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIBallSkin.prefab", true);
+            GameObject gameObject = ballGameManage.gameMainBall.WinMgr.CreateUIByPath(BallConst.UIBallSkin, true);
             UIBallSkin UiBallSkin = gameObject.GetComponent<UIBallSkin>();
         }
 
@@ -163,18 +163,18 @@ namespace Pelvevan.BallColliderBall
             //继续游戏，返回主界面
             if ((DateTime.Now - ballGameManage.adCoolingTime).TotalMinutes >= ballGameManage.ballData.adLatencyTime && ballGameManage.aDInterstitialVideo.CanPlay)
             {
-                ballGameManage.aDInterstitialVideo.OnResult = new Action<ADBase.Result>(VideoRecive);
+                ballGameManage.aDInterstitialVideo.OnResult = VideoRecive;
                 ballGameManage.aDInterstitialVideo.Play();
             }
 
-            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = 220000 });
+            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = BallConst.ButtonID_220000 });
 
             // Coins for the match are credited here, so the tripled reward path must multiply
             // addGoldNum before calling this.
             ballGameManage.playerPrefsManage.Gold += ballDataSystem.addGoldNum;
             Destroy(ballGameManage.gameScene.gameObject);
             ballGameManage.gameMainBall.WinMgr.CloseAll(false);
-            ballGameManage.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIBallHall.prefab", true);
+            ballGameManage.gameMainBall.WinMgr.CreateUIByPath(BallConst.UIBallHall, true);
 
             // Runs after CloseAll, so the free trial panel opens over the new hall.
             InitFreeTrial();
@@ -201,19 +201,19 @@ namespace Pelvevan.BallColliderBall
             List<SelectFreeTrialSprite> selectSprites = new List<SelectFreeTrialSprite>();
 
             List<SelectFreeTrialSprite> personSprites = new List<SelectFreeTrialSprite>();
-            ShopInfoLevel[] infoLebals = ballGameManage.ballData.PersonShopInfos;
+            ShopInfoLevel[] personInfoLevels = ballGameManage.ballData.PersonShopInfos;
             int supremeLevel = ballGameManage.playerPrefsManage.GetOwnSupremeLevel(SkinSelectEnum.Person);
-            SetFreeTrialSprites(infoLebals, SkinSelectEnum.Person, supremeLevel, personSprites);
+            SetFreeTrialSprites(personInfoLevels, SkinSelectEnum.Person, supremeLevel, personSprites);
 
             List<SelectFreeTrialSprite> carSprites = new List<SelectFreeTrialSprite>();
-            ShopInfoLevel[] infoLebals2 = ballGameManage.ballData.CarShopInfos;
+            ShopInfoLevel[] carInfoLevels = ballGameManage.ballData.CarShopInfos;
             int supremeLevel2 = ballGameManage.playerPrefsManage.GetOwnSupremeLevel(SkinSelectEnum.Car);
-            SetFreeTrialSprites(infoLebals2, SkinSelectEnum.Car, supremeLevel2, carSprites);
+            SetFreeTrialSprites(carInfoLevels, SkinSelectEnum.Car, supremeLevel2, carSprites);
 
             List<SelectFreeTrialSprite> tailSprites = new List<SelectFreeTrialSprite>();
-            ShopInfoLevel[] infoLebals3 = ballGameManage.ballData.TailShopInfos;
+            ShopInfoLevel[] tailInfoLevels = ballGameManage.ballData.TailShopInfos;
             int supremeLevel3 = ballGameManage.playerPrefsManage.GetOwnSupremeLevel(SkinSelectEnum.Tail);
-            SetFreeTrialSprites(infoLebals3, SkinSelectEnum.Tail, supremeLevel3, tailSprites);
+            SetFreeTrialSprites(tailInfoLevels, SkinSelectEnum.Tail, supremeLevel3, tailSprites);
 
             selectSprites.AddRange(personSprites);
             selectSprites.AddRange(carSprites);
@@ -222,7 +222,7 @@ namespace Pelvevan.BallColliderBall
             {
                 int ran2 = UnityEngine.Random.Range(0, selectSprites.Count);
                 SelectFreeTrialSprite selectFreeTrialSprite = selectSprites[ran2];
-                GameObject gameObject = ballGameManage.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIFreeTrial.prefab", true);
+                GameObject gameObject = ballGameManage.gameMainBall.WinMgr.CreateUIByPath(BallConst.UIFreeTrial, true);
                 UiBallFreeTrial uiBallFreeTrial = gameObject.GetComponent<UiBallFreeTrial>();
                 uiBallFreeTrial.image.sprite = selectFreeTrialSprite.sprite;
                 uiBallFreeTrial.skinSelectEnum = selectFreeTrialSprite.skinSelectEnum;
@@ -280,9 +280,9 @@ namespace Pelvevan.BallColliderBall
         /// </summary>
         private void OnVideoButton()
         {
-            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = 210000 });
+            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = BallConst.ButtonID_210000 });
 
-            ballGameManage.aDRewardedVideo.OnResult = new Action<ADBase.Result>(RewardedRecive);
+            ballGameManage.aDRewardedVideo.OnResult = RewardedRecive;
             ballGameManage.aDRewardedVideo.Play();
         }
 

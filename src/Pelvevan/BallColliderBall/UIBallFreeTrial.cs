@@ -20,7 +20,7 @@ namespace Pelvevan.BallColliderBall
         public SkinSelectEnum skinSelectEnum;
         public override UIType UIType { get { return UIType.TopUI; } }
 
-        public BallGameManage ballGameManage { get { return FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage; } }
+        public BallGameManage ballGameManage { get { return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage; } }
 
         private void Start()
         {
@@ -49,7 +49,7 @@ namespace Pelvevan.BallColliderBall
 
         void SendMessage()
         {
-            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = 220001 });
+            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = BallConst.ButtonID_220001 });
         }
 
         void CanRecive(ADBase.Result result)
@@ -78,7 +78,7 @@ namespace Pelvevan.BallColliderBall
                 // The choice is stored by sprite name, the same key SelectObj matches against.
                 mgr.SetNowObj(skinSelectEnum, image.sprite.name);
                 // FindObjectOfType returns null when no lobby is in the scene.
-                var ui = FindObjectOfType(typeof(UIBallHall)) as UIBallHall;
+                var ui = FindObjectOfType<UIBallHall>();
                 ui.UpdateModel();
                 Close();
                 Destroy(shadowimgObj);

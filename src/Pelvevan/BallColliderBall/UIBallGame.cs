@@ -44,8 +44,7 @@ namespace Pelvevan.BallColliderBall
         {
             get
             {
-                GameMainBall gameMainBall = FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall");
-                return gameMainBall.ballGameManage;
+                return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage;
             }
         }
 
@@ -53,7 +52,7 @@ namespace Pelvevan.BallColliderBall
         {
             screenRect = new Rect(0, 0, Screen.width, Screen.height);
             InitButton();
-            UpdateRanling();
+            UpdateRanking();
             ballGameManage.audioSourceManage.PlayAudio(BallAudioSourceManage.AudioSourceEnum.readyGo);
             // The round unpauses 1.7 seconds later, which appears meant to follow the ready-go
             // sound.
@@ -74,7 +73,7 @@ namespace Pelvevan.BallColliderBall
         {
             ballGameManage.audioSourceManage.StopAudio();
 
-            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = 220002 });
+            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = BallConst.ButtonID_220002 });
 
             // As a standalone small game there is no hall to switch to, so it rebuilds its own
             // hall screen.
@@ -82,11 +81,11 @@ namespace Pelvevan.BallColliderBall
             {
                 Destroy(ballGameManage.gameScene.gameObject);
                 ballGameManage.gameMainBall.WinMgr.CloseAll(false);
-                ballGameManage.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIBallHall.prefab", true);
+                ballGameManage.gameMainBall.WinMgr.CreateUIByPath(BallConst.UIBallHall, true);
                 return;
             }
 
-            FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage.isPause = true;
+            FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage.isPause = true;
 
 
 
@@ -118,7 +117,7 @@ namespace Pelvevan.BallColliderBall
             animator.Play("Ani-Ui-JS");
         }
 
-        public void UpdateRanling()
+        public void UpdateRanking()
         {
             Dictionary<int, BallInput> dict = ballGameManage.ballInputDict;
             foreach (KeyValuePair<int, BallInput> item in dict)

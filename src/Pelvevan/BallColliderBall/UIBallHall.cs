@@ -34,7 +34,7 @@ namespace Pelvevan.BallColliderBall
         #endregion
         public BallGameManage ballGameManage
         {
-            get { return FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage; }
+            get { return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage; }
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Pelvevan.BallColliderBall
         {
             // The window gets a reference back to this lobby so it can refresh the preview when it
             // closes.
-            var uiBallSkin = ballGameManage.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIBallSkin.prefab", true).GetComponent<UIBallSkin>();
+            var uiBallSkin = ballGameManage.gameMainBall.WinMgr.CreateUIByPath(BallConst.UIBallSkin, true).GetComponent<UIBallSkin>();
             uiBallSkin.uiBallHall = this;
         }
 
@@ -107,8 +107,8 @@ namespace Pelvevan.BallColliderBall
             }
 
             string name = ballGameManage.playerPrefsManage.GetNowObj(SkinSelectEnum.Person);
-            var personinFo = ballGameManage.ballData.PersonShopInfos;
-            SelectObj(name, personinFo, CreatePersonModel);
+            var personInfo = ballGameManage.ballData.PersonShopInfos;
+            SelectObj(name, personInfo, CreatePersonModel);
 
             name = ballGameManage.playerPrefsManage.GetNowObj(SkinSelectEnum.Car);
             var carInfo = ballGameManage.ballData.CarShopInfos;
@@ -188,15 +188,15 @@ namespace Pelvevan.BallColliderBall
 
         void OnGameStartBtn()
         {
-            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = 120000 });
-            ballGameManage.gameMainBall.WinMgr.CreateUIByPath("Assets/Games/BallColliderBall/Prefabs/UIBallGame.prefab", true);
+            FenraTra.Instance.DataNetMgr.Send(new ButtonClick() { ButtonID = BallConst.ButtonID_120000 });
+            ballGameManage.gameMainBall.WinMgr.CreateUIByPath(BallConst.UIBallGame, true);
             ballGameManage.gameStartTime = System.DateTime.Now;
             ballGameManage.playerPrefsManage.gamesNumber += 1;
             // Gravity is global, so the match value stays in force until OnBackBtn sets it back to
             // 9.8 downward.
             Physics.gravity = new Vector3(0, -ballGameManage.ballData.gravity, 0);
 
-            var obj = ballGameManage.CerateGameObj("Assets/Games/BallColliderBall/Prefabs/BallGameScene.prefab", null);
+            var obj = ballGameManage.CreateGameObj(BallConst.BallGameScenePath, null);
             var ballGameScene = obj.GetComponent<BallGameScene>();
             ballGameScene.InitChangjing();
 
@@ -206,34 +206,34 @@ namespace Pelvevan.BallColliderBall
             int number = ballGameManage.ballData.chairsNumber;
             // Id 0 is the player's own controller, built from the preview instances. Opponents
             // take ids 1 to chairsNumber - 1, so a chairsNumber of 1 gives no opponents.
-            CerateCtr(0, nowPersonObj, nowCarObj, nowTailObj, obj);
+            CreateCtr(0, nowPersonObj, nowCarObj, nowTailObj, obj);
 
-            var inshopinfoPerson = ballGameManage.ballData.PersonShopInfos;
-            var inshopinfoCar = ballGameManage.ballData.CarShopInfos;
-            var inmInshopinfoTail = ballGameManage.ballData.TailShopInfos;
+            var personShopInfos = ballGameManage.ballData.PersonShopInfos;
+            var carShopInfos = ballGameManage.ballData.CarShopInfos;
+            var tailShopInfos = ballGameManage.ballData.TailShopInfos;
 
             for (int i = 1; i < number; i++)
             {
                 // The integer Random.Range excludes its maximum, so indices stay in bounds. Every
                 // info array and every level's shopInfos must be non-empty.
-                int indexPerson = UnityEngine.Random.Range(0, inshopinfoPerson.Length);
-                int indexCar = UnityEngine.Random.Range(0, inshopinfoCar.Length);
-                int indexTail = UnityEngine.Random.Range(0, inmInshopinfoTail.Length);
+                int indexPerson = UnityEngine.Random.Range(0, personShopInfos.Length);
+                int indexCar = UnityEngine.Random.Range(0, carShopInfos.Length);
+                int indexTail = UnityEngine.Random.Range(0, tailShopInfos.Length);
 
                 // The level is picked first and then an entry inside it, so each level is equally
                 // likely whatever its size.
-                int indexPerson2 = UnityEngine.Random.Range(0, inshopinfoPerson[indexPerson].shopInfos.Count);
-                int indexCar2 = UnityEngine.Random.Range(0, inshopinfoCar[indexCar].shopInfos.Count);
-                int indexTail2 = UnityEngine.Random.Range(0, inmInshopinfoTail[indexTail].shopInfos.Count);
+                int indexPerson2 = UnityEngine.Random.Range(0, personShopInfos[indexPerson].shopInfos.Count);
+                int indexCar2 = UnityEngine.Random.Range(0, carShopInfos[indexCar].shopInfos.Count);
+                int indexTail2 = UnityEngine.Random.Range(0, tailShopInfos[indexTail].shopInfos.Count);
 
-                var person = CreatePersonModel(inshopinfoPerson[indexPerson].shopInfos[indexPerson2].obj);
-                var car = CreateCarModel(inshopinfoCar[indexCar].shopInfos[indexCar2].obj);
-                var tail = CreateTailModel(inmInshopinfoTail[indexTail].shopInfos[indexTail2].obj);
-                CerateCtr(i, person, car, tail, obj);
+                var person = CreatePersonModel(personShopInfos[indexPerson].shopInfos[indexPerson2].obj);
+                var car = CreateCarModel(carShopInfos[indexCar].shopInfos[indexCar2].obj);
+                var tail = CreateTailModel(tailShopInfos[indexTail].shopInfos[indexTail2].obj);
+                CreateCtr(i, person, car, tail, obj);
             }
             ballGameManage.playerPrefsManage.GameStartNum += 1;
-            // Clera closes the lobby and destroys the preview root together with its children.
-            Clera();
+            // Clear closes the lobby and destroys the preview root together with its children.
+            Clear();
         }
 
 
@@ -241,9 +241,9 @@ namespace Pelvevan.BallColliderBall
         /// Builds one controller under the scene object. The person and car sit at its origin, the
         /// tail sits under the car's tailPos, and the id is passed to BallInput.
         /// </summary>
-        void CerateCtr(int id, GameObject person, GameObject car, GameObject tail, GameObject gameSceneObj)
+        void CreateCtr(int id, GameObject person, GameObject car, GameObject tail, GameObject gameSceneObj)
         {
-            GameObject newCar = ballGameManage.CerateGameObj("Assets/Games/BallColliderBall/Prefabs/BallCtr.prefab", gameSceneObj);
+            GameObject newCar = ballGameManage.CreateGameObj(BallConst.BallCtr, gameSceneObj);
 
             GameObject newPerson = Instantiate(person, newCar.transform);
             newPerson.SetActive(true);
@@ -282,14 +282,14 @@ namespace Pelvevan.BallColliderBall
             }
             // The match changed global gravity, so it must be reset before switching games.
             Physics.gravity = new Vector3(0, -9.8f, 0);
-            Clera();
+            Clear();
             FenraTra.Instance.GameCenter.SwitchGame("Hall");
         }
 
         /// <summary>
         /// 清理
         /// </summary>
-        void Clera()
+        void Clear()
         {
             Close();
             Destroy(showModelObj);

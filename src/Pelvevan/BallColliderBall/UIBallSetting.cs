@@ -15,7 +15,7 @@ namespace Pelvevan.BallColliderBall
         [SerializeField]
         Toggle shakeToggle, soundToggle, bgmToggle;
 
-        public BallGameManage ballGameManage { get { return Main.FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage; } }
+        public BallGameManage ballGameManage { get { return Main.FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage; } }
 
         void Start()
         {

@@ -19,7 +19,7 @@ namespace Pelvevan.BallColliderBall
 
         public override UIType UIType { get { return UIType.TopUI; } }
 
-        BallGameManage ballGameManage { get { return FenraTra.Instance.DataCenter.Get<GameMainBall>("BallColliderBall").ballGameManage; } }
+        BallGameManage ballGameManage { get { return FenraTra.Instance.DataCenter.Get<GameMainBall>(BallConst.key).ballGameManage; } }
 
         void Start()
         {

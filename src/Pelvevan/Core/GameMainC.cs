@@ -4,14 +4,14 @@ using UnityEngine;
 namespace Pelvevan.Core
 {
     /// <summary>
-    /// The entry of one module: GameCenter registers it under its Key, then calls OnInte; when
+    /// The entry of one module: GameCenter registers it under its Key, then calls OnInit; when
     /// another module starts, OnClearData runs before its object is destroyed.
     /// </summary>
     public abstract class GameMainC : MonoBehaviour
     {
         public abstract string Key { get; }
 
-        protected virtual void OnInte()
+        protected virtual void OnInit()
         {
         }
 
@@ -19,9 +19,9 @@ namespace Pelvevan.Core
         {
         }
 
-        internal void Inte()
+        internal void Init()
         {
-            OnInte();
+            OnInit();
         }
 
         internal void ClearData()

@@ -18,9 +18,9 @@ namespace Pelvevan.Core
         /// The shared asset loader is reused when FenraTra exists. Otherwise this game creates its
         /// own and can run alone.
         /// </summary>
-        protected override void OnInte()
+        protected override void OnInit()
         {
-            base.OnInte();
+            base.OnInit();
             if (FenraTra.Instance)
             {
                 Assets = FenraTra.Instance.GameCenter.Assets;

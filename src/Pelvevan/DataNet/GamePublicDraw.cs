@@ -3,7 +3,7 @@ namespace Pelvevan.DataNet
   /// <summary>
   /// The class is named GamePublicDraw although the file is CommonData.cs; ID pair (2,3).
   /// </summary>
-  [MessageIDAttribute((byte)2, (byte)3)]
+  [MessageIDAttribute((byte)MessageID.MainID_Game, (byte)MessageID.SubID_Game_GameDraw)]
     public class GamePublicDraw:DataBase {
       /// <summary>
       /// Ten generic string slots whose meaning is not fixed by this type.

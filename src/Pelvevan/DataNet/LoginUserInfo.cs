@@ -3,7 +3,7 @@ namespace Pelvevan.DataNet
   /// <summary>
   /// Tagged with ID pair (1,1); the other messages shown here use first byte 2.
   /// </summary>
-  [MessageIDAttribute((byte)1, (byte)1)]
+  [MessageIDAttribute((byte)MessageID.MainID_User, (byte)MessageID.SubID_User_LoginUser)]
     public class LoginUserInfo: DataBase{
       public string IP;//: STRING (32)
       public string PhoneModel;//: STRING (32)

@@ -39,9 +39,9 @@ namespace Pelvevan.GouFei
         Transform Model;
         public override string Key => "GouFei";
 
-        protected override void OnInte()
+        protected override void OnInit()
         {
-            base.OnInte();
+            base.OnInit();
 
             Assets = FenraTra.Instance.GameCenter.Assets;
             WinMgr = new UIMgr(Assets);
@@ -106,7 +106,7 @@ namespace Pelvevan.GouFei
         {
             try
             {
-                // On a load failure the error is logged and rethrown, so OnInte skips its
+                // On a load failure the error is logged and rethrown, so OnInit skips its
                 // remaining steps.
                 var go = Assets.Load<UnityEngine.GameObject>(string.Format(UI, "UI_Model")).asset as GameObject;
                 Model = MonoBehaviour.Instantiate(go, ShowModel).transform;

@@ -52,9 +52,9 @@ namespace Pelvevan.Hall
 
         public override string Key { get { return "Hall"; } }
 
-        protected override void OnInte()
+        protected override void OnInit()
         {
-            base.OnInte();
+            base.OnInit();
 
             Assets = FenraTra.Instance.GameCenter.Assets;
 

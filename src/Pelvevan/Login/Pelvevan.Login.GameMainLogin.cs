@@ -24,8 +24,8 @@ namespace Pelvevan.Login {
                 /// The session is set before the UI is created so the login screen finds a network
                 /// manager ready.
                 /// </summary>
-                protected override void OnInte() {
-                        base.OnInte();
+                protected override void OnInit() {
+                        base.OnInit();
                         Assets = FenraTra.Instance.GameCenter.Assets;
                         WinMgr = new UIMgr(Assets);
                         NetMgr = new NetMgr();

@@ -11,12 +11,12 @@ namespace Pelvevan.Login {
                 public const int MaxLenght_ErrorDescirbe = 128; //错误信息
 
                 // 设备类型
-                public const int DEVICE_TYPaE_PC = 0x00; //平台类型
+                public const int DEVICE_TYPE_PC = 0x00; //平台类型
                 public const int DEVICE_TYPE_PCMobile = 0x01;//手机浏览器版本
                 public const int DEVICE_TYPE_ANDROID = 0x10;//Android
                 public const int DEVICE_TYPE_ITOUCH = 0x20;//ITouch
                 public const int DEVICE_TYPE_IPHONE = 0x40;//IPHone
-                public const int DEVICE_TYPaE_IPAD = 0x80;//IPad    
+                public const int DEVICE_TYPE_IPAD = 0x80;//IPad    
 
                 /// <summary>
                 /// These strings are the event and PersonalData keys; receivers such as the

@@ -105,7 +105,7 @@ namespace Pelvevan.Main
             _dataNetMgr.Send(new ButtonClick() { ButtonID = 0 });
 
 
-            _gamecenter.SwitchGame("BallColliderBall");
+            _gamecenter.SwitchGame(GameInfo.RootGame);
         }
         void Update()
         {

@@ -23,7 +23,7 @@ namespace Pelvevan.Main
 
         /// <summary>
         /// Ends the running module (its OnClearData, then its scene's objects are destroyed) and
-        /// starts the named one. Its GameMainC is in the DataCenter under its Key before its OnInte runs.
+        /// starts the named one. Its GameMainC is in the DataCenter under its Key before its OnInit runs.
         /// </summary>
         public void SwitchGame(string key)
         {
@@ -51,7 +51,7 @@ namespace Pelvevan.Main
             if (main != null)
             {
                 FenraTra.Instance.DataCenter.Set(main.Key, main);
-                main.Inte();
+                main.Init();
             }
         }
 
