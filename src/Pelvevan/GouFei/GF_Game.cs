@@ -125,8 +125,7 @@ namespace Pelvevan.GouFei
                 {
                     OP_Create();
                 }
-                GF_Player_Infomation info;
-                info = new GF_Player_Infomation
+                GF_Player_Infomation info = new GF_Player_Infomation
                 {
                     player_ID = other_player_data[i].ID,
                     name = "Player_" + other_player_data[i].ID,

@@ -106,7 +106,7 @@ namespace Pelvevan.GouFei {
         public void Default() {
             // Speed is set only here, so the hook doesn't move until Default has run at least
             // once.
-            speed = 15;
+            speed = GF_Config.Speed_Attack;
         }
 
         /// <summary>

@@ -139,7 +139,7 @@ namespace Pelvevan.GouFei {
             player_data.Reset();
             m_prey.Caught(false);
 
-            m_title.SetHP(player_data.hp, 100);
+            m_title.SetHP(player_data.hp, GF_Config.HP);
 
             // Respawning clears the chain and snaps the hook back, so a hook caught mid-flight
             // doesn't carry over.
@@ -160,7 +160,7 @@ namespace Pelvevan.GouFei {
 
                 // The turn rate uses fixedDeltaTime while the step uses deltaTime; at a 0.02 fixed
                 // step each call moves 20% of the way to the target heading.
-                m_target.rotation = Quaternion.Lerp(m_target.rotation, rotation, Time.fixedDeltaTime * 10);
+                m_target.rotation = Quaternion.Lerp(m_target.rotation, rotation, Time.fixedDeltaTime * GF_Config.Speed_Rotate);
                 m_target.Translate(Vector3.forward * Time.deltaTime * player_data.speed);
             }
         }

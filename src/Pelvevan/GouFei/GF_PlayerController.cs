@@ -40,13 +40,13 @@ namespace Pelvevan.GouFei {
         private void OnEnable() {
             // Handlers are registered in OnEnable and removed in OnDisable so a disabled
             // controller gets no input.
-            EventManager.RegisterEvent("GF_OnMove", OnMove);
-            EventManager.RegisterEvent("GF_OnAttack", OnAttack);
+            EventManager.RegisterEvent(EventKey.GF_OnMove, OnMove);
+            EventManager.RegisterEvent(EventKey.GF_OnAttack, OnAttack);
         }
 
         private void OnDisable() {
-            EventManager.UnregisterEvent("GF_OnMove", OnMove);
-            EventManager.UnregisterEvent("GF_OnAttack", OnAttack);
+            EventManager.UnregisterEvent(EventKey.GF_OnMove, OnMove);
+            EventManager.UnregisterEvent(EventKey.GF_OnAttack, OnAttack);
         }
 
         private void LateUpdate() {

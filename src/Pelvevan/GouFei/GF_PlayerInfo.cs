@@ -32,7 +32,7 @@ namespace Pelvevan.GouFei {
             set {
                 grade = value;
                 // Each write posts an event, even when the value is unchanged.
-                EventManager.PostEvent("GF_CHANGEGRADE", new EventMessageArgs());
+                EventManager.PostEvent(EventKey.GF_CHANGEGRADE, new EventMessageArgs());
             }
             get {
                 return grade;
@@ -42,7 +42,7 @@ namespace Pelvevan.GouFei {
         public int Kill {
             set {
                 kill = value;
-                EventManager.PostEvent("GF_KILL", new EventMessageArgs());
+                EventManager.PostEvent(EventKey.GF_KILL, new EventMessageArgs());
             }
             get {
                 return kill;

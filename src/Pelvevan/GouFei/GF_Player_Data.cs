@@ -74,9 +74,9 @@ namespace Pelvevan.GouFei {
         }
 
         public void Reset() {
-            hp = 100;
-            hurt = 20;
-            speed = 8f;
+            hp = GF_Config.HP;
+            hurt = GF_Config.Hurt;
+            speed = GF_Config.Speed_Move;
             kill = 0;
             score = 0;
 

@@ -131,7 +131,7 @@ namespace Pelvevan.GouFei {
 
         public void Default() {
             // The hook lays out 30 links per throw by default; each kill adds one, up to 40.
-            number_limit = 30;
+            number_limit = GF_Config.Attack_Number_Now;
 
             Chain_Clear();
             m_hook.Default();
@@ -144,7 +144,7 @@ namespace Pelvevan.GouFei {
         /// </summary>
         public void Attack_Length() {
             number_limit++;
-            number_limit = Mathf.Min(number_limit, 40);
+            number_limit = Mathf.Min(number_limit, GF_Config.Attack_Number_Max);
         }
 
         /// <summary>

@@ -78,9 +78,9 @@ namespace Pelvevan.GouFei
             // Fetched before the handlers below are registered, since they all read it.
             gameMain = FenraTra.Instance.DataCenter.Get<GameMainGouFei>("GouFei");
             // 注册事件
-            EventManager.RegisterEvent("GF_CHANGEGRADE", UpdateList);
-            EventManager.RegisterEvent("GF_GAMEOVER", GameOver);
-            EventManager.RegisterEvent("GF_KILL", ShowKill);
+            EventManager.RegisterEvent(EventKey.GF_CHANGEGRADE, UpdateList);
+            EventManager.RegisterEvent(EventKey.GF_GAMEOVER, GameOver);
+            EventManager.RegisterEvent(EventKey.GF_KILL, ShowKill);
 
             JS_Register();
 
@@ -97,7 +97,7 @@ namespace Pelvevan.GouFei
             {
                 case "btn_Exit":
                     // The main menu is created before this window closes.
-                    gameMain.WinMgr.CreateUIByPath(string.Format("Assets/Games/GouFei/Prefab/UI/{0}.prefab", "GF_UIMain"), true);
+                    gameMain.WinMgr.CreateUIByPath(string.Format(GameMainGouFei.UI, "GF_UIMain"), true);
                     CloseMe();
                     break;
             }
@@ -113,9 +113,9 @@ namespace Pelvevan.GouFei
             players.Clear();
             pool.Clear();
             // 结束事件
-            EventManager.UnregisterEvent("GF_CHANGEGRADE", UpdateList);
-            EventManager.UnregisterEvent("GF_GAMEOVER", GameOver);
-            EventManager.UnregisterEvent("GF_KILL", ShowKill);
+            EventManager.UnregisterEvent(EventKey.GF_CHANGEGRADE, UpdateList);
+            EventManager.UnregisterEvent(EventKey.GF_GAMEOVER, GameOver);
+            EventManager.UnregisterEvent(EventKey.GF_KILL, ShowKill);
             Close();
         }
 
@@ -200,9 +200,8 @@ namespace Pelvevan.GouFei
             for (int i = 0; i <bank.Count; i++)
             {
                 // 生成一个对象
-                GameObject tempObj = null;
                 // 缓存池是否为空
-                tempObj = pool.Count <= 0 ? (GameObject)Instantiate(Obj, Parent) : pool.Pop();
+                GameObject tempObj = pool.Count <= 0 ? Instantiate(Obj, Parent) : pool.Pop();
 
                 // 根据下标赋予相应的背景图
                 if (i <= 2)
@@ -301,7 +300,7 @@ namespace Pelvevan.GouFei
             // Names resolve to Assets/Games/GouFei/UI/Tip/<name>.png. The result is null if the
             // asset is not a Sprite.
             return gameMain.Assets.Load<Sprite>
-                (string.Format("Assets/Games/GouFei/UI/Tip/{0}.png", name)).asset as Sprite;
+                (string.Format(GameMainGouFei.Texture, name)).asset as Sprite;
         }
 
 
@@ -332,14 +331,14 @@ namespace Pelvevan.GouFei
             EventMessageArgs arg = new EventMessageArgs();
             arg.AddOrReplaceMessage("delta", delta);
             // Handlers read the vector under the "delta" key.
-            EventManager.PostEvent("GF_OnMove", arg);
+            EventManager.PostEvent(EventKey.GF_OnMove, arg);
         }
 
         void OnJS_Leave()
         {
             EventMessageArgs arg = new EventMessageArgs();
             // Releasing the joystick is what fires an attack. The args carry no data.
-            EventManager.PostEvent("GF_OnAttack",arg);
+            EventManager.PostEvent(EventKey.GF_OnAttack,arg);
         }
         #endregion
 

@@ -33,7 +33,7 @@ namespace Pelvevan.GouFei
                     CloseMe();
                     break;
                 case "btn_Set":
-                    gameMain.WinMgr.CreateUIByPath(string.Format("Assets/Games/GouFei/Prefab/UI/{0}.prefab", "GF_UISet"), true);
+                    gameMain.WinMgr.CreateUIByPath(string.Format(GameMainGouFei.UI, "GF_UISet"), true);
                     break;
                 case "btn_Panda":
                     // Panda and Cat pick model index 0 and 1.
@@ -55,8 +55,8 @@ namespace Pelvevan.GouFei
         {
             // Order matters here: the game window is created first, so it is listening when the
             // start event posts the first ranking; then this window closes.
-            gameMain.WinMgr.CreateUIByPath(string.Format("Assets/Games/GouFei/Prefab/UI/{0}.prefab", "GF_UIGame"), true);
-            EventManager.PostEvent("GF_GAMESTAR",new EventMessageArgs());
+            gameMain.WinMgr.CreateUIByPath(string.Format(GameMainGouFei.UI, "GF_UIGame"), true);
+            EventManager.PostEvent(EventKey.GF_GAMESTAR,new EventMessageArgs());
             CloseMe();
         }
 
@@ -80,7 +80,7 @@ namespace Pelvevan.GouFei
             // Same Tip folder lookup as GF_UIGame. Returns null when the loaded asset is not a
             // Sprite.
             return gameMain.Assets.Load<Sprite>
-                (string.Format("Assets/Games/GouFei/UI/Tip/{0}.png", name)).asset as Sprite;
+                (string.Format(GameMainGouFei.Texture, name)).asset as Sprite;
         }
 
 

@@ -48,7 +48,7 @@ namespace Pelvevan.GouFei{
             // A health value set before any max leaves the bar unchanged, which prevents dividing
             // by zero; e.g. 80 out of 100 gives 0.8.
             if (hp_max != 0) {
-                hp_value = (float)hp_now / (float)hp_max;
+                hp_value = (float)hp_now / hp_max;
                 slider_hp.value = hp_value;
             }
         }

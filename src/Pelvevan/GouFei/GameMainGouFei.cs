@@ -31,7 +31,7 @@ namespace Pelvevan.GouFei
         public UIMgr WinMgr;
         public NetMgr NetMgr;
         public Dictionary<ushort, GF_PlayerInfo> PlayersIDDic = new Dictionary<ushort, GF_PlayerInfo>();
-        public CreateMap MapMamager;
+        public CreateMap MapManager;
         float startTime;
         float endTime;
         float t;
@@ -46,12 +46,12 @@ namespace Pelvevan.GouFei
             Assets = FenraTra.Instance.GameCenter.Assets;
             WinMgr = new UIMgr(Assets);
             NetMgr = new NetMgr();
-            MapMamager = new CreateMap();
+            MapManager = new CreateMap();
             InitNet();
             WinMgr.CreateUIByPath(string.Format(UI, "GF_UIMain"));
             isStart = false;
             startTime = endTime = t = 0;
-            MapMamager.CreateAMap(0);
+            MapManager.CreateAMap(0);
             
             // The round timer starts only when GF_GAMESTAR is posted.
             EventManager.RegisterEvent(EventKey.GF_GAMESTAR, GameStart);
