@@ -98,7 +98,7 @@ namespace Pelvevan.Hall
             if (Input.GetKeyUp(KeyCode.Escape) && UIStack.Count > 0)
             {
                 UILBBase uiNow = UIStack.Pop();
-                uiNow.DoCloseUIAnimtion();
+                uiNow.DoCloseUIAnimation();
                 
             }
 

@@ -13,7 +13,7 @@ namespace Pelvevan.Hall {
                 public Button btn_SureBtn;
 
                 private string idCard;
-                private string readName;
+                private string realName;
 
                 protected override void OnEnable() {
                         base.OnEnable();
@@ -31,7 +31,7 @@ namespace Pelvevan.Hall {
 
                 private void Start() {
                         input_IDCard.onValueChanged.AddListener(OnInputIDCardValueChanged);
-                        input_ReadName.onValueChanged.AddListener(OnInputRealNamValueChanged);
+                        input_ReadName.onValueChanged.AddListener(OnInputRealNameValueChanged);
                         btn_SureBtn.onClick.AddListener(OnSureButtonClick);
                 }
 
@@ -39,8 +39,8 @@ namespace Pelvevan.Hall {
                         idCard = value;
                 }
 
-                private void OnInputRealNamValueChanged(string value) {
-                        readName = value;
+                private void OnInputRealNameValueChanged(string value) {
+                        realName = value;
                 }
 
                 /// <summary>
@@ -53,7 +53,7 @@ namespace Pelvevan.Hall {
                                 return;
                         }
 
-                        if (string.IsNullOrEmpty(readName)) {
+                        if (string.IsNullOrEmpty(realName)) {
                                 mainHall.UISimpleMsg.ShowSimpleMsg("名称不能为空", 1);
                                 return;
                         }
@@ -62,9 +62,7 @@ namespace Pelvevan.Hall {
                         dataInfo.Value.Type = ProtobufLogin.ModifyPersonalType.StrPassPortId;
                         dataInfo.Value.StrRealName = input_ReadName.text;
                         dataInfo.Value.StrPassPortID = input_IDCard.text;
-                        // The 10001/9 pair matches C_MDM_MB_LOBBY and
-                        // C_SUB_MB_LOBBY_ModifyPersonal, sent over the login socket.
-                        mainHall.NetMgr.SendPacket(dataInfo, 10001, 9, PrireLor.Net.enSocketType.Login);
+                        mainHall.NetMgr.SendPacket(dataInfo, Login.NetMessagesPBF.C_MDM_MB_LOBBY, Login.NetMessagesPBF.C_SUB_MB_LOBBY_ModifyPersonal, PrireLor.Net.enSocketType.Login);
                 }
 
                 /// <summary>

@@ -41,8 +41,8 @@ namespace Pelvevan.Hall {
                         text_NameInput.text = string.Empty;
                 }
 
-                private void OnInputChangeValue(string arg0) {
-                        nameValue = arg0.ToString();
+                private void OnInputChangeValue(string value) {
+                        nameValue = value;
                 }
 
                 private void OnChangeName() {
@@ -61,7 +61,7 @@ namespace Pelvevan.Hall {
                         var dataInfo = mainHall.PersonalData.GetPBFModifyPersonalInfo();
                         dataInfo.Value.Type = ProtobufLogin.ModifyPersonalType.StrNickName;
                         dataInfo.Value.StrNickName = nameValue;
-                        mainHall.NetMgr.SendPacket(dataInfo, 10001, 9, PrireLor.Net.enSocketType.Login);
+                        mainHall.NetMgr.SendPacket(dataInfo, Login.NetMessagesPBF.C_MDM_MB_LOBBY, Login.NetMessagesPBF.C_SUB_MB_LOBBY_ModifyPersonal, PrireLor.Net.enSocketType.Login);
                 }
 
                 /// <summary>

@@ -44,7 +44,7 @@ namespace Pelvevan.Hall {
                         var dataInfo = mainHall.PersonalData.GetPBFModifyPersonalInfo();
                         dataInfo.Value.Type = ProtobufLogin.ModifyPersonalType.DwGender;
                         dataInfo.Value.DwGender = index;
-                        mainHall.NetMgr.SendPacket(dataInfo, 10001, 9, PrireLor.Net.enSocketType.Login);
+                        mainHall.NetMgr.SendPacket(dataInfo, Login.NetMessagesPBF.C_MDM_MB_LOBBY, Login.NetMessagesPBF.C_SUB_MB_LOBBY_ModifyPersonal, PrireLor.Net.enSocketType.Login);
                 }
 
                 private void OnChanged(object value) {

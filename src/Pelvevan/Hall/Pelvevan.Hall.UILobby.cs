@@ -45,44 +45,44 @@ namespace Pelvevan.Hall {
                 /// tab groups; calling it again would create duplicates.
                 /// </summary>
                 public void Load(GameMainHall gameMainHall) {
-                        List<GameItemSetting> temp = gameMainHall.HallSettingData.gameItemSettings;
+                        List<GameItemSetting> settings = gameMainHall.HallSettingData.gameItemSettings;
 
-                        for (int i = 0; i < temp.Count; i++) {
+                        for (int i = 0; i < settings.Count; i++) {
                                 // Clones go under the template's own parent; the template itself
                                 // stays as it is.
-                                var temp1 = GameObject.Instantiate(preObj, preObj.transform.parent);
-                                temp1.transform.localScale = Vector3.one;
-                                temp1.transform.localPosition = Vector3.zero;
-                                temp1.transform.localRotation = Quaternion.identity;
-                                temp1.SetActive(true);
-                                var joinGameBtn = temp1.GetComponentInChildren<UIJoinGameButton>();
-                                joinGameBtn.folderName = temp[i].folderName;
-                                joinGameBtn.image.sprite = gameMainHall.XassetLoad<Sprite>(temp[i].spritePath);
-                                joinGameBtn.tex_GameName.text = temp[i].gameName;
+                                var gameObj = GameObject.Instantiate(preObj, preObj.transform.parent);
+                                gameObj.transform.localScale = Vector3.one;
+                                gameObj.transform.localPosition = Vector3.zero;
+                                gameObj.transform.localRotation = Quaternion.identity;
+                                gameObj.SetActive(true);
+                                var joinGameBtn = gameObj.GetComponentInChildren<UIJoinGameButton>();
+                                joinGameBtn.folderName = settings[i].folderName;
+                                joinGameBtn.image.sprite = gameMainHall.XassetLoad<Sprite>(settings[i].spritePath);
+                                joinGameBtn.tex_GameName.text = settings[i].gameName;
                                 // A hot game is listed under "HotGame" and also under its
                                 // orientation tab, so one object can belong to two groups.
-                                if (temp[i].isHotGame) {
-                                        gameTabItem.mainTab.AddUIStepIndexObject("HotGame", temp1);
+                                if (settings[i].isHotGame) {
+                                        gameTabItem.mainTab.AddUIStepIndexObject("HotGame", gameObj);
                                 }
 
                                 // Orientations other than Portrait and Landscape get no
                                 // orientation tab.
-                                switch (temp[i].screenOrientation) {
+                                switch (settings[i].screenOrientation) {
                                         case Core.GameSetting.ScreenOrientationEx.Portrait: {
-                                                gameTabItem.mainTab.AddUIStepIndexObject("VGame", temp1);
+                                                gameTabItem.mainTab.AddUIStepIndexObject("VGame", gameObj);
                                                 break;
                                         }
                                         case Core.GameSetting.ScreenOrientationEx.Landscape: {
-                                                gameTabItem.mainTab.AddUIStepIndexObject("HGame", temp1);
+                                                gameTabItem.mainTab.AddUIStepIndexObject("HGame", gameObj);
                                                 break;
                                         }
                                 }
 
-                                temp1 = null;
+                                gameObj = null;
                                 joinGameBtn = null;
                         }
 
-                        temp = null;
+                        settings = null;
                 }
 
                 public void OnEnable() {
@@ -98,7 +98,7 @@ namespace Pelvevan.Hall {
         public class MainItem {
                 public UITabItem mainTab;
                 public UIToggleEX[] toggleEX;
-                public event System.Action<int> OnToggleIndeChangedEvent;
+                public event System.Action<int> OnToggleIndexChangedEvent;
 
                 /// <summary>
                 /// Each lambda captures its own copy of i; without it every toggle would report
@@ -107,7 +107,7 @@ namespace Pelvevan.Hall {
                 public void OnEnable() {
                         for (int i = 0; i < toggleEX.Length; i++) {
                                 int index = i;
-                                toggleEX[i].onValueChanged.AddListener((x) => { if (x) OnToggleIndeChanged(index); });
+                                toggleEX[i].onValueChanged.AddListener((x) => { if (x) OnToggleIndexChanged(index); });
                         }
                 }
 
@@ -123,10 +123,10 @@ namespace Pelvevan.Hall {
                 /// <summary>
                 /// The tab is switched first, so subscribers see the new step index.
                 /// </summary>
-                private void OnToggleIndeChanged(int index) {
+                private void OnToggleIndexChanged(int index) {
                         mainTab.UpdateUIStepIndex(index);
-                        if (OnToggleIndeChangedEvent == null) return;
-                        OnToggleIndeChangedEvent(index);
+                        if (OnToggleIndexChangedEvent == null) return;
+                        OnToggleIndexChangedEvent(index);
                 }
         }
 
@@ -166,8 +166,8 @@ namespace Pelvevan.Hall {
 
                         gameItem.OnEnable();
                         mainItem.OnEnable();
-                        mainItem.OnToggleIndeChangedEvent += MainItem_OnToggleIndeChangedEvent;
-                        gameItem.gameTabItem.OnToggleIndeChangedEvent += GameTabItem_OnToggleIndeChangedEvent;
+                        mainItem.OnToggleIndexChangedEvent += MainItem_OnToggleIndexChangedEvent;
+                        gameItem.gameTabItem.OnToggleIndexChangedEvent += GameTabItem_OnToggleIndexChangedEvent;
                         EventDispatchSync.EventDispatch.RegisterReceiver<object>("UserName", OnUpdataNickName);
                 }
 
@@ -178,22 +178,22 @@ namespace Pelvevan.Hall {
                                 FenraTra.Instance.HeadTool.OnFinsh -= OnLoadHeadFinsh;
                         }
 
-                        mainItem.OnToggleIndeChangedEvent -= MainItem_OnToggleIndeChangedEvent;
-                        gameItem.gameTabItem.OnToggleIndeChangedEvent -= GameTabItem_OnToggleIndeChangedEvent;
+                        mainItem.OnToggleIndexChangedEvent -= MainItem_OnToggleIndexChangedEvent;
+                        gameItem.gameTabItem.OnToggleIndexChangedEvent -= GameTabItem_OnToggleIndexChangedEvent;
                         gameItem.OnDisable();
                         mainItem.OnDisable();
                         EventDispatchSync.EventDispatch.UnRegisterReceiver<object>("UserName", OnUpdataNickName);
                 }
 
-                private void GameTabItem_OnToggleIndeChangedEvent(int obj) {
+                private void GameTabItem_OnToggleIndexChangedEvent(int obj) {
                         // Zero duration makes the scroll content jump back to the top immediately.
                         gameItem.content.DOAnchorPosY(0, 0, false);
                 }
 
-                private void MainItem_OnToggleIndeChangedEvent(int obj) {
+                private void MainItem_OnToggleIndexChangedEvent(int index) {
                         // Selecting main tab 0 forces the third game tab (index 2) on and resets
                         // the scroll; toggleEX needs at least 3 entries.
-                        if (obj.Equals(0)) {
+                        if (index.Equals(0)) {
                                 gameItem.gameTabItem.toggleEX[2].isOn = true;
                                 gameItem.content.DOAnchorPosY(0, 0, false);
                         }

@@ -149,9 +149,9 @@ namespace Pelvevan.Hall
         /// Only the key and the new value are forwarded, and the change type is dropped, so
         /// listeners cannot tell what kind of change occurred.
         /// </summary>
-        private void DataCenter_OnChange(string arg1, object arg2, DataCenter.ChangeType arg3)
+        private void DataCenter_OnChange(string key, object value, DataCenter.ChangeType type)
         {
-            EventDispatch.Dispatch<object>(arg1, arg2);
+            EventDispatch.Dispatch<object>(key, value);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace Pelvevan.Hall
         {
             if (FenraTra.Instance!=null)
             {
-                FenraTra.Instance?.DataCenter.Set(key, value);
+                FenraTra.Instance.DataCenter.Set(key, value);
             }
         }
 
@@ -190,13 +190,13 @@ namespace Pelvevan.Hall
         {
             // UnRegisterReceiver must use the same ids, socket type and callback, or the callback
             // stays registered.
-            netMgr.RegisterRequest(10001, 9, enSocketType.Login, ModifyPersonalCallBack);
+            netMgr.RegisterRequest(Login.NetMessagesPBF.C_MDM_MB_LOBBY, Login.NetMessagesPBF.C_SUB_MB_LOBBY_ModifyPersonal, enSocketType.Login, ModifyPersonalCallBack);
         }
 
 
         public void UnRegisterReceiver()
         {
-            netMgr.UnRegisterRequest(10001, 9, enSocketType.Login, ModifyPersonalCallBack);
+            netMgr.UnRegisterRequest(Login.NetMessagesPBF.C_MDM_MB_LOBBY, Login.NetMessagesPBF.C_SUB_MB_LOBBY_ModifyPersonal, enSocketType.Login, ModifyPersonalCallBack);
         }
 
 

@@ -25,7 +25,7 @@ namespace Pelvevan.Hall
         public void OnPointerClick(PointerEventData eventData)
         {
             // Grows to 1.2 over 0.5 s, then returns to 1 over 0.1 s, even when no panel opens.
-            DoAnimtaion(Vector3.one* 1.2f, 0.5f,()=> { DoAnimtaion(Vector3.one, 0.1f); });
+            DoAnimation(Vector3.one* 1.2f, 0.5f,()=> { DoAnimation(Vector3.one, 0.1f); });
             // An empty path shows the not-open notice instead of opening a panel.
             if (string.IsNullOrEmpty(path))
             {
@@ -45,14 +45,14 @@ namespace Pelvevan.Hall
         {
             base.OnEnable();
             // Snaps back to normal size on every enable.
-            DoAnimtaion(Vector3.one,0);
+            DoAnimation(Vector3.one,0);
         }
 
         /// <summary>
         /// The callback is attached only to the last transform's tween, so it runs once; with an
         /// empty array it never runs.
         /// </summary>
-        private void DoAnimtaion(Vector3 scale, float time, TweenCallback isOnCallBack = null)
+        private void DoAnimation(Vector3 scale, float time, TweenCallback isOnCallBack = null)
         {
             if (scaleTrans == null)
                 return;

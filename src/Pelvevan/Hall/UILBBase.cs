@@ -49,7 +49,7 @@ namespace Pelvevan.Hall
 
         protected virtual void OnEnable()
         {
-            DoOpenUIAnimtion();
+            DoOpenUIAnimation();
         }
 
         protected virtual void OnDisable()
@@ -58,7 +58,7 @@ namespace Pelvevan.Hall
 
         protected virtual void OnCloseBtnClick()
         {
-            DoCloseUIAnimtion();
+            DoCloseUIAnimation();
         }
 
         private void OnAnimationPlayFinished()
@@ -66,7 +66,7 @@ namespace Pelvevan.Hall
             Close();
         }
 
-        private void DoOpenUIAnimtion()
+        private void DoOpenUIAnimation()
         {
             switch (UIType)
             {
@@ -86,7 +86,7 @@ namespace Pelvevan.Hall
             }
         }
 
-        public void DoCloseUIAnimtion()
+        public void DoCloseUIAnimation()
         {
             switch (UIType)
             {

@@ -116,9 +116,9 @@ namespace Pelvevan.Hall
             base.OnEnable();
             // Handlers are added on enable and removed on disable, so the pool never holds a
             // duplicate handler.
-            cityItemPool.OnIfSpawn += IfSpanObj;
-            cityItemPool.OnSpawning += OnSpwanf;
-            cityItemPool.OnCycleSpawning += OnCycleSpwan;
+            cityItemPool.OnIfSpawn += IfSpawnObj;
+            cityItemPool.OnSpawning += OnSpawn;
+            cityItemPool.OnCycleSpawning += OnCycleSpawn;
             cityItemPool.OnRemoveing += OnRemove;
             cityItemPool.OnClearAll += OnClearAll;
             EventDispatchSync.EventDispatch.RegisterReceiver<System.Object>("StrCity", OnCityChangeSuccess);
@@ -128,9 +128,9 @@ namespace Pelvevan.Hall
         protected override void OnDisable()
         {
             base.OnDisable();
-            cityItemPool.OnIfSpawn -= IfSpanObj;
-            cityItemPool.OnSpawning -= OnSpwanf;
-            cityItemPool.OnCycleSpawning -= OnCycleSpwan;
+            cityItemPool.OnIfSpawn -= IfSpawnObj;
+            cityItemPool.OnSpawning -= OnSpawn;
+            cityItemPool.OnCycleSpawning -= OnCycleSpawn;
             cityItemPool.OnRemoveing -= OnRemove;
             cityItemPool.OnClearAll -= OnClearAll;
             EventDispatchSync.EventDispatch.UnRegisterReceiver<System.Object>("StrCity", OnCityChangeSuccess);
@@ -161,7 +161,7 @@ namespace Pelvevan.Hall
             var packet = mainHall.PersonalData.GetPBFModifyPersonalInfo();
             packet.Value.Type = ProtobufLogin.ModifyPersonalType.StrCity;
             packet.Value.StrCity = cityStr;
-            mainHall.NetMgr.SendPacket(packet, 10001, 9, PrireLor.Net.enSocketType.Login);
+            mainHall.NetMgr.SendPacket(packet, Login.NetMessagesPBF.C_MDM_MB_LOBBY, Login.NetMessagesPBF.C_SUB_MB_LOBBY_ModifyPersonal, PrireLor.Net.enSocketType.Login);
         }
         //初始化省份和城市数据
         void InitDic()
@@ -312,7 +312,7 @@ namespace Pelvevan.Hall
             obj.SetActive(false);
         }
 
-        private void OnCycleSpwan(GameObject obj)
+        private void OnCycleSpawn(GameObject obj)
         {
             obj.SetActive(true);
             obj.transform.localScale = Vector3.one;
@@ -321,7 +321,7 @@ namespace Pelvevan.Hall
         /// <summary>
         /// New items are cloned as siblings of the template preCityItem.
         /// </summary>
-        private GameObject OnSpwanf()
+        private GameObject OnSpawn()
         {
             GameObject go = GameObject.Instantiate(preCityItem);
             go.SetActive(true);
@@ -335,7 +335,7 @@ namespace Pelvevan.Hall
         /// <summary>
         /// An inactive object counts as free for reuse.
         /// </summary>
-        private bool IfSpanObj(GameObject arg)
+        private bool IfSpawnObj(GameObject arg)
         {
             return !arg.activeSelf;
         }
