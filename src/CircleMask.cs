@@ -14,7 +14,7 @@ public class CircleMask : BaseMeshEffect, ICanvasRaycastFilter
     /// <summary>
     /// Filled by ModifyMesh and read by the click test, so clicks follow the last built mesh.
     /// </summary>
-    private List<Vector3> innerVertices, outterVertices;
+    private List<Vector3> innerVertices, outerVertices;
 
     [Tooltip("圆形或扇形填充比例")]
     [Range(0,1)]
@@ -31,7 +31,7 @@ public class CircleMask : BaseMeshEffect, ICanvasRaycastFilter
     private void Awake()
     {
         innerVertices = new List<Vector3>();
-        outterVertices = new List<Vector3>();
+        outerVertices = new List<Vector3>();
 
         image = GetComponent<Image>();
     }
@@ -48,7 +48,7 @@ public class CircleMask : BaseMeshEffect, ICanvasRaycastFilter
         // Discards the Image's own quad; this shape replaces it entirely.
         vh.Clear();
         innerVertices.Clear();
-        outterVertices.Clear();
+        outerVertices.Clear();
 
         //角度增量
         float deltaAngle = 2 * Mathf.PI / (segements);
@@ -107,7 +107,7 @@ public class CircleMask : BaseMeshEffect, ICanvasRaycastFilter
                 vert.uv0 = new Vector2(pos.x * uvScaleX + uvCenterX, pos.y * uvScaleY + uvCenterY);
                 vh.AddVert(vert);
 
-                outterVertices.Add(pos);
+                outerVertices.Add(pos);
             }
 
             // Builds count - 1 triangles between neighbouring rim vertices; the closing triangle
@@ -152,7 +152,7 @@ public class CircleMask : BaseMeshEffect, ICanvasRaycastFilter
                 vert.uv0 = new Vector2(pos.x * uvScaleX + uvCenterX, pos.y * uvScaleY + uvCenterY);
                 vh.AddVert(vert);
 
-                outterVertices.Add(pos);
+                outerVertices.Add(pos);
             }
 
             int iTriangleCount = count * 3 * 2;
@@ -188,21 +188,21 @@ public class CircleMask : BaseMeshEffect, ICanvasRaycastFilter
         Vector2 localPoint;
         // The local point is relative to the pivot, matching the stored vertex positions.
         RectTransformUtility.ScreenPointToLocalPointInRectangle(image.rectTransform, screenPoint, eventCamera, out localPoint);
-        return Contains(localPoint, outterVertices, innerVertices);
+        return Contains(localPoint, outerVertices, innerVertices);
     }
 
     /// <summary>
     /// 射线算法---点在多边形内
     /// </summary>
     /// <param name="p">点</param>
-    /// <param name="outterVertices">外圆顶点集合</param>
+    /// <param name="outerVertices">外圆顶点集合</param>
     /// <param name="innerVertices">内圆顶点集合</param>
-    bool Contains(Vector2 p, List<Vector3> outterVertices, List<Vector3> innerVertices)
+    bool Contains(Vector2 p, List<Vector3> outerVertices, List<Vector3> innerVertices)
     {
         // In fill mode the inner list is empty and adds no crossings.
         var iCrossNumber = 0;
         RayCrossing(p, innerVertices, ref iCrossNumber);
-        RayCrossing(p, outterVertices, ref iCrossNumber);
+        RayCrossing(p, outerVertices, ref iCrossNumber);
         // An odd total means inside; a point in the ring's hole crosses both outlines and gives an
         // even total.
         return (iCrossNumber & 1) == 1;

@@ -30,9 +30,9 @@ public class FiireSphere : MonoBehaviour
         fireRidesGameMgr = FindObjectOfType<FireRidesGameMgr>();
         thisRig = GetComponent<Rigidbody>();
 
-        // CreateMap raises mapRady, so this handler must be attached in Awake, before
+        // CreateMap raises mapReady, so this handler must be attached in Awake, before
         // MapControl.Start builds the map, or the first SetStart is missed.
-        fireRidesGameMgr.mapCon.mapRady += SetStart;
+        fireRidesGameMgr.mapCon.mapReady += SetStart;
 
         initPos = transform.localPosition;
     }

@@ -14,7 +14,7 @@ public class MapControl : MonoBehaviour
 
     FireRidesGameMgr fireRidesGameMgr;
 
-    public System.Action mapRady;
+    public System.Action mapReady;
 
     private void Awake()
     {
@@ -74,7 +74,7 @@ public class MapControl : MonoBehaviour
         downPos[1] = -21f;
 
         index = 0;
-        acount = 0;
+        slopeCount = 0;
 
         for (int i = 0; i < spawnCount; i++)
         {
@@ -102,7 +102,7 @@ public class MapControl : MonoBehaviour
         // The ball starts at x 0, in the pillar there, with the camera centred on it and pillars on
         // both sides; that pillar is the current one.
         fireRidesGameMgr.curPillarItemPos = transform.GetChild((int)-transform.position.x).GetComponent<PillarItem>();
-        mapRady?.Invoke();
+        mapReady?.Invoke();
     }
 
     private void CreateMapItem(int index)
@@ -138,9 +138,9 @@ public class MapControl : MonoBehaviour
 
     float udjiange;
 
-    int acount;
+    int slopeCount;
 
-    bool isUse;
+    bool slopeDown;
 
     float beginUp;
 
@@ -149,9 +149,9 @@ public class MapControl : MonoBehaviour
     public void PathOne(float pageupY,float pageDownY)
     {
 
-        acount = Random.Range(5, 7);
+        slopeCount = Random.Range(5, 7);
 
-        // A slope run lasts 5 or 6 pillars (the upper bound is exclusive). isUse flips each time,
+        // A slope run lasts 5 or 6 pillars (the upper bound is exclusive). slopeDown flips each time,
         // so runs go down and up in turn.
         udjiange = Random.Range(0.1f, 0.75f);
 
@@ -159,7 +159,7 @@ public class MapControl : MonoBehaviour
 
         beginDown = pageDownY;
 
-        isUse = !isUse;
+        slopeDown = !slopeDown;
 
     }
 
@@ -178,7 +178,7 @@ public class MapControl : MonoBehaviour
 
     }
 
-    void ChangeBorde(float interval)
+    void ChangeBorder(float interval)
     {
         upPos[0] += interval;
         upPos[1] += interval;
@@ -216,23 +216,23 @@ public class MapControl : MonoBehaviour
         {
             PathOne(last.GetChild(0).transform.localPosition.y, last.GetChild(1).transform.localPosition.y);
         }
-        if (acount > 0)
+        if (slopeCount > 0)
         {
             float interval = Random.Range(0.8f, 1.5f);
           
-            if (isUse)
+            if (slopeDown)
             {
-                ChangeBorde(-interval);
+                ChangeBorder(-interval);
                 // Top, bottom and later random bounds shift together, so the tunnel tilts without
                 // closing.
                 recycled.GetComponent<PillarItem>().SetProperty(index, new Vector3(0, beginUp -= interval, 0), new Vector3(0, beginDown -= interval, 0));
-                acount--;
+                slopeCount--;
             }
             else
             {
-                ChangeBorde(interval);
+                ChangeBorder(interval);
                 recycled.GetComponent<PillarItem>().SetProperty(index, new Vector3(0, beginUp += interval, 0), new Vector3(0, beginDown += interval, 0));
-                acount--;
+                slopeCount--;
             }
 
         }

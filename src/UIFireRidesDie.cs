@@ -12,7 +12,7 @@ public class UIFireRidesDie : UIFRBase
     /// This flips on each open, so the revive offer alternates. After a successful revive, the next
     /// death hides it. Start over or a failed ad clears it, so the next death offers it again.
     /// </summary>
-    bool reviveCount;
+    bool revived;
     bool beginTime;
     float waitTime = 5;
     public override void Awake()
@@ -29,7 +29,7 @@ public class UIFireRidesDie : UIFRBase
         // Starts the 5 s countdown that ends in start over.
         beginTime = true;
         // Revive is offered only when the score is at least 1.
-        if (!reviveCount) tvGo.SetActive(fireRidesGameMgr.curAllScore >= 1);
+        if (!revived) tvGo.SetActive(fireRidesGameMgr.curAllScore >= 1);
         else tvGo.SetActive(false);
        
         if (fireRidesGameMgr.showNewRecord)
@@ -51,7 +51,7 @@ public class UIFireRidesDie : UIFRBase
             fireRidesGameMgr.txt_curScore.gameObject.SetActive(true);
             topScore.gameObject.SetActive(true);
         }
-        reviveCount = !reviveCount;
+        revived = !revived;
 
     }
 
@@ -102,7 +102,7 @@ public class UIFireRidesDie : UIFRBase
         }
         else
         {
-            reviveCount = false;
+            revived = false;
             fireRidesGameMgr.txt_curScore.gameObject.SetActive(true);
             fireRidesGameMgr.ChangeView(2);
         }
@@ -124,7 +124,7 @@ public class UIFireRidesDie : UIFRBase
     public void WatchADAgainGame()
     {
     
-        reviveCount = false;
+        revived = false;
         fireRidesGameMgr.txt_curScore.gameObject.SetActive(true);
         fireRidesGameMgr.ChangeView(2);
     }
