@@ -12,7 +12,7 @@ namespace PrireLor.AD
     {
         public Transform windowParent;
         public float PlayTimeOut = 10;
-        public float minSwithDur = 3;
+        public float minSwitchDur = 3;
         
         public abstract void Close();
     }

@@ -28,7 +28,7 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
 
     public override void OnLoad()
     {
-        DalayLoad(0);
+        DelayLoad(0);
         MintegralManager.onInterstitialVideoLoadedEvent += onInterstitialVideoLoadedEvent;
         MintegralManager.onInterstitialVideoFailedEvent += onInterstitialVideoFailedEvent;
         MintegralManager.onInterstitialVideoShownEvent += onInterstitialVideoShownEvent;
@@ -36,7 +36,7 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
         MintegralManager.onInterstitialVideoDismissedEvent += onInterstitialVideoDismissedEvent;
     }
 
-    void DalayLoad(float time)
+    void DelayLoad(float time)
     {
         loadstate = 0;
         loadTimer = Time.realtimeSinceStartup + time;
@@ -66,19 +66,19 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
     private void onInterstitialVideoShownFailedEvent(string obj)
     {
         playstate = 0;
-        DalayLoad(0);
+        DelayLoad(0);
         SendResult(ADBase.Result.Fail);
     }
 
     private void onInterstitialVideoShownEvent(string obj)
     {
         // The next ad is requested once this one is shown.
-        DalayLoad(0);
+        DelayLoad(0);
     }
 
     private void onInterstitialVideoFailedEvent(string obj)
     {
-        DalayLoad(3f);
+        DelayLoad(3f);
     }
 
     public override void OnUnLoad()
@@ -99,7 +99,7 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
     {
         if (loadstate == 0 && Time.realtimeSinceStartup >= loadTimer)
         {
-            // The request goes out on the first update once the delay set by DalayLoad has passed;
+            // The request goes out on the first update once the delay set by DelayLoad has passed;
             // loadTimer then holds the 50-second timeout below.
             Mintegral.requestInterstitialVideoAd(adUnitId);
             loadstate = 1;
@@ -108,7 +108,7 @@ public class ADInterstitialVideo_Mintegral : ADInterstitialVideo
         else if (loadstate == 1)
         {
             if (Time.realtimeSinceStartup >= loadTimer)
-                DalayLoad(0);
+                DelayLoad(0);
         }
 
         if (playstate == 1)

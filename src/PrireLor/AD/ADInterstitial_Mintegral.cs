@@ -29,7 +29,7 @@ public class ADInterstitial_Mintegral : ADInterstitial
 
     public override void OnLoad()
     {
-        DalayLoad(0);
+        DelayLoad(0);
         MintegralManager.onInterstitialLoadedEvent += onInterstitialLoadedEvent;
         MintegralManager.onInterstitialFailedEvent += onInterstitialFailedEvent;
         MintegralManager.onInterstitialShownEvent += onInterstitialShownEvent;
@@ -37,7 +37,7 @@ public class ADInterstitial_Mintegral : ADInterstitial
         MintegralManager.onInterstitialDismissedEvent += onInterstitialDismissedEvent;
     }
 
-    void DalayLoad(float time)
+    void DelayLoad(float time)
     {
         loadstate = 0;
         loadTimer = Time.realtimeSinceStartup + time;
@@ -64,19 +64,19 @@ public class ADInterstitial_Mintegral : ADInterstitial
     private void onInterstitialShownFailedEvent(string obj)
     {
         playstate = 0;
-        DalayLoad(0);
+        DelayLoad(0);
         SendResult(ADBase.Result.Fail);
     }
 
     private void onInterstitialShownEvent()
     {
         // The next ad is requested once this one is shown.
-        DalayLoad(0);
+        DelayLoad(0);
     }
 
     private void onInterstitialFailedEvent(string obj)
     {
-        DalayLoad(3f);
+        DelayLoad(3f);
     }
 
     public override void OnUnLoad()
@@ -97,7 +97,7 @@ public class ADInterstitial_Mintegral : ADInterstitial
     {
         if (loadstate == 0 && Time.realtimeSinceStartup >= loadTimer)
         {
-            // The request goes out on the first update once the delay set by DalayLoad has passed;
+            // The request goes out on the first update once the delay set by DelayLoad has passed;
             // loadTimer then holds the 50-second timeout below.
             Mintegral.requestInterstitialAd(adUnitId);
             loadstate = 1;
@@ -106,7 +106,7 @@ public class ADInterstitial_Mintegral : ADInterstitial
         else if (loadstate == 1)
         {
             if (Time.realtimeSinceStartup >= loadTimer)
-                DalayLoad(0);
+                DelayLoad(0);
         }
 
         if (playstate == 1)

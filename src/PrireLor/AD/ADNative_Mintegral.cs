@@ -39,7 +39,7 @@ public class ADNative_Mintegral : ADNative
         MintegralManager.onNativeLoadedEvent += onNativeLoadedEvent;
         MintegralManager.onNativeFailedEvent += onNativeFailedEvent;
         MintegralManager.onNativeLoggingImpressionEvent += onNativeLoggingImpressionEvent;
-        DalayLoad(0);
+        DelayLoad(0);
     }
 
     private void onNativeLoggingImpressionEvent(string obj)
@@ -50,7 +50,7 @@ public class ADNative_Mintegral : ADNative
 
     private void onNativeFailedEvent(string obj)
     {
-        DalayLoad(3);
+        DelayLoad(3);
     }
 
 
@@ -60,7 +60,7 @@ public class ADNative_Mintegral : ADNative
         // A load that returns no campaigns counts as a failure and is retried after 3 seconds.
         if (wrapper == null || wrapper.objects == null || wrapper.objects.Length == 0)
         {
-            DalayLoad(3);
+            DelayLoad(3);
             return;
         }
         // Only the first campaign is shown.
@@ -101,7 +101,7 @@ public class ADNative_Mintegral : ADNative
         else if (loadstate == 1)
         {
             if (Time.realtimeSinceStartup >= loadTimer)
-                DalayLoad(0);
+                DelayLoad(0);
         }
 
         if (playstate == 1)
@@ -114,7 +114,7 @@ public class ADNative_Mintegral : ADNative
         }
         else if (playstate == 2)
         {
-            // While showing, once minSwithDur passes the ad is swapped for the newly loaded
+            // While showing, once minSwitchDur passes the ad is swapped for the newly loaded
             // campaign; if none is ready yet, Play waits up to PlayTimeOut and then fails.
             if (Time.realtimeSinceStartup > playTimer)
             {
@@ -151,7 +151,7 @@ public class ADNative_Mintegral : ADNative
         playstate = 0;
     }
 
-    void DalayLoad(float time)
+    void DelayLoad(float time)
     {
         loadstate = 0;
         loadTimer = Time.realtimeSinceStartup + time;
@@ -166,7 +166,7 @@ public class ADNative_Mintegral : ADNative
     {
         if (campaign == null)
         {
-            DalayLoad(0);
+            DelayLoad(0);
             return;
         }
         // The previous view is unregistered first, so showing the same campaign again does not
@@ -181,8 +181,8 @@ public class ADNative_Mintegral : ADNative
         window.SetData(campaign);
         Mintegral.registerViewNativeAd(adUnitId, 0, 0, 1, 1, campaign.index);
         // The next campaign starts loading right away, and CanPlay stays false until it arrives.
-        DalayLoad(0);
-        playTimer = Time.realtimeSinceStartup + minSwithDur;
+        DelayLoad(0);
+        playTimer = Time.realtimeSinceStartup + minSwitchDur;
     }
 
     void DrawMVButtonJustForiOS()

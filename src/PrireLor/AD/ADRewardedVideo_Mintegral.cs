@@ -34,7 +34,7 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
     {
         // A video the SDK already holds is marked ready without a new request.
         if (!Mintegral.isVideoReadyToPlay(adUnitId))
-            DalayLoad(0);
+            DelayLoad(0);
         else
             loadstate = 2;
         MintegralManager.onRewardedVideoLoadedEvent += onRewardedVideoLoadedEvent;
@@ -57,7 +57,7 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
     private void onRewardedVideoShownFailedEvent(string obj)
     {
         playstate = 0;
-        DalayLoad(0);
+        DelayLoad(0);
         SendResult(ADBase.Result.Fail);
     }
 
@@ -65,13 +65,13 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
     {
         // Loading the next video starts as soon as one is shown, so a later Play can find it
         // ready.
-        DalayLoad(0);
+        DelayLoad(0);
     }
 
     private void OnRewardedVideoFailedEvent(string obj)
     {
         // After a load failure the request is retried 5 seconds later.
-        DalayLoad(5f);
+        DelayLoad(5f);
     }
 
     private void onRewardedVideoLoadedEvent(string loadedUnitId)
@@ -88,7 +88,7 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
         }
     }
 
-    void DalayLoad(float time)
+    void DelayLoad(float time)
     {
         loadstate = 0;
         loadTimer = Time.realtimeSinceStartup + time;
@@ -125,7 +125,7 @@ public class ADRewardedVideo_Mintegral : ADRewardedVideo
         {
             // If there is no result within 50 seconds, the video is requested again at once.
             if (Time.realtimeSinceStartup >= loadTimer)
-                DalayLoad(0);
+                DelayLoad(0);
         }
 
         if (playstate == 1)
