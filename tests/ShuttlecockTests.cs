@@ -113,13 +113,13 @@ public class ShuttlecockTests : System.IDisposable
     {
         StartMatch();
         var back = Ai.AreaToolDic["HarmArea_BackFoot"];
-        var at = back.transform.position + back.posOffse;
+        var at = back.transform.position + back.posOffset;
         Assert.NotNull(back.Intersect(at + new Vector3(1, 1, 0)));
         Assert.Null(back.Intersect(at + new Vector3(-1, 1, 0)));
         var front = Me.AreaToolDic["HarmArea_FrontFoot"];
         front.minAngle = 300;
         front.maxAngle = 30;
-        var from = front.transform.position + front.posOffse;
+        var from = front.transform.position + front.posOffset;
         Assert.NotNull(front.Intersect(from + new Vector3(0.2f, 1, 0)));
         Assert.NotNull(front.Intersect(from + new Vector3(-0.5f, 1, 0)));
         Assert.Null(front.Intersect(from + new Vector3(1, 0, 0)));

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace MiniShuttlecock
 {
     /// <summary>
-    /// Tests points against an annular sector around the object plus posOffse. Angles come from
+    /// Tests points against an annular sector around the object plus posOffset. Angles come from
     /// Utils.VectorAngle, and the mirrored sector is reflected as 360 minus each bound.
     /// </summary>
     public class AreaDetectionTool : MonoBehaviour
@@ -28,7 +28,7 @@ namespace MiniShuttlecock
         public float innerRadius = 3;
         public int Segments = 60;
         public Color color;
-        public Vector3 posOffse;
+        public Vector3 posOffset;
         public bool IsMirror;
         public float MirrorMinAngle;
         public float MirrorMaxAngle;
@@ -39,7 +39,7 @@ namespace MiniShuttlecock
         public ShuttleColliderData Intersect(Vector3 target)
         {
             ShuttleColliderData data = null;
-            Vector3 sourcepos = transform.position + posOffse;
+            Vector3 sourcepos = transform.position + posOffset;
             float targetdis = Vector3.Distance(sourcepos, target);
             if (targetdis >= innerRadius && targetdis <= Radius)
             {
@@ -114,8 +114,8 @@ namespace MiniShuttlecock
 
                 // Sin goes to x and cos goes to y, so angle 0 points along +Y and angles grow
                 // toward +X.
-                Vector3 nextPos1 = transform.position + new Vector3(Radius * y, Radius * x, 0) + posOffse;             //第二个点位置
-                Vector3 nextPos2 = transform.position + new Vector3(innerRadius * y, innerRadius * x, 0) + posOffse;
+                Vector3 nextPos1 = transform.position + new Vector3(Radius * y, Radius * x, 0) + posOffset;             //第二个点位置
+                Vector3 nextPos2 = transform.position + new Vector3(innerRadius * y, innerRadius * x, 0) + posOffset;
                 if (z == 0)
                 {
                     endPos1 = nextPos1;

@@ -117,13 +117,13 @@ namespace MiniShuttlecock
 
             float length = ShuttleConfigMgr.GameData.length;
 
-            float heigth = ShuttleConfigMgr.GameData.height;
+            float height = ShuttleConfigMgr.GameData.height;
 
 
             Vector2 offset = new Vector2(-length / 2, 0);
 
             // Example: length 20 and height 6 give cells 2 by 1.
-            cellSize = new Vector2(length / xSize, heigth / ySize);
+            cellSize = new Vector2(length / xSize, height / ySize);
             for (int i = 0; i < xSize; i++)
             {
                 HorizontalPoints.Add(offset.x + i * cellSize.x);
@@ -148,7 +148,7 @@ namespace MiniShuttlecock
 
             float length = ShuttleConfigMgr.GameData.length;
 
-            float heigth = ShuttleConfigMgr.GameData.height;
+            float height = ShuttleConfigMgr.GameData.height;
 
             Vector2 offset = new Vector2(-length / 2, 0);
 
@@ -159,14 +159,14 @@ namespace MiniShuttlecock
 
             //top
             SiteSize[0] = new Vector3(offset.x, offset.y, -width / 2);
-            SiteSize[1] = new Vector3(offset.x, offset.y + heigth, -width / 2);
-            SiteSize[2] = new Vector3(offset.x + scewersSize, offset.y + heigth, -width / 2);
+            SiteSize[1] = new Vector3(offset.x, offset.y + height, -width / 2);
+            SiteSize[2] = new Vector3(offset.x + scewersSize, offset.y + height, -width / 2);
             SiteSize[3] = new Vector3(offset.x + scewersSize, offset.y, -width / 2);
 
             //bottom
             SiteSize[4] = new Vector3(offset.x, offset.y, width / 2);
-            SiteSize[5] = new Vector3(offset.x, offset.y + heigth, width / 2);
-            SiteSize[6] = new Vector3(offset.x + scewersSize, offset.y + heigth, width / 2);
+            SiteSize[5] = new Vector3(offset.x, offset.y + height, width / 2);
+            SiteSize[6] = new Vector3(offset.x + scewersSize, offset.y + height, width / 2);
             SiteSize[7] = new Vector3(offset.x + scewersSize, offset.y, width / 2);
             //1.2
             Gizmos.DrawLine(SiteSize[0], SiteSize[1]);

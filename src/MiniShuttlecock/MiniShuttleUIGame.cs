@@ -460,8 +460,8 @@ namespace MiniShuttlecock
 
             //SetTogle
 
-            Toggle[] allTogles = menuListParent.GetComponentsInChildren<Toggle>();
-            SetMenuDic = allTogles.ToDictionary(a => a.name, a => a); 
+            Toggle[] allToggles = menuListParent.GetComponentsInChildren<Toggle>();
+            SetMenuDic = allToggles.ToDictionary(a => a.name, a => a); 
             UpdataMusicSetting();
             foreach (var item in SetMenuDic)
             {              

@@ -277,9 +277,9 @@ namespace MiniShuttlecock
         /// <summary>
         /// 获取完美攻击点
         /// </summary>
-        /// <param name="hight"></param>
+        /// <param name="height"></param>
         /// <returns></returns>
-        public Vector2 PerfectAttackPoint(float hight)
+        public Vector2 PerfectAttackPoint(float height)
         {
   
             Vector3 pos = transform.position;

@@ -71,7 +71,7 @@ namespace MiniShuttlecock
     {
         void AddForce(Vector3 position, Vector3 addedV, float timeScale, PlayerBehaviour player);
         Vector3 GetShuttlecockPosition();
-        Vector2 PerfectAttackPoint(float hight);
+        Vector2 PerfectAttackPoint(float height);
         Vector3[] GetPath();
         ShuttleSphereCollider GetShuttleCollider();
         void EnterCollider(ShuttleColliderData ColliderData);

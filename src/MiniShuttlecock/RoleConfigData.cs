@@ -10,7 +10,7 @@ namespace MiniShuttlecock
     {
         public ShuttleConfigMgr.RoleXml role = new ShuttleConfigMgr.RoleXml();                                  //角色数据
         public List<ShuttleConfigMgr.SkillAttribute> skillDataList = new List<ShuttleConfigMgr.SkillAttribute>();         //角色技能数据
-        public List<ShuttleConfigMgr.AreaToolXml> hurDataList = new List<ShuttleConfigMgr.AreaToolXml>();           //角色攻击范围数据
+        public List<ShuttleConfigMgr.AreaToolXml> hurtDataList = new List<ShuttleConfigMgr.AreaToolXml>();           //角色攻击范围数据
         public List<ShuttleConfigMgr.AreaToolXml> AnimationDataList = new List<ShuttleConfigMgr.AreaToolXml>();           //角色范围数据
         public List<ShuttleConfigMgr.AnimationClipData> AnimationClipDataList = new List<ShuttleConfigMgr.AnimationClipData>();           //角色范围数据
     }

@@ -16,7 +16,7 @@ namespace MiniShuttlecock
         {
             public List<RoleXml> role = new List<RoleXml>();
             public List<SkillAttribute> skillDataList = new List<SkillAttribute>();
-            public List<AreaToolXml> hurDataList = new List<AreaToolXml>();
+            public List<AreaToolXml> hurtDataList = new List<AreaToolXml>();
             public List<AreaToolXml> AnimationDataList = new List<AreaToolXml>();
             public List<AnimationClipData> AnimationClipDataList = new List<AnimationClipData>();
         }
@@ -54,10 +54,10 @@ namespace MiniShuttlecock
             // Upper bound of the role's kind range. Kinds close to int.MaxValue overflow here and
             // the range becomes empty.
             int maxKind = kind + 10000;
-            var power = AllRoleData.skillDataList.Where(a => a.kind >= kind && a.kind < maxKind);
-            Roledata.skillDataList = new List<SkillAttribute>(power.ToArray());
-            var Harm = AllRoleData.hurDataList.Where(a => a.kind >= kind && a.kind < maxKind);
-            Roledata.hurDataList = new List<AreaToolXml>(Harm.ToArray());
+            var skills = AllRoleData.skillDataList.Where(a => a.kind >= kind && a.kind < maxKind);
+            Roledata.skillDataList = new List<SkillAttribute>(skills.ToArray());
+            var Harm = AllRoleData.hurtDataList.Where(a => a.kind >= kind && a.kind < maxKind);
+            Roledata.hurtDataList = new List<AreaToolXml>(Harm.ToArray());
             var Anime = AllRoleData.AnimationDataList.Where(a => a.kind >= kind && a.kind < maxKind);
             Roledata.AnimationDataList = new List<AreaToolXml>(Anime.ToArray());
             var AnimeClip = AllRoleData.AnimationClipDataList.Where(a => a.kind >= kind && a.kind < maxKind);
@@ -282,7 +282,7 @@ namespace MiniShuttlecock
                                     skill.endAngle = float.Parse(Tags.GetAttribute("endAngle"), CultureInfo.InvariantCulture);
                                     string[] S = Tags.GetAttribute("offset").Split('/');
                                     skill.offset = new Vector2(float.Parse(S[0], CultureInfo.InvariantCulture), float.Parse(S[1], CultureInfo.InvariantCulture));
-                                    AllRoleData.hurDataList.Add(skill);
+                                    AllRoleData.hurtDataList.Add(skill);
                                 }
                             }
                         }

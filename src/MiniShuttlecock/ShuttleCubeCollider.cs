@@ -9,7 +9,7 @@ namespace MiniShuttlecock
     public class ShuttleCubeCollider : ShuttleCollider
     {
         Vector2 size;       //长方体的长宽
-        private float Hight;        //长方形碰撞体的高度
+        private float Height;        //长方形碰撞体的高度
         private Vector2[] points = new Vector2[4];
         IShuttlecockBehaviour Shuttlecock;
         bool isCollider;
@@ -28,7 +28,7 @@ namespace MiniShuttlecock
         {
             size = transform.localScale;     //长方体的长宽
             // This is the world-space y of the top edge.
-            Hight = transform.position.y + size.y / 2;        //长方形碰撞体的高度
+            Height = transform.position.y + size.y / 2;        //长方形碰撞体的高度
 
             points[0] = new Vector2(transform.position.x - size.x /2, transform.position.y - size.y / 2);                    //左下
             points[1] = new Vector2(transform.position.x - size.x / 2, transform.position.y + size.y / 2);                    //左上

@@ -63,7 +63,7 @@ namespace MiniShuttlecock
             return m_ShuttlePlayerAi != null && !m_ShuttlePlayerAi.enabled;
         }
         public ESkillState curSkillState = ESkillState.None;
-        AnimatorStateInfo CurtAnimatorState;
+        AnimatorStateInfo curAnimatorState;
         //动画关键帧回调代码
         public MiniAnimEventFind m_MiniAnimEventFind;
         public Animator m_Animator;
@@ -78,7 +78,7 @@ namespace MiniShuttlecock
         public Dictionary<string, int> AnimHashDic = new Dictionary<string, int>();
         //是否活动中
         ShuttlePlayerAi m_ShuttlePlayerAi;
-        bool isMoveIng = false;
+        bool isMoving = false;
         float attackTime;
         /// <summary>
         /// 碰撞响应检测
@@ -88,15 +88,15 @@ namespace MiniShuttlecock
         {
             get
             {
-                CurtAnimatorState = m_Animator.GetCurrentAnimatorStateInfo(0);
+                curAnimatorState = m_Animator.GetCurrentAnimatorStateInfo(0);
                 AnimatorStateInfo nextAnimatorStateInfo = m_Animator.GetNextAnimatorStateInfo(0);
                 // A state counts as free to move while the animator is in Standby or Move, or is
                 // transitioning into either. This lets a new action start during the blend out of
                 // a kick. AnimHashDic is filled in OnStart, so reading this earlier throws
                 // KeyNotFoundException.
-                return CurtAnimatorState.shortNameHash == AnimHashDic["Standby"] ||
+                return curAnimatorState.shortNameHash == AnimHashDic["Standby"] ||
                     nextAnimatorStateInfo.shortNameHash == AnimHashDic["Standby"] ||
-                    CurtAnimatorState.shortNameHash == AnimHashDic["Move"] ||
+                    curAnimatorState.shortNameHash == AnimHashDic["Move"] ||
                     nextAnimatorStateInfo.shortNameHash == AnimHashDic["Move"];
             }
             set
@@ -108,8 +108,8 @@ namespace MiniShuttlecock
         {
             get
             {
-                CurtAnimatorState = m_Animator.GetCurrentAnimatorStateInfo(0);
-                return CurtAnimatorState.shortNameHash == AnimHashDic["Standby"];
+                curAnimatorState = m_Animator.GetCurrentAnimatorStateInfo(0);
+                return curAnimatorState.shortNameHash == AnimHashDic["Standby"];
             }
             set
             {
@@ -133,7 +133,7 @@ namespace MiniShuttlecock
 
             string harmParent = "HarmAreaDetectionTool";
             GameObject harmParentObj = transform.Find(harmParent).gameObject;
-            var datas = RoleConfig.hurDataList.ToArray();
+            var datas = RoleConfig.hurtDataList.ToArray();
             for (int i = 0; i < datas.Length; i++)
             {
                 AddAreaDetectionTool(harmParentObj, datas[i]);
@@ -148,7 +148,7 @@ namespace MiniShuttlecock
             AreaTool.innerRadius = animData.insideRadius;
             AreaTool.minAngle = animData.startAngle;
             AreaTool.maxAngle = animData.endAngle;
-            AreaTool.posOffse = animData.offset;
+            AreaTool.posOffset = animData.offset;
             // Right-side tools are mirrored so that config angles written for the left side still
             // face the opponent.
             if (type == EPlayerChair.Right)
@@ -357,8 +357,8 @@ namespace MiniShuttlecock
         {
             // The Move flag is set before the IsMeetMove check, so input pressed during a kick
             // still queues the Move transition.
-            isMoveIng = Horizontal != 0;
-            m_Animator.SetBool("Move", isMoveIng);
+            isMoving = Horizontal != 0;
+            m_Animator.SetBool("Move", isMoving);
             if (!IsMeetMove) return;
             float m_Horizontal = Horizontal * Time.deltaTime * (moveSpeed) * GetMoveAffectValue;
             transform.Translate(new Vector3(m_Horizontal, 0, 0));
@@ -378,14 +378,14 @@ namespace MiniShuttlecock
                 targetAnimMoveBlend = 0.5f;
             }
             MoveClamp();
-            m_Animator.SetBool("Move", isMoveIng);
+            m_Animator.SetBool("Move", isMoving);
 
 
         }
         public override void MoveControl(bool isMove, Vector3 pos)
         {
             if (!IsMeetMove) return;
-            isMoveIng = isMove;
+            isMoving = isMove;
             if (pos.x - transform.position.x > 0)
             {
                 targetAnimMoveBlend = 1;
@@ -396,7 +396,7 @@ namespace MiniShuttlecock
             }
             else
             {
-                isMoveIng = false;
+                isMoving = false;
                 targetAnimMoveBlend = 0.5f;
             }
             // The AI passes an absolute target position. Only the clamp below limits it.
@@ -406,7 +406,7 @@ namespace MiniShuttlecock
             }
 
             MoveClamp();
-            m_Animator.SetBool("Move", isMoveIng);
+            m_Animator.SetBool("Move", isMoving);
 
 
         }
@@ -439,14 +439,14 @@ namespace MiniShuttlecock
                 pos.x = leftMoveRange;
                 transform.position = pos;
                 targetAnimMoveBlend = 0.5f;
-                isMoveIng = false;
+                isMoving = false;
             }
             else if (transform.position.x > rightMoveRange)
             {
                 pos.x = rightMoveRange;
                 transform.position = pos;
                 targetAnimMoveBlend = 0.5f;
-                isMoveIng = false;
+                isMoving = false;
             }
             // A fixed factor per call, so blend smoothing depends on frame rate.
             curAnimMoveBlend = Mathf.Lerp(curAnimMoveBlend, targetAnimMoveBlend, 0.1f);
@@ -680,8 +680,8 @@ namespace MiniShuttlecock
             // Stopping coroutines drops any deferred kick, so isWaitSkillState must be reset by
             // hand.
             StopAllCoroutines();
-            isMoveIng = false;
-            m_Animator.SetBool("Move", isMoveIng);
+            isMoving = false;
+            m_Animator.SetBool("Move", isMoving);
         }
         bool isWaitSkillState = false;
         /// <summary>
