@@ -942,18 +942,18 @@ namespace PrireLor.Net
             c.Send(messagePacker.SerializeTo(mi));
         }
 
-        private MPInfo _gatewHeartinfo = null;
+        private MPInfo _gatewayHeartInfo = null;
         private MPInfo _checkHeartInfo = null;
 
         private MemoryStream GetHeartStream()
         {
-            if (_gatewHeartinfo == null)
+            if (_gatewayHeartInfo == null)
             {
                 // Reused and only re-stamped with the time on each beat.
-                _gatewHeartinfo = new MPInfo(null, 0, C2G_Setting.SCMID_GATEWAY, C2G_Setting.CSSID_GW_C_HEARTGATEWAY2, 0, C2G_Setting.CSSID_GW_C_HEARTGATEWAY2);
+                _gatewayHeartInfo = new MPInfo(null, 0, C2G_Setting.SCMID_GATEWAY, C2G_Setting.CSSID_GW_C_HEARTGATEWAY2, 0, C2G_Setting.CSSID_GW_C_HEARTGATEWAY2);
             }
-            _gatewHeartinfo.nTime = (uint)TimeHelper.Now();
-            return messagePacker.SerializeTo(_gatewHeartinfo);
+            _gatewayHeartInfo.nTime = (uint)TimeHelper.Now();
+            return messagePacker.SerializeTo(_gatewayHeartInfo);
         }
 
         private MemoryStream GetCheckHeartStream()

@@ -15,8 +15,7 @@ namespace PrireLor.Net
         {
             int index = address.LastIndexOf(':');
             string host = address.Substring(0, index);
-            string p = address.Substring(index + 1);
-            int port =int.Parse(p); 
+            int port = int.Parse(address.Substring(index + 1));
             return ToIPEndPoint(host, port);
         }
     }
