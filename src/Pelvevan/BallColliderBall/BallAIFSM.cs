@@ -35,9 +35,9 @@ namespace Pelvevan.BallColliderBall
             return (int) BallAIState.AttackState;
         }
 
-        public override void OnExcuting(FSMCore core, float heap)
+        public override void OnExecuting(FSMCore core, float heap)
         {
-            base.OnExcuting(core, heap);
+            base.OnExecuting(core, heap);
             BallAI ballAI = core.userData as BallAI;
             // Re-rolled every tick, so the funnel smoothing flickers on and off with even odds.
             ballAI.funnelModifier.enabled = Random.Range(0, 2) == 0;
@@ -77,9 +77,9 @@ namespace Pelvevan.BallColliderBall
             } ));
         }
 
-        public override void OnExcuting(FSMCore core, float heap)
+        public override void OnExecuting(FSMCore core, float heap)
         {
-            base.OnExcuting(core, heap);
+            base.OnExecuting(core, heap);
             if (isReadyHangOutPath)
             {
                 BallAI ballAI = core.userData as BallAI;

@@ -18,7 +18,7 @@ namespace Pelvevan.BallColliderBall
         /// <summary>
         /// Called every Tick while the state is current; heap is the value passed to Tick.
         /// </summary>
-        public virtual void OnExcuting(FSMCore core, float heap)
+        public virtual void OnExecuting(FSMCore core, float heap)
         {
 
         }
@@ -45,7 +45,7 @@ namespace Pelvevan.BallColliderBall
         {
             if(curState != null)
             {
-                curState.OnExcuting(this, heap);
+                curState.OnExecuting(this, heap);
             }
         }
         

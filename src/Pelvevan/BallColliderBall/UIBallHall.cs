@@ -55,7 +55,7 @@ namespace Pelvevan.BallColliderBall
             EventTrigger eventTrigger = rawImage.gameObject.AddComponent<EventTrigger>();
             EventTrigger.Entry entry = new EventTrigger.Entry();
             entry.eventID = EventTriggerType.Drag;
-            entry.callback.AddListener(OnDrop);
+            entry.callback.AddListener(OnDrag);
             eventTrigger.triggers.Add(entry);
         }
 
@@ -264,7 +264,7 @@ namespace Pelvevan.BallColliderBall
             ballInput.InitInput(id);
         }
 
-        void OnDrop(BaseEventData baseEvent)
+        void OnDrag(BaseEventData baseEvent)
         {
             // The model turns about world up by -5 times the horizontal mouse delta, so a delta of
             // 2 turns it -10 degrees.

@@ -236,17 +236,17 @@ namespace Pelvevan.GouFei
         {
             // Both IDs must be in dic_player, or the indexer throws. The prey is recorded only if
             // Caught accepts it, and the list is created on the first capture.
-            GF_Player pr = dic_player[player_ID];
-            GF_Player pa = dic_player[prey_ID];
-            if (pa.Caught(true, player_ID, pr.player_data.hurt))
+            GF_Player hunter = dic_player[player_ID];
+            GF_Player prey = dic_player[prey_ID];
+            if (prey.Caught(true, player_ID, hunter.player_data.hurt))
             {
                 if (dic_prey.ContainsKey(player_ID))
                 {
-                    dic_prey[player_ID].Add(pa);
+                    dic_prey[player_ID].Add(prey);
                 }
                 else
                 {
-                    dic_prey.Add(player_ID, new List<GF_Player> { pa });
+                    dic_prey.Add(player_ID, new List<GF_Player> { prey });
                 }
             }
 

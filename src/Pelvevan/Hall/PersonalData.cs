@@ -206,34 +206,34 @@ namespace Pelvevan.Hall
         /// </summary>
         void ModifyPersonalCallBack(byte[] data)
         {
-            PBF_GP_ModifyPersonalInfoSuccess pbfGU = PBF_GP_ModifyPersonalInfoSuccess.Parser.ParseFrom(data);
-            switch (pbfGU.Type)
+            PBF_GP_ModifyPersonalInfoSuccess result = PBF_GP_ModifyPersonalInfoSuccess.Parser.ParseFrom(data);
+            switch (result.Type)
             {
                 case ModifyPersonalType.StrNickName:
                     {
-                        SetKeyValue("UserName", pbfGU.SzChangedvalue);
+                        SetKeyValue("UserName", result.SzChangedvalue);
                     }
                     break;
                 case ModifyPersonalType.StrPassPortId:
                     {
-                        SetKeyValue("StrPassPortID", pbfGU.SzChangedvalue);
+                        SetKeyValue("StrPassPortID", result.SzChangedvalue);
                     }
                     break;
                 case ModifyPersonalType.StrCity:
                     {
-                        SetKeyValue("StrCity", pbfGU.SzChangedvalue);
+                        SetKeyValue("StrCity", result.SzChangedvalue);
                     }
                     break;
                 case ModifyPersonalType.DwGender:
                     {
                         // Gender arrives as text and is stored as int to match
                         // Get<int>("DwGender"). int.Parse throws on non-numeric text.
-                        SetKeyValue("DwGender", int.Parse(pbfGU.SzChangedvalue));
+                        SetKeyValue("DwGender", int.Parse(result.SzChangedvalue));
                     }
                     break;
                 case ModifyPersonalType.StrBirthday:
                     {
-                        SetKeyValue("StrBirthday", pbfGU.SzChangedvalue);
+                        SetKeyValue("StrBirthday", result.SzChangedvalue);
                     }
                     break;
                     
