@@ -192,7 +192,7 @@ namespace PrireLor.Net
                         si.start = this.GOffset;
                         if (si.ToData(arrcData, out tmp) < 0){
                             XDebug.LogError("DataPacket Error", LogType.NetworkManager);
-                        };
+                        }
                         Offset += tmp ;
                     }
                     else{ 
