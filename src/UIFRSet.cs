@@ -26,13 +26,13 @@ public class UIFRSet : MonoBehaviour
         // The icon is the Image on the button's first child. Each sprite array needs at least two
         // entries.
         voloum.transform.GetChild(0).GetComponent<Image>().sprite = voloums[PlayerPrefs.GetInt(saveVolumeKey) == 0 ? 0 : 1];
-        music.transform.GetChild(0).GetComponent<Image>().sprite = musics[PlayerPrefs.GetInt(saveMusicKey) == 0 ? 0 : 1]; ;
+        music.transform.GetChild(0).GetComponent<Image>().sprite = musics[PlayerPrefs.GetInt(saveMusicKey) == 0 ? 0 : 1];
         music.onClick.AddListener(() =>
         {
             // Flips the saved value, treating any nonzero value as 1, then redraws from the saved
             // value.
             PlayerPrefs.SetInt(saveMusicKey, PlayerPrefs.GetInt(saveMusicKey) != 0 ? 0 : 1);
-            music.transform.GetChild(0).GetComponent<Image>().sprite = musics[PlayerPrefs.GetInt(saveMusicKey) == 0 ? 0 : 1]; ;
+            music.transform.GetChild(0).GetComponent<Image>().sprite = musics[PlayerPrefs.GetInt(saveMusicKey) == 0 ? 0 : 1];
 
         });
         voloum.onClick.AddListener(() =>
