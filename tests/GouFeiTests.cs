@@ -96,10 +96,20 @@ public class GouFeiTests : System.IDisposable
         ExecuteEvents.Execute<IPointerUpHandler>(stick, e, (h, d) => h.OnPointerUp(d));
         var hand = Me.GetComponentInChildren<GF_Player_Hand>();
         Assert.Equal(Hook_Stage.Forward, hand.m_hook_state);
-        Player.Run(20);
-        Assert.True(Me.transform.Find("GF_Hand/Chain_Parent").childCount > 1);
+
+        // Moving on while the hook is out lays a link at the hand every half unit.
+        ExecuteEvents.Execute<IPointerDownHandler>(stick, e, (h, d) => h.OnPointerDown(d));
+        e.position = new Vector2(0, 100);
+        ExecuteEvents.Execute<IDragHandler>(stick, e, (h, d) => h.OnDrag(d));
+        var line = Me.transform.Find("GF_Hand/Cahin_Line").GetComponent<LineRenderer>();
+        int Shown() => Me.transform.Find("GF_Hand/Chain_Parent").Cast<Transform>().Count(t => t.gameObject.activeSelf && t.name != "Chain_Prefab");
+        Player.Run(60);
+        Assert.True(line.positionCount > 41);
+        Assert.Equal(line.positionCount, Shown());
+        ExecuteEvents.Execute<IPointerUpHandler>(stick, e, (h, d) => h.OnPointerUp(d));
         Player.Run(300);
         Assert.Equal(Hook_Stage.Idle, hand.m_hook_state);
+        Assert.Equal(0, Shown());
     }
 
     static void Catch(GF_Player hunter, GF_Player prey, int times)

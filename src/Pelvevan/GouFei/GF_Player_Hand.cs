@@ -174,6 +174,7 @@ namespace Pelvevan.GouFei {
         public void Attack_End() {
             m_hook.Attack_End();
             m_hook_state = Hook_Stage.End;
+            Chain_Limit();
         }
 
         /// <summary>
@@ -276,9 +277,8 @@ namespace Pelvevan.GouFei {
             chain.SetPosition(target.position);
             chain.SetActive(true);
             // Inserting always makes a new link object, so item_chains can end up longer than
-            // data_chain between throws; Chain_Limit trims the hidden links past 41.
+            // data_chain between throws; Attack_End trims the hidden links past 41 with Chain_Limit.
             item_chains.Insert(index, chain);
-            Chain_Limit();
         }
 
         /// <summary>
