@@ -35,6 +35,9 @@ public class Player : IDisposable
         var owned = new ManualResetEventSlim();
         new Thread(() => { _ = PrireLor.Net.OneThreadSynchronizationContext.Instance; owned.Set(); Thread.Sleep(Timeout.Infinite); }) { IsBackground = true }.Start();
         owned.Wait();
+        // Each test holds a pool thread between frames; spare threads keep socket continuations
+        // from waiting for the pool to grow, which takes longer than a heartbeat's deadline.
+        ThreadPool.SetMinThreads(16, 16);
     }
 
     public Player()
